@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AddJoystickConfigParameter : AbstractParameter
+{
+    public string CraneID; 
+    public string JoystickConfiguration;
+ 
+    public AddJoystickConfigParameter() 
+    {   
+    }
+}

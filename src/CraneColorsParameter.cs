@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CraneColorsParameter : AbstractParameter
+{
+    public string Crane;
+    public CraneColorsParameter()
+    {
+
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CraneLoadChartNotesParameter : AbstractParameter
+{
+    public CraneLoadChartNotesParameter() 
+    {   
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CraneWeightsParameter : AbstractParameter
+{
+    public CraneWeightsParameter() 
+    {   
+    }
+}

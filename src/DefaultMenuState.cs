@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DefaultMenuState : MonoBehaviour
+{
+    public bool isMenuOn;
+    void Awake()
+    {
+        gameObject.SetActive( isMenuOn);
+    }
+   
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class EnableKeyboardInput : MonoBehaviour
+{
+    public void MouseEnter()
+    {
+    
+    }
+
+    public void MouseExit()
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class FloatingScreenActions : MonoBehaviour
+{
+    public GameObject toggleScreenObj;
+    public void DeleteFloatingMenu()
+    {
+        Destroy(gameObject);
+    }
+
+    public void ToggleScreen()
+    {
+        toggleScreenObj.SetActive(!toggleScreenObj.activeSelf);
+    }
+}

@@ -1,0 +1,11 @@
+using HighlightingSystem;
+using UnityEngine;
+
+public class HighlightableOccluder : MonoBehaviour {
+
+    void Start() {
+
+        this.GetComponent<Highlighter>().OccluderOn();
+
+    }
+}

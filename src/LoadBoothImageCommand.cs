@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LoadBoothImageCommand : AbstractParameter
+{
+    public LoadBoothImageCommand()
+    {
+        
+    }
+    
+}

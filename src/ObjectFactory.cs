@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ObjectFactory
+{
+    public ObjectFactory() { }
+}

@@ -1,0 +1,11 @@
+using ExitGames.Client.Photon;
+using Photon.Pun;
+using Photon.Realtime;
+using Passer;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+public class ServerInputController : MonoBehaviourPunCallbacks
+{
+
+}

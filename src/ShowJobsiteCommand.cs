@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class ShowJobsiteCommand : AbstractCommand
+{
+    private ShowJobsiteParameter mComplexParam;
+    private GameObject mComplexObject;
+
+    public ShowJobsiteCommand(AbstractParameter aParam) : base(aParam)
+    {
+        mComplexParam = aParam as ShowJobsiteParameter;
+    }
+
+    public override void Execute()
+    {
+        base.Execute();
+    }
+}

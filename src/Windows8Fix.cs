@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Windows8Fix : MonoBehaviour {
+
+	void Update()
+	{
+	}
+}
