@@ -1,0 +1,10 @@
+using Xunit;
+
+public class BuildTests
+{
+    [Fact]
+    public void ProgramAssemblyLoads()
+    {
+        Assert.NotNull(typeof(CommLineIn).Assembly);
+    }
+}
