@@ -124,7 +124,7 @@ public class AddMeetingRoomCommand : AbstractCommand
 
     private void SetSessionTexture(GameObject obj, string texture1, string texture2)
     {
-        if (IXTELIXSingleton<RoomLoader>.Instance.sessionType == RoomLoader.SESSION_TYPE.SPONSOR_TIP)
+        if (IXTELIXSingleton<RoomLoader>.Instance.sessionType == RoomLoader.SessionType.SPONSOR_TIP)
         {
             obj.GetComponent<MeshRenderer>().material.mainTexture = string.IsNullOrEmpty(texture1) ? null : Resources.Load(texture1) as Texture;
         }

@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public class CranePartLogic : AbstractObjectLogic
 {
+    public enum CraneCouplingType { Load = 16 }
+
     CraneLevelParameters mCraneLevelParam;
     Transform mParent;
 

@@ -158,7 +158,7 @@ public class HumanoidMovement : MonoBehaviour {
         if (Input.touchCount == 0 || Input.GetTouch(0).phase == TouchPhase.Ended) {
             if(touchWalkPhase == TouchWalkPhase.WAVE) {
                 touchWalkPhase = TouchWalkPhase.STOPPED;
-                if (IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.humanoidGestures.activeGesture == HumanoidGestures.ActiveGesture.NONE) {
+                if (IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.humanoidGestures.activeGesture == HumanoidGestures.ActiveGesture.DEFAULT_POSE) {
                     IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.rightHandTarget.gameObject.GetComponent<HandTarget>().armAnimator.enabled = false;
                     IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.humanoidGestures.Wave();
                 } else {
@@ -225,7 +225,7 @@ public class HumanoidMovement : MonoBehaviour {
                     IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.humanoidBehaviours.TeleportOutOfSeat();
                     return;
                 }
-                if (IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.humanoidGestures.activeGesture == HumanoidGestures.ActiveGesture.NONE) {
+                if (IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.humanoidGestures.activeGesture == HumanoidGestures.ActiveGesture.DEFAULT_POSE) {
                     IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.rightHandTarget.gameObject.GetComponent<HandTarget>().armAnimator.enabled = false;
                     IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.humanoidGestures.Wave();
                 } else {

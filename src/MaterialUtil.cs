@@ -1,8 +1,8 @@
 using System;
 using UnityEngine;
 
-public class MaterialUtil {
-    public static Boolean TextureHasAlpha(Texture2D aTexture) {
+public static class MaterialUtil {
+    public static Boolean TextureHasAlpha(this Texture2D aTexture) {
         try {
             Color[] wPixels = aTexture.GetPixels();
             for(Int32 i=0; i<wPixels.Length;i++) {

@@ -29,7 +29,8 @@ public class RoomLoader : IXTELIXSingleton<RoomLoader>
     public enum SessionType
     {
         EDUCATIONAL,
-        KEYNOTE
+        KEYNOTE,
+        SPONSOR_TIP
     }
 
     ///Variables///

@@ -11,7 +11,7 @@ public class TextObjectLogic : BasicObjectLogic
         TextSettingsParameter oParams = mObjectSettings as TextSettingsParameter;
         transform.position = new Vector3(oParams.X, oParams.Y, -oParams.Z).ToMeters();
 
-        JobsiteSettingsParameter oSettingsObject = SettingsManager.Instance.CurrentSettings;
+        Settings oSettingsObject = SettingsManager.Instance.CurrentSettings;
 
         mText.text = oParams.TextToDisplay.DecodeHtmlChars();
         mText.fontSize = (int)oParams.Size;

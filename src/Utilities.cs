@@ -9,7 +9,7 @@ public static class Utilities
 	public static int uniqueID = 0;	// IDs needed when copying items to add to scene traffic
 
 	// Search node and its parents for an object of the given name
-	public static Transform SearchUp(Transform child, string name)
+	public static Transform SearchUp(this Transform child, string name)
 	{
 		if(child.gameObject.name == name)
 			return child;
@@ -30,7 +30,7 @@ public static class Utilities
 			return null;
 	}
 	// Search node and its children for an object of the given name
-	public static GameObject SearchDownForChild(Transform parent, string name, bool contains = false)
+	public static GameObject SearchDownForChild(this Transform parent, string name, bool contains = false)
 	{
 		int i;
 		for(i=0; i < parent.childCount; i++)

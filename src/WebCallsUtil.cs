@@ -344,7 +344,7 @@ public static class WebCallsUtil
     /// <summary>
     /// isLocal is written as an unquoted int, while boothID and boothObjectID are quoted strings.
     /// </summary>
-    public static void AddBoothImage(CommLineIn mCommandLineIn, string Parent, string url, int version, string boothID, string boothObjectID, int isLocal)
+    public static void AddBoothImage(CommLineIn mCommandLineIn, string Parent, string url, int version, string boothID, string boothObjectID, int isLocal = 0)
     {
         mCommandLineIn.AddBoothImage(
                 "{" +

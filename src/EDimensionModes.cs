@@ -1,0 +1,5 @@
+public enum EDimensionModes
+{
+    None,
+    Obscurable
+}

@@ -1,0 +1,9 @@
+public enum EUserModes
+{
+    Normal,
+    Edit,
+    Print,
+    ImageScale,
+    EditJobsite,
+    SearchSetup
+}

@@ -1,0 +1,5 @@
+public enum EWorldUnit
+{
+    Foot,
+    Meter
+}

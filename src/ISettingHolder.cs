@@ -1,0 +1,5 @@
+public interface ISettingHolder
+{
+    void ChangeSettings(Settings aAppSettings);
+    void FetchSettings(ref Settings aAppSettings);
+}

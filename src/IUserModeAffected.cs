@@ -1,0 +1,4 @@
+public interface IUserModeAffected
+{
+    void ChangeUserMode(EUserModes aMode);
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class SerializableVector2
+{
+    public float x;
+    public float y;
+}

@@ -1,0 +1,5 @@
+public enum ZoomDirection
+{
+    In = -1,
+    Out = 1
+}

@@ -1,0 +1,58 @@
+// Stand-in for UnityEngine.Debug (Unity engine): each log call prints one line to standard output.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static bool isDebugBuild { get { return true; } }
+
+        private static void Write(string aPrefix, object aMessage)
+        {
+            string lText = aMessage == null ? "Null" : aMessage.ToString();
+            Console.Out.WriteLine(aPrefix + lText.Replace("\r", "").Replace("\n", " | "));
+        }
+
+        public static void Log(object aMessage) { Write("Log: ", aMessage); }
+        public static void Log(object aMessage, Object aContext) { Write("Log: ", aMessage); }
+        public static void LogWarning(object aMessage) { Write("Warning: ", aMessage); }
+        public static void LogWarning(object aMessage, Object aContext) { Write("Warning: ", aMessage); }
+        public static void LogError(object aMessage) { Write("Error: ", aMessage); }
+        public static void LogError(object aMessage, Object aContext) { Write("Error: ", aMessage); }
+        public static void LogFormat(string aFormat, params object[] aArgs) { Write("Log: ", string.Format(aFormat, aArgs)); }
+        public static void LogWarningFormat(string aFormat, params object[] aArgs) { Write("Warning: ", string.Format(aFormat, aArgs)); }
+        public static void LogErrorFormat(string aFormat, params object[] aArgs) { Write("Error: ", string.Format(aFormat, aArgs)); }
+
+        public static void LogException(Exception aException)
+        {
+            Write("Exception: ", aException.GetType().Name + ": " + aException.Message + Where(aException));
+        }
+
+        // The innermost frame outside the runtime library, e.g. " (at MobileHUD.Start)".
+        private static string Where(Exception aException)
+        {
+            System.Diagnostics.StackFrame[] lFrames = new System.Diagnostics.StackTrace(aException).GetFrames();
+            foreach (System.Diagnostics.StackFrame lFrame in lFrames)
+            {
+                System.Reflection.MethodBase lMethod = lFrame.GetMethod();
+                if (lMethod != null && lMethod.DeclaringType != null && lMethod.DeclaringType.Assembly != typeof(object).Assembly)
+                {
+                    return " (at " + lMethod.DeclaringType.Name + "." + lMethod.Name + ")";
+                }
+            }
+            return "";
+        }
+
+        public static void LogException(Exception aException, Object aContext)
+        {
+            LogException(aException);
+        }
+
+        public static void DrawLine(Vector3 aStart, Vector3 aEnd) { }
+        public static void DrawLine(Vector3 aStart, Vector3 aEnd, Color aColor) { }
+        public static void DrawLine(Vector3 aStart, Vector3 aEnd, Color aColor, float aDuration) { }
+        public static void DrawRay(Vector3 aStart, Vector3 aDir) { }
+        public static void DrawRay(Vector3 aStart, Vector3 aDir, Color aColor) { }
+        public static void DrawRay(Vector3 aStart, Vector3 aDir, Color aColor, float aDuration) { }
+    }
+}

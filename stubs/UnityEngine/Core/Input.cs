@@ -1,0 +1,325 @@
+// Stand-in for UnityEngine.Input, KeyCode and Touch (Unity engine): an input state the host or a test sets; nothing pressed by default.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TouchPhase
+    {
+        Began = 0,
+        Moved = 1,
+        Stationary = 2,
+        Ended = 3,
+        Canceled = 4
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public float deltaTime { get; set; }
+        public int tapCount { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public static class Input
+    {
+        private static readonly HashSet<KeyCode> sKeys = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> sLastKeys = new HashSet<KeyCode>();
+        private static readonly HashSet<string> sButtons = new HashSet<string>();
+        private static readonly HashSet<string> sLastButtons = new HashSet<string>();
+        private static readonly Dictionary<string, float> sAxes = new Dictionary<string, float>();
+        private static Touch[] sTouches = new Touch[0];
+
+        public static Vector3 mousePosition { get; set; }
+        public static Vector2 mouseScrollDelta { get; set; }
+        public static bool mousePresent { get { return true; } }
+        public static bool touchSupported { get; set; }
+        public static bool multiTouchEnabled { get; set; } = true;
+        public static string inputString { get; set; } = "";
+
+        // Setters for the host and tests
+
+        public static void SetKey(KeyCode aKey, bool aDown)
+        {
+            if (aDown)
+            {
+                sKeys.Add(aKey);
+            }
+            else
+            {
+                sKeys.Remove(aKey);
+            }
+        }
+
+        public static void SetMouseButton(int aButton, bool aDown)
+        {
+            SetKey(KeyCode.Mouse0 + aButton, aDown);
+        }
+
+        public static void SetButton(string aButtonName, bool aDown)
+        {
+            if (aDown)
+            {
+                sButtons.Add(aButtonName);
+            }
+            else
+            {
+                sButtons.Remove(aButtonName);
+            }
+        }
+
+        public static void SetAxis(string aAxisName, float aValue)
+        {
+            sAxes[aAxisName] = aValue;
+        }
+
+        public static void SetTouches(params Touch[] aTouches)
+        {
+            sTouches = aTouches ?? new Touch[0];
+        }
+
+        // Called by Engine at the end of each frame so that Down and Up last one frame.
+        internal static void EndFrame()
+        {
+            sLastKeys.Clear();
+            sLastKeys.UnionWith(sKeys);
+            sLastButtons.Clear();
+            sLastButtons.UnionWith(sButtons);
+            mouseScrollDelta = Vector2.zero;
+        }
+
+        internal static void Reset()
+        {
+            sKeys.Clear();
+            sLastKeys.Clear();
+            sButtons.Clear();
+            sLastButtons.Clear();
+            sAxes.Clear();
+            sTouches = new Touch[0];
+            mousePosition = Vector3.zero;
+            mouseScrollDelta = Vector2.zero;
+            inputString = "";
+        }
+
+        // Queries
+
+        public static bool GetKey(KeyCode aKey) { return sKeys.Contains(aKey); }
+        public static bool GetKeyDown(KeyCode aKey) { return sKeys.Contains(aKey) && !sLastKeys.Contains(aKey); }
+        public static bool GetKeyUp(KeyCode aKey) { return !sKeys.Contains(aKey) && sLastKeys.Contains(aKey); }
+        public static bool GetKey(string aName) { return GetKey(ToKeyCode(aName)); }
+        public static bool GetKeyDown(string aName) { return GetKeyDown(ToKeyCode(aName)); }
+        public static bool GetKeyUp(string aName) { return GetKeyUp(ToKeyCode(aName)); }
+        public static bool GetMouseButton(int aButton) { return GetKey(KeyCode.Mouse0 + aButton); }
+        public static bool GetMouseButtonDown(int aButton) { return GetKeyDown(KeyCode.Mouse0 + aButton); }
+        public static bool GetMouseButtonUp(int aButton) { return GetKeyUp(KeyCode.Mouse0 + aButton); }
+        public static bool GetButton(string aButtonName) { return sButtons.Contains(aButtonName); }
+        public static bool GetButtonDown(string aButtonName) { return sButtons.Contains(aButtonName) && !sLastButtons.Contains(aButtonName); }
+        public static bool GetButtonUp(string aButtonName) { return !sButtons.Contains(aButtonName) && sLastButtons.Contains(aButtonName); }
+        public static bool anyKey { get { return sKeys.Count > 0 || sButtons.Count > 0; } }
+        public static bool anyKeyDown { get { return !sLastKeys.IsSupersetOf(sKeys) || !sLastButtons.IsSupersetOf(sButtons); } }
+        public static int touchCount { get { return sTouches.Length; } }
+        public static Touch[] touches { get { return (Touch[])sTouches.Clone(); } }
+        public static Touch GetTouch(int aIndex) { return sTouches[aIndex]; }
+        public static string[] GetJoystickNames() { return new string[0]; }
+
+        public static float GetAxis(string aAxisName)
+        {
+            if (aAxisName == "Mouse ScrollWheel" && !sAxes.ContainsKey(aAxisName))
+            {
+                return mouseScrollDelta.y;
+            }
+            return sAxes.TryGetValue(aAxisName, out float lValue) ? lValue : 0f;
+        }
+
+        public static float GetAxisRaw(string aAxisName)
+        {
+            float lValue = GetAxis(aAxisName);
+            return lValue > 0f ? 1f : lValue < 0f ? -1f : 0f;
+        }
+
+        private static KeyCode ToKeyCode(string aName)
+        {
+            string lName = aName.Replace(" ", "");
+            switch (lName.ToLowerInvariant())
+            {
+                case "up": return KeyCode.UpArrow;
+                case "down": return KeyCode.DownArrow;
+                case "left": return KeyCode.LeftArrow;
+                case "right": return KeyCode.RightArrow;
+                case "enter": return KeyCode.KeypadEnter;
+                case "leftctrl": return KeyCode.LeftControl;
+                case "rightctrl": return KeyCode.RightControl;
+            }
+            if (lName.Length == 1 && char.IsDigit(lName[0]))
+            {
+                return KeyCode.Alpha0 + (lName[0] - '0');
+            }
+            return Enum.TryParse(lName, true, out KeyCode lKey) ? lKey : KeyCode.None;
+        }
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Backspace = 8,
+        Tab = 9,
+        Clear = 12,
+        Return = 13,
+        Pause = 19,
+        Escape = 27,
+        Space = 32,
+        Exclaim = 33,
+        DoubleQuote = 34,
+        Hash = 35,
+        Dollar = 36,
+        Percent = 37,
+        Ampersand = 38,
+        Quote = 39,
+        LeftParen = 40,
+        RightParen = 41,
+        Asterisk = 42,
+        Plus = 43,
+        Comma = 44,
+        Minus = 45,
+        Period = 46,
+        Slash = 47,
+        Alpha0 = 48,
+        Alpha1 = 49,
+        Alpha2 = 50,
+        Alpha3 = 51,
+        Alpha4 = 52,
+        Alpha5 = 53,
+        Alpha6 = 54,
+        Alpha7 = 55,
+        Alpha8 = 56,
+        Alpha9 = 57,
+        Colon = 58,
+        Semicolon = 59,
+        Less = 60,
+        Equals = 61,
+        Greater = 62,
+        Question = 63,
+        At = 64,
+        LeftBracket = 91,
+        Backslash = 92,
+        RightBracket = 93,
+        Caret = 94,
+        Underscore = 95,
+        BackQuote = 96,
+        A = 97,
+        B = 98,
+        C = 99,
+        D = 100,
+        E = 101,
+        F = 102,
+        G = 103,
+        H = 104,
+        I = 105,
+        J = 106,
+        K = 107,
+        L = 108,
+        M = 109,
+        N = 110,
+        O = 111,
+        P = 112,
+        Q = 113,
+        R = 114,
+        S = 115,
+        T = 116,
+        U = 117,
+        V = 118,
+        W = 119,
+        X = 120,
+        Y = 121,
+        Z = 122,
+        Delete = 127,
+        Keypad0 = 256,
+        Keypad1 = 257,
+        Keypad2 = 258,
+        Keypad3 = 259,
+        Keypad4 = 260,
+        Keypad5 = 261,
+        Keypad6 = 262,
+        Keypad7 = 263,
+        Keypad8 = 264,
+        Keypad9 = 265,
+        KeypadPeriod = 266,
+        KeypadDivide = 267,
+        KeypadMultiply = 268,
+        KeypadMinus = 269,
+        KeypadPlus = 270,
+        KeypadEnter = 271,
+        KeypadEquals = 272,
+        UpArrow = 273,
+        DownArrow = 274,
+        RightArrow = 275,
+        LeftArrow = 276,
+        Insert = 277,
+        Home = 278,
+        End = 279,
+        PageUp = 280,
+        PageDown = 281,
+        F1 = 282,
+        F2 = 283,
+        F3 = 284,
+        F4 = 285,
+        F5 = 286,
+        F6 = 287,
+        F7 = 288,
+        F8 = 289,
+        F9 = 290,
+        F10 = 291,
+        F11 = 292,
+        F12 = 293,
+        Numlock = 300,
+        CapsLock = 301,
+        ScrollLock = 302,
+        RightShift = 303,
+        LeftShift = 304,
+        RightControl = 305,
+        LeftControl = 306,
+        RightAlt = 307,
+        LeftAlt = 308,
+        RightCommand = 309,
+        LeftCommand = 310,
+        Mouse0 = 323,
+        Mouse1 = 324,
+        Mouse2 = 325,
+        Mouse3 = 326,
+        Mouse4 = 327,
+        Mouse5 = 328,
+        Mouse6 = 329,
+        JoystickButton0 = 330,
+        JoystickButton1 = 331,
+        JoystickButton2 = 332,
+        JoystickButton3 = 333,
+        JoystickButton4 = 334,
+        JoystickButton5 = 335,
+        JoystickButton6 = 336,
+        JoystickButton7 = 337,
+        JoystickButton8 = 338,
+        JoystickButton9 = 339,
+        Joystick1Button0 = 350,
+        Joystick1Button1 = 351,
+        Joystick1Button2 = 352,
+        Joystick1Button3 = 353,
+        Joystick1Button4 = 354,
+        Joystick1Button5 = 355,
+        Joystick1Button6 = 356,
+        Joystick1Button7 = 357,
+        Joystick1Button8 = 358,
+        Joystick1Button9 = 359,
+        Joystick1Button10 = 360,
+        Joystick1Button11 = 361,
+        Joystick1Button12 = 362,
+        Joystick1Button13 = 363,
+        Joystick1Button14 = 364,
+        Joystick1Button15 = 365,
+        Joystick1Button16 = 366,
+        Joystick1Button17 = 367,
+        Joystick1Button18 = 368,
+        Joystick1Button19 = 369
+    }
+}

@@ -1,0 +1,192 @@
+// Stand-in for UnityEngine.Rigidbody, joints, Collision, ContactPoint, RaycastHit and Physics (Unity engine): values kept as set; no physics engine, so no ray hits anything.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum ForceMode
+    {
+        Force = 0,
+        Impulse = 1,
+        VelocityChange = 2,
+        Acceleration = 5
+    }
+
+    public enum QueryTriggerInteraction
+    {
+        UseGlobal = 0,
+        Ignore = 1,
+        Collide = 2
+    }
+
+    [Flags]
+    public enum RigidbodyConstraints
+    {
+        None = 0,
+        FreezePositionX = 2,
+        FreezePositionY = 4,
+        FreezePositionZ = 8,
+        FreezePosition = 14,
+        FreezeRotationX = 16,
+        FreezeRotationY = 32,
+        FreezeRotationZ = 64,
+        FreezeRotation = 112,
+        FreezeAll = 126
+    }
+
+    public class Rigidbody : Component
+    {
+        public float mass { get; set; } = 1f;
+        public float drag { get; set; }
+        public float angularDrag { get; set; } = 0.05f;
+        public bool useGravity { get; set; } = true;
+        public bool isKinematic { get; set; }
+        public Vector3 velocity { get; set; }
+        public Vector3 angularVelocity { get; set; }
+        public RigidbodyConstraints constraints { get; set; }
+
+        // The change in velocity that the force gives over one physics step.
+        public void AddForce(Vector3 aForce, ForceMode aMode = ForceMode.Force)
+        {
+            if (isKinematic)
+            {
+                return;
+            }
+            switch (aMode)
+            {
+                case ForceMode.Force:
+                    velocity += aForce * (Time.fixedDeltaTime / mass);
+                    break;
+                case ForceMode.Acceleration:
+                    velocity += aForce * Time.fixedDeltaTime;
+                    break;
+                case ForceMode.Impulse:
+                    velocity += aForce / mass;
+                    break;
+                default:
+                    velocity += aForce;
+                    break;
+            }
+        }
+    }
+
+    public class Joint : Component
+    {
+        public Rigidbody connectedBody { get; set; }
+        public Vector3 anchor { get; set; }
+        public Vector3 connectedAnchor { get; set; }
+        public Vector3 axis { get; set; } = Vector3.right;
+        public bool autoConfigureConnectedAnchor { get; set; } = true;
+        public float breakForce { get; set; } = float.PositiveInfinity;
+        public float breakTorque { get; set; } = float.PositiveInfinity;
+        public bool enableCollision { get; set; }
+    }
+
+    public class FixedJoint : Joint
+    {
+    }
+
+    public class CharacterJoint : Joint
+    {
+    }
+
+    public struct ContactPoint
+    {
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public Collider thisCollider { get; set; }
+        public Collider otherCollider { get; set; }
+    }
+
+    public class Collision
+    {
+        public Collider collider { get; set; }
+        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
+        public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+        public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
+        public Vector3 relativeVelocity { get; set; }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Collider collider { get; set; }
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
+    }
+
+    public static class Physics
+    {
+        public const int DefaultRaycastLayers = -5;
+        public const int AllLayers = -1;
+        public const int IgnoreRaycastLayer = 4;
+
+        private static readonly HashSet<(Collider, Collider)> mIgnored = new HashSet<(Collider, Collider)>();
+
+        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+
+        public static bool Raycast(Vector3 aOrigin, Vector3 aDirection, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
+        {
+            return false;
+        }
+
+        public static bool Raycast(Vector3 aOrigin, Vector3 aDirection, out RaycastHit aHit, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
+        {
+            aHit = new RaycastHit();
+            return false;
+        }
+
+        public static bool Raycast(Ray aRay, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
+        {
+            return false;
+        }
+
+        public static bool Raycast(Ray aRay, out RaycastHit aHit, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
+        {
+            aHit = new RaycastHit();
+            return false;
+        }
+
+        public static RaycastHit[] RaycastAll(Ray aRay, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
+        {
+            return new RaycastHit[0];
+        }
+
+        public static RaycastHit[] RaycastAll(Vector3 aOrigin, Vector3 aDirection, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
+        {
+            return new RaycastHit[0];
+        }
+
+        public static Collider[] OverlapSphere(Vector3 aPosition, float aRadius, int aLayerMask = AllLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
+        {
+            return new Collider[0];
+        }
+
+        public static void IgnoreCollision(Collider aFirst, Collider aSecond, bool aIgnore = true)
+        {
+            lock (mIgnored)
+            {
+                if (aIgnore)
+                {
+                    mIgnored.Add((aFirst, aSecond));
+                }
+                else
+                {
+                    mIgnored.Remove((aFirst, aSecond));
+                    mIgnored.Remove((aSecond, aFirst));
+                }
+            }
+        }
+
+        public static bool GetIgnoreCollision(Collider aFirst, Collider aSecond)
+        {
+            lock (mIgnored)
+            {
+                return mIgnored.Contains((aFirst, aSecond)) || mIgnored.Contains((aSecond, aFirst));
+            }
+        }
+    }
+}
