@@ -187,6 +187,8 @@ public class WebStandIn : IDisposable
         }
         try
         {
+            // One request per connection: the listener can drop a reused connection when several callers post at once.
+            response.KeepAlive = false;
             response.StatusCode = status;
             response.ContentType = type;
             response.ContentLength64 = answer.Length;

@@ -23,9 +23,21 @@ namespace UnityEngine
         public static void LogWarningFormat(string aFormat, params object[] aArgs) { Write("Warning: ", string.Format(aFormat, aArgs)); }
         public static void LogErrorFormat(string aFormat, params object[] aArgs) { Write("Error: ", string.Format(aFormat, aArgs)); }
 
+        // As the console's Collapse mode: an exception that repeats (e.g. in every Update) is printed once.
+        private static readonly System.Collections.Generic.HashSet<string> mSeenExceptions = new System.Collections.Generic.HashSet<string>();
+
+        internal static void ClearCollapsed()
+        {
+            mSeenExceptions.Clear();
+        }
+
         public static void LogException(Exception aException)
         {
-            Write("Exception: ", aException.GetType().Name + ": " + aException.Message + Where(aException));
+            string lText = aException.GetType().Name + ": " + aException.Message + Where(aException);
+            if (mSeenExceptions.Add(lText))
+            {
+                Write("Exception: ", lText);
+            }
         }
 
         // The innermost frame outside the runtime library, e.g. " (at MobileHUD.Start)".

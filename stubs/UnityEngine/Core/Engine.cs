@@ -182,6 +182,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            Debug.ClearCollapsed();
             for (int lRound = 0; lRound < 4 && sObjects.Count > 0; lRound++)
             {
                 foreach (GameObject lGo in sObjects.ToArray())

@@ -538,14 +538,9 @@ namespace UnityEngine
         public static GameObject CreatePrimitive(PrimitiveType aType)
         {
             GameObject lGo = new GameObject(aType.ToString());
-            foreach (string lTypeName in new[] { "UnityEngine.MeshFilter", "UnityEngine.MeshRenderer", PrimitiveCollider(aType) })
-            {
-                Type lType = typeof(GameObject).Assembly.GetType(lTypeName);
-                if (lType != null)
-                {
-                    lGo.AddComponent(lType);
-                }
-            }
+            lGo.AddComponent<MeshFilter>().sharedMesh = Mesh.Primitive(aType);
+            lGo.AddComponent<MeshRenderer>();
+            lGo.AddComponent(typeof(GameObject).Assembly.GetType(PrimitiveCollider(aType)));
             return lGo;
         }
 

@@ -1,18 +1,7 @@
-// Stand-in for UnityEngine.Android.Permission (Unity engine): every permission counts as granted.
+// Stand-in for the UnityEngine.Android namespace (Unity engine), which src only names in a using line.
 namespace UnityEngine.Android
 {
-    public struct Permission
+    internal class NamespaceMarker
     {
-        public const string Camera = "android.permission.CAMERA";
-        public const string Microphone = "android.permission.RECORD_AUDIO";
-
-        public static bool HasUserAuthorizedPermission(string aPermission)
-        {
-            return true;
-        }
-
-        public static void RequestUserPermission(string aPermission)
-        {
-        }
     }
 }

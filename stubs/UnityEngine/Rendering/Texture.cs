@@ -38,8 +38,8 @@ namespace UnityEngine
         protected int mWidth;
         protected int mHeight;
 
-        public virtual int width { get { return mWidth; } set { mWidth = value; } }
-        public virtual int height { get { return mHeight; } set { mHeight = value; } }
+        public int width { get { return mWidth; } }
+        public int height { get { return mHeight; } }
         public TextureWrapMode wrapMode { get; set; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
     }

@@ -1,0 +1,214 @@
+// The start: loads the main scene, runs the player loop and passes on the page's, the engine's and a user's lines from standard input.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Object = UnityEngine.Object;
+
+public static class Host
+{
+    private const float FRAME = 1f / 60f;
+    private const float IDLE_CAP = 120f;
+    private const int PENDING_FRAMES = 600;
+
+    private static WebStandIn mWeb;
+
+    public static WebStandIn Web { get { return mWeb; } }
+
+    public static void Main()
+    {
+        Start();
+        string line;
+        while (!Engine.QuitRequested && (line = Console.In.ReadLine()) != null)
+        {
+            Execute(line);
+        }
+        Engine.RunUntilIdle(IDLE_CAP);
+        Console.Out.Flush();
+        mWeb.Dispose();
+    }
+
+    public static void Start()
+    {
+        if (mWeb == null)
+        {
+            mWeb = WebStandIn.Start(null, 0, true);
+        }
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("STANDIN_DATA_PATH")))
+        {
+            Engine.DataPath = Path.Combine(Path.GetTempPath(), "virtualliftplan-data");
+        }
+        Directory.CreateDirectory(Application.persistentDataPath);
+        Engine.SceneBuilder = SceneBuilder.Build;
+        Engine.PrefabBuilder = SceneBuilder.BuildPrefab;
+        SceneManager.LoadScene(SceneBuilder.MAIN_SCENE);
+        Frames(3);
+    }
+
+    public static void Execute(string aLine)
+    {
+        string line = aLine.Trim();
+        if (line.Length == 0 || line.StartsWith("#"))
+        {
+            return;
+        }
+        int space = line.IndexOf(' ');
+        string word = space < 0 ? line : line.Substring(0, space);
+        string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+        switch (word)
+        {
+            case "send":
+                Send(rest);
+                break;
+            case "key":
+                HoldKey(rest);
+                break;
+            case "wait":
+                Engine.Run(ParseFloat(rest));
+                break;
+            case "show":
+                Console.Write(Show(rest));
+                break;
+            default:
+                int colon = line.IndexOf(':');
+                if (colon <= 0)
+                {
+                    Console.WriteLine("host: not understood: " + line);
+                    return;
+                }
+                string method = line.Substring(0, colon).Trim();
+                string json = line.Substring(colon + 1).Trim();
+                SendTo("CommLineIn", method, json.Length == 0 ? null : json);
+                break;
+        }
+        Frames(2);
+        // A web call the line started is answered before the next line, as a page would wait for it.
+        for (int i = 0; Engine.Pending > 0 && i < PENDING_FRAMES; i++)
+        {
+            Thread.Sleep(5);
+            Engine.Step(FRAME);
+        }
+    }
+
+    public static string Show(string aObject = null)
+    {
+        StringBuilder text = new StringBuilder();
+        if (string.IsNullOrEmpty(aObject))
+        {
+            foreach (Transform root in Object.FindObjectsOfType<Transform>(true))
+            {
+                if (root.parent == null)
+                {
+                    Describe(root, 0, text);
+                }
+            }
+        }
+        else
+        {
+            GameObject target = GameObject.Find(aObject);
+            if (target == null)
+            {
+                text.AppendLine("host: no object " + aObject);
+            }
+            else
+            {
+                Describe(target.transform, 0, text);
+            }
+        }
+        return text.ToString();
+    }
+
+    private static void Frames(int aCount)
+    {
+        for (int i = 0; i < aCount; i++)
+        {
+            Engine.Step(FRAME);
+        }
+    }
+
+    private static void Send(string aRest)
+    {
+        string[] parts = aRest.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length < 2)
+        {
+            Console.WriteLine("host: send <object> <method> [argument]");
+            return;
+        }
+        SendTo(parts[0], parts[1], parts.Length > 2 ? parts[2] : null);
+    }
+
+    private static void SendTo(string aObject, string aMethod, string aArgument)
+    {
+        GameObject target = GameObject.Find(aObject);
+        if (target == null)
+        {
+            Console.WriteLine("host: no object " + aObject);
+        }
+        else if (aArgument == null)
+        {
+            target.SendMessage(aMethod);
+        }
+        else
+        {
+            target.SendMessage(aMethod, aArgument);
+        }
+    }
+
+    private static void HoldKey(string aRest)
+    {
+        string[] parts = aRest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        KeyCode key;
+        if (parts.Length < 1 || !Enum.TryParse(parts[0], true, out key))
+        {
+            Console.WriteLine("host: key <KeyCode> <seconds>");
+            return;
+        }
+        Input.SetKey(key, true);
+        Engine.Run(parts.Length > 1 ? ParseFloat(parts[1]) : FRAME);
+        Input.SetKey(key, false);
+    }
+
+    private static float ParseFloat(string aText)
+    {
+        float value;
+        return float.TryParse(aText, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : 0f;
+    }
+
+    private static void Describe(Transform aTransform, int aDepth, StringBuilder aText)
+    {
+        GameObject go = aTransform.gameObject;
+        List<string> components = new List<string>();
+        foreach (Component component in go.GetComponents<Component>())
+        {
+            if (component != null && !(component is Transform))
+            {
+                components.Add(component.GetType().Name);
+            }
+        }
+        aText.Append(new string(' ', aDepth * 2)).Append(go.name)
+            .Append(go.activeSelf ? " [active]" : " [inactive]")
+            .Append(" pos ").Append(Format(aTransform.position))
+            .Append(" rot ").Append(Format(aTransform.eulerAngles))
+            .Append(" scale ").Append(Format(aTransform.localScale))
+            .Append(" {").Append(string.Join(", ", components)).AppendLine("}");
+        for (int i = 0; i < aTransform.childCount; i++)
+        {
+            Describe(aTransform.GetChild(i), aDepth + 1, aText);
+        }
+    }
+
+    private static string Format(Vector3 aVector)
+    {
+        return "(" + Format(aVector.x) + ", " + Format(aVector.y) + ", " + Format(aVector.z) + ")";
+    }
+
+    private static string Format(float aValue)
+    {
+        float rounded = (float)Math.Round(aValue, 3);
+        return (rounded == 0f ? 0f : rounded).ToString("0.###", CultureInfo.InvariantCulture);
+    }
+}

@@ -1,0 +1,46 @@
+// Test helper: starts the host's main scene afresh for each test and runs input lines through it, as the start does.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class HostScene
+{
+    // Resets the engine, gives the run its own persistentDataPath and loads the main scene.
+    public static void Start()
+    {
+        Engine.Reset();
+        string dataPath = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("STANDIN_DATA_PATH", dataPath);
+        Engine.DataPath = dataPath;
+        Host.Start();
+    }
+
+    // Runs the lines as the start reads them from standard input, lets pending work finish and returns what was printed.
+    public static string Run(params string[] aLines)
+    {
+        TextWriter original = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            foreach (string line in aLines)
+            {
+                Host.Execute(line);
+            }
+            Engine.RunUntilIdle(30f);
+        }
+        finally
+        {
+            Console.SetOut(original);
+        }
+        return output.ToString();
+    }
+
+    public static GameObject Find(string aPath)
+    {
+        return GameObject.Find(aPath);
+    }
+}
