@@ -67,6 +67,9 @@ public static class Host
             case "key":
                 HoldKey(rest);
                 break;
+            case "trigger":
+                Trigger(rest);
+                break;
             case "wait":
                 Engine.Run(ParseFloat(rest));
                 break;
@@ -156,6 +159,20 @@ public static class Host
         {
             target.SendMessage(aMethod, aArgument);
         }
+    }
+
+    // trigger <object> <OnTriggerEnter|OnTriggerExit> <other>: delivers the other object's collider as the engine would.
+    private static void Trigger(string aRest)
+    {
+        string[] parts = aRest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        GameObject target = parts.Length == 3 ? GameObject.Find(parts[0]) : null;
+        GameObject other = parts.Length == 3 ? GameObject.Find(parts[2]) : null;
+        if (target == null || other == null)
+        {
+            Console.WriteLine("host: trigger <object> <OnTriggerEnter|OnTriggerExit> <other>");
+            return;
+        }
+        target.SendMessage(parts[1], other.GetComponent<Collider>());
     }
 
     private static void HoldKey(string aRest)

@@ -26,6 +26,8 @@ public static class SceneBuilder
                 break;
             case "LOBBY":
                 BuildRoom<LobbyRoomLoader>("LobbyRoomLoader");
+                Obj("ConferenceServerLoader").AddComponent<ConferenceServerLoader>();
+                Obj("EXPO_HALLSpawn").transform.position = new Vector3(-15, 0, 17);
                 break;
             case "EXPO_HALL":
                 BuildRoom<ExpoHallRoomLoader>("ExpoHallRoomLoader").zones = Obj("Zones", null, false);
@@ -56,6 +58,10 @@ public static class SceneBuilder
     {
         switch (aName)
         {
+            case "ToolTipMenu":
+                Ui<Image>("Background", aPrefab);
+                Ui<TextMeshProUGUI>("Text", aPrefab);
+                break;
             case "CylinderLine":
                 aPrefab.AddComponent<MeshFilter>();
                 aPrefab.AddComponent<MeshRenderer>().material = NewMaterial(aName);
@@ -67,6 +73,9 @@ public static class SceneBuilder
                 meetingDoor.room = RoomLoader.ROOMS.MEETING_ROOM;
                 meetingDoor.sessionType = RoomLoader.SessionType.EDUCATIONAL;
                 meetingDoor.videoURL = "https://media.example/Content/Conference/1/Meeting/session.mp4";
+                AddParts(aPrefab, "Lobby_Chair01", "Lobby_Chair02", "Lobby_Sofa01", "Lobby_Wall_North", "Lobby_Wall_South", "LobbyCarpet");
+                GameObject meetingHud = Obj("MeetingRoomHud", aPrefab);
+                meetingHud.AddComponent<HudPositionManager>().container = Obj("MeetingRoomHudContainer", meetingHud, false);
                 break;
             // Booth slots, found by name (Utilities.GetBooth): Booth_Reference000 to Booth_Reference060.
             case "Conference_Hall_Footprints":
@@ -82,7 +91,86 @@ public static class SceneBuilder
             case "Cocktail_Lounge":
             case "Practice_Room":
                 AddDoors(aPrefab, "LOBBY");
+                AddRoomParts(aName, aPrefab);
                 break;
+            // Booths: the local one and the booth-type bundles (AssetBundle placeholders named after the file).
+            case "Booth_Generic":
+            case "booth_type1":
+            case "booth_type2":
+                AddParts(aPrefab, "Booth_Backdrop_Large", "Booth_Backdrop_Small1", "Booth_Table", "Booth_Stand", "Booth_Monitor", "TV_Stand", "TV", "Booth_Pamphlet_Rack", "Booth_Curtains");
+                break;
+            case "Viewers/BoothMonitorViewer":
+            case "Viewers/BoothMonitorViewer 1":
+            case "Viewers/BoothMonitorViewer 2":
+            case "Viewers/BoothTVViewer":
+                GameObject screen = Obj("Screen", aPrefab);
+                screen.AddComponent<MeshRenderer>().material = NewMaterial(aName);
+                screen.AddComponent<UnityEngine.Video.VideoPlayer>();
+                break;
+            case "Viewers/BoothTriggerZone":
+                GameObject videoZone = Obj("VideoZone", aPrefab);
+                videoZone.AddComponent<BoxCollider>().isTrigger = true;
+                videoZone.AddComponent<BoothVideo>();
+                break;
+            case "Viewers/PamphletViewer":
+                aPrefab.AddComponent<PamphletRack>();
+                break;
+            case "BoothAudioZone":
+                GameObject audioZone = Obj("AudioZone", aPrefab);
+                audioZone.AddComponent<BoxCollider>().isTrigger = true;
+                audioZone.AddComponent<InterestGroupTrigger>();
+                break;
+            // The networked player PunPlayerManager spawns (PhotonNetwork.Instantiate adds its PhotonView).
+            case "IXTELIXPlayer":
+                aPrefab.AddComponent<Rigidbody>().isKinematic = true;
+                aPrefab.AddComponent<SphereCollider>();
+                aPrefab.AddComponent<PointersController>();
+                PunPlayer punPlayer = aPrefab.AddComponent<PunPlayer>();
+                punPlayer.centerCollider = Obj("IXTELIXPlayerCenterCollider", aPrefab).transform;
+                punPlayer.centerCollider.gameObject.AddComponent<SphereCollider>();
+                punPlayer.centerCollider.tag = "RemoteHumanoid";
+                punPlayer.handCollider = Obj("HandCollider", aPrefab).transform;
+                punPlayer.remoteFaceCamera = Obj("RemoteFaceCamera", aPrefab);
+                punPlayer.globalSpeakingTextObj = Obj("GlobalSpeakingText", aPrefab, false);
+                punPlayer.globalSpeakingIndicator = Obj("GlobalSpeakingIndicator", aPrefab, false);
+                break;
+            // A saved-account or room button: HostLogin, CompanyID and ClientLogin write the name in its first child.
+            case "LoginButton":
+                aPrefab.AddComponent<HandButtonUI>().bSendString = true;
+                Ui<TextMeshProUGUI>("Text", aPrefab);
+                break;
+        }
+    }
+
+    // Seats (a chair, sofa or podium holds its seat as first child), walls and floor pieces, named as the Add*Command look them up.
+    private static void AddRoomParts(string aRoom, GameObject aPrefab)
+    {
+        switch (aRoom)
+        {
+            case "Expo_Hall":
+                AddParts(aPrefab, "Expo_Sofa01", "Expo_Wall_North", "Expo_Wall_South", "Ceiling_Tile01", "Floor_Tile01");
+                break;
+            case "Meeting_Room":
+                AddParts(aPrefab, "Meeting_Chair001", "Meeting_Chair002", "Meeting_Chair003", "Meeting_Podium", "Wall_Long1", "Wall_Short1",
+                    "Stage_Platform", "Sponsor_ImageL1", "Sponsor_ImageR1", "Meeting_Ceiling");
+                break;
+            case "Cocktail_Lounge":
+                AddParts(aPrefab, "Lounge_Chair01", "Lounge_Sofa01", "Lounge_Wall_North", "Lounge_Carpet", "Wall_Sconce01");
+                break;
+            case "Practice_Room":
+                AddParts(aPrefab, "Practice_Chair01", "Practice_Wall_North", "Floor_Tile01");
+                break;
+        }
+    }
+
+    private static void AddParts(GameObject aParent, params string[] aNames)
+    {
+        for (int i = 0; i < aNames.Length; i++)
+        {
+            GameObject part = Obj(aNames[i], aParent);
+            part.transform.localPosition = new Vector3(i % 5 * 3 - 6, 0, i / 5 * 3 - 6);
+            part.AddComponent<MeshRenderer>().material = NewMaterial(aNames[i]);
+            Obj("Anchor", part);
         }
     }
 
@@ -99,6 +187,7 @@ public static class SceneBuilder
     private static T BuildRoom<T>(string aLoaderName) where T : MonoBehaviour
     {
         Obj("EntranceSpawn");
+        Obj("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
         AddJobsite();
         return Obj(aLoaderName).AddComponent<T>();
     }
@@ -125,7 +214,11 @@ public static class SceneBuilder
         AddJobsite();
 
         GameObject target = Obj("CameraTarget");
-        GameObject camera = Obj("MainCamera");
+        // The spin view turns RotateCam, which carries the main camera around the origin.
+        GameObject rotateCam = Obj("RotateCam");
+        rotateCam.tag = "RotateCam";
+        rotateCam.AddComponent<RotateCamAround>().enabled = false;
+        GameObject camera = Obj("MainCamera", rotateCam);
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0, 20, -40);
         camera.transform.eulerAngles = new Vector3(25, 0, 0);
@@ -143,11 +236,11 @@ public static class SceneBuilder
 
         GameObject views = Obj("ViewManager");
         Obj("Target", views);
-        Obj("CabView").tag = "CabView";
+        GameObject cabView = Obj("CabView");
+        cabView.tag = "CabView";
+        cabView.transform.position = new Vector3(0, 15, -10);
+        cabView.transform.eulerAngles = new Vector3(20, 0, 0);
         Obj("GroundTarget").tag = "GroundTarget";
-        GameObject rotateCam = Obj("RotateCam");
-        rotateCam.tag = "RotateCam";
-        rotateCam.AddComponent<RotateCamAround>().enabled = false;
         GameObject positions = Obj("ViewPositions");
         AddViewPosition(positions, "Spin", new Vector3(30, 45, 0));
         AddViewPosition(positions, "Ground", new Vector3(0, 0, 0));
@@ -189,7 +282,80 @@ public static class SceneBuilder
         origin.YOriginPiece = Obj("OriginY", originObject);
         WorldGizmoSettingsHandler gizmo = holders.AddComponent<WorldGizmoSettingsHandler>();
         gizmo.worldGizmo = Obj("WorldGizmo", overlay);
+        BuildViewerControls(camera);
         Obj("SceneStart").AddComponent<SceneStart>();
+        BuildAvatarOptions();
+    }
+
+    // The viewer's canvas: view dropdown, camera buttons, settings panel with its tabs, section, slider and tool tip.
+    private static void BuildViewerControls(GameObject aCamera)
+    {
+        GameObject controls = Obj("ViewerControls");
+        Dropdown views = Ui<Dropdown>("ViewModeDropdown", controls);
+        views.AddOptions(new List<string> { "Spin", "Top", "Front", "Back", "Left", "Right", "Ground", "Cab", "Origin", "2D Top", "2D Ground" });
+        views.gameObject.AddComponent<IXTELIXViewModeDropDownController>();
+        Ui<Image>("ZoomInButton", controls).gameObject.AddComponent<IXTELIXZoomButton>().zoomValue = -25;
+        Ui<Image>("ZoomOutButton", controls).gameObject.AddComponent<IXTELIXZoomButton>().zoomValue = 25;
+        IXTELIXLockCamera lockCamera = Ui<Image>("LockCameraButton", controls).gameObject.AddComponent<IXTELIXLockCamera>();
+        lockCamera.mCamera = aCamera.GetComponent<TdlpCamera>();
+        lockCamera.locked = NewSprite("Locked");
+        lockCamera.unlocked = NewSprite("Unlocked");
+        IXTELIXViewMode viewMode = Ui<Image>("ViewModeButton", controls).gameObject.AddComponent<IXTELIXViewMode>();
+        viewMode.perspectiveSwitcher = aCamera.GetComponent<PerspectiveSwitcher>();
+        viewMode._2dMode = NewSprite("2DMode");
+        viewMode._3dMode = NewSprite("3DMode");
+        IXTELIXToggleShadows shadows = Ui<Image>("ToggleShadowsButton", controls).gameObject.AddComponent<IXTELIXToggleShadows>();
+        shadows.shadowsOn = NewSprite("ShadowsOn");
+        shadows.shadowsOff = NewSprite("ShadowsOff");
+        Ui<TextMeshProUGUI>("MouseCoordinates", controls).gameObject.AddComponent<MouseCoordinateTracker>().cam = aCamera.GetComponent<Camera>();
+        Obj("BaseTerrain").AddComponent<BoxCollider>().size = new Vector3(2000, 0.01f, 2000);
+        GameObject compass = Obj("CompassLabel");
+        compass.transform.position = new Vector3(0, 5, 30);
+        compass.AddComponent<FaceCamera>();
+        compass.AddComponent<TextMeshPro>().text = "N";
+        compass.AddComponent<SettingsDrivenText>();
+        Obj("FreeCamera").AddComponent<CameraMovement>().camereMode = Ui<Toggle>("CameraModeToggle", controls);
+        GameObject gizmoObject = aCamera.transform.Find("OverlayCamera/WorldGizmo").gameObject;
+        WorldGizmo worldGizmo = gizmoObject.AddComponent<WorldGizmo>();
+        worldGizmo.uiCamera = gizmoObject.transform.parent;
+        worldGizmo.texts = new[] { Obj("GizmoFront", gizmoObject).transform, Obj("GizmoTop", gizmoObject).transform, Obj("GizmoSide", gizmoObject).transform };
+        worldGizmo.texts[0].localPosition = new Vector3(0, 0, 1);
+        worldGizmo.texts[2].localPosition = new Vector3(1, 0, 0);
+
+        GameObject panel = Obj("SettingsPanel", controls);
+        SubMenuManager tabs = panel.AddComponent<SubMenuManager>();
+        tabs.menus = new List<GameObject> { Obj("GeneralSettings", panel), Obj("DisplaySettings", panel, false), Obj("QualityOptions", panel, false) };
+        TMP_Dropdown tabDropdown = Ui<TMP_Dropdown>("SettingsTabs", panel);
+        tabDropdown.options.AddRange(new[] { new TMP_Dropdown.OptionData("General"), new TMP_Dropdown.OptionData("Display"), new TMP_Dropdown.OptionData("Quality") });
+        ToggleMenu tabMenu = tabDropdown.gameObject.AddComponent<ToggleMenu>();
+        tabMenu.menuType = ToggleMenu.Type.TMP_DROP_DOWN;
+        tabMenu.menuParent = tabs;
+        ToggleMenu displayTab = Ui<Button>("DisplayTab", panel).gameObject.AddComponent<ToggleMenu>();
+        displayTab.menuParent = tabs;
+        displayTab.menu = tabs.menus[1];
+        ToggleSection section = Obj("ViewSection", panel).AddComponent<ToggleSection>();
+        section.parentLayout = section.gameObject.AddComponent<LayoutElement>();
+        section.parentLayout.minHeight = 120;
+        section.collapseSize = 30;
+        section.objectsToToggle = new[] { Obj("ViewSectionContent", section.gameObject) };
+        section.arrowGO = Obj("ViewSectionArrow", section.gameObject);
+        PanelSlider slider = Ui<Image>("SlidingPanel", controls).gameObject.AddComponent<PanelSlider>();
+        slider.button = Ui<Button>("SlideButton", slider.gameObject);
+        slider.slideTime = 0.1f;
+        ToolTip tip = Ui<Button>("HelpButton", controls).gameObject.AddComponent<ToolTip>();
+        tip.message = "Camera help";
+        IXTELIXSetActiveInactive help = Ui<Button>("HelpToggle", controls).gameObject.AddComponent<IXTELIXSetActiveInactive>();
+        help.objToToggle = Obj("HelpPanel", controls, false);
+        help.buttons.Add(Ui<Button>("HelpCloseButton", help.objToToggle));
+        help.textObj = Ui<TextMeshProUGUI>("HelpToggleText", help.gameObject);
+        help.activeText = help.textObj.text = "Show help";
+        help.inActiveText = "Hide help";
+        GameObject gridButton = Obj("GridButton", controls);
+        gridButton.AddComponent<Image>().sprite = NewSprite("GridOn");
+        gridButton.AddComponent<Button>();
+        IXTELIXButtonSwapButtomImage swap = gridButton.AddComponent<IXTELIXButtonSwapButtomImage>();
+        swap.defaultSprite = gridButton.GetComponent<Image>().sprite;
+        swap.toggleSprite = NewSprite("GridOff");
     }
 
     private static void BuildPersistentObjects()
@@ -233,7 +399,14 @@ public static class SceneBuilder
 
         GameObject sceneManagerObject = Obj("IXTELIXSceneManager", root);
         IXTELIXSceneManager sceneManager = sceneManagerObject.AddComponent<IXTELIXSceneManager>();
-        sceneManagerObject.AddComponent<QualitySettingsManager>();
+        QualitySettingsManager quality = sceneManagerObject.AddComponent<QualitySettingsManager>();
+        quality.antiAliasingDropDown = Ui<TMP_Dropdown>("AntiAliasingDropdown", sceneManagerObject);
+        quality.textureQualityDropDown = Ui<TMP_Dropdown>("TextureQualityDropdown", sceneManagerObject);
+        foreach (string option in new[] { "Off", "2x", "4x", "8x" })
+        {
+            quality.antiAliasingDropDown.options.Add(new TMP_Dropdown.OptionData(option));
+            quality.textureQualityDropDown.options.Add(new TMP_Dropdown.OptionData(option == "Off" ? "Full" : "1/" + option.TrimEnd('x')));
+        }
         string web = System.Environment.GetEnvironmentVariable(WebStandIn.UrlVariable) ?? "http://127.0.0.1";
         sceneManager.getURL = web + "/liftplan/get";
         sceneManager.postURL = web + "/liftplan/post";
@@ -276,11 +449,19 @@ public static class SceneBuilder
             if (name != "MAX")
             {
                 menus.submenus.Add(Obj(name, menus.mainMenu, false));
+                menus.dropdownMenu.options.Add(new TMP_Dropdown.OptionData(name));
             }
         }
         menus.controlPanel = Obj("ControlPanel", menusObject);
         menus.controlPanelButton = Obj("ControlPanelButton", menusObject);
         menus.mousePanel = Obj("MousePanel", menusObject);
+        CHMenuManager fieldOperator = Obj("FieldOperatorMenus", menusObject).AddComponent<CHMenuManager>();
+        fieldOperator.menusContainer = Obj("FieldOperatorMenusContainer", fieldOperator.gameObject, false);
+        fieldOperator.fieldOperatorMenuTabs = new List<GameObject>();
+        fieldOperator.fieldOperatorMenus = new List<GameObject>();
+        vrButtonToolTip vrToolTip = Obj("VRButtonToolTip", menusObject).AddComponent<vrButtonToolTip>();
+        vrToolTip.primaryButton = Obj("PrimaryButton", vrToolTip.gameObject);
+        vrToolTip.commandListContainer = Obj("CommandList", vrToolTip.gameObject, false);
     }
 
     private static void BuildHumanoid(GameObject aRoot)
@@ -306,7 +487,8 @@ public static class SceneBuilder
         manager.fpcNotifications = Obj("FpcNotifications", firstPerson).AddComponent<TextMeshProUGUI>();
 
         manager.humanoidBehaviours = humanoid.AddComponent<HumanoidBehaviours>();
-        manager.humanoidBehaviours.thirdPersonCamera = Obj("ThirdPersonCamera", humanoid, false).AddComponent<Camera>();
+        manager.humanoidBehaviours.thirdPersonCamera = Obj("ThirdPersonCamera", humanoid).AddComponent<Camera>();
+        manager.humanoidBehaviours.thirdPersonCamera.enabled = false;
         manager.humanoidBehaviours.reticle = Obj("Reticle", firstPerson, false);
         manager.humanoidMovement = humanoid.AddComponent<HumanoidMovement>();
         manager.humanoidMovement.walkingHUDCardboard = Obj("WalkingHUDCardboard", humanoid, false);
@@ -377,6 +559,85 @@ public static class SceneBuilder
         hud.mapNodes = new CHWorldLookAtButton[0];
         hud.pushToTalkIMG = Ui<Image>("PushToTalkIMG", hudObject);
         hud.pushToTalk_IsTalkingIMG = Ui<Image>("PushToTalkIsTalkingIMG", hud.pushToTalkIMG.gameObject);
+        // The HUD's icon buttons whose handlers take a bool: the scene's onClick passes false.
+        hud.gestureIconIMG.gameObject.AddComponent<Button>().onClick.AddListener(() => hud.ToggleGestures(false));
+        hud.cameraIMG.gameObject.AddComponent<Button>().onClick.AddListener(() => hud.ToggleThirdPersonCamera(false));
+    }
+
+    // The entrance's avatar options: each panel, image, mesh and default sprite named after its field; the option
+    // buttons (eyes 3, shoes 5, female skins 4, male shirts 2) send their sprite's name to the kept DoNotDestroyData.
+    private static void BuildAvatarOptions()
+    {
+        GameObject panel = Obj("AvatarOptions");
+        AvatarOptionsHandler handler = panel.AddComponent<AvatarOptionsHandler>();
+        string[] defaults = { "defaultMaleSkin", "Skin_Type1", "defaultMaleShoes", "Shoes_Black", "defaultMalePants", "Jeans_Blue",
+            "defaultMaleShirt", "Shirt_Striped_Blue", "defaultF1Skin", "female001_skin_type1", "defaultF1Eyes", "blue_eye",
+            "defaultF1Hair", "braid_black", "defaultF1Shoes", "flatshoes_basictex2", "defaultF1Outfit", "blouseskirt_pattern_greytan" };
+        foreach (FieldInfo field in typeof(AvatarOptionsHandler).GetFields())
+        {
+            if (field.FieldType == typeof(Image) || field.FieldType == typeof(Button))
+            {
+                field.SetValue(handler, Obj(field.Name, panel).AddComponent(field.FieldType));
+            }
+            else if (field.FieldType == typeof(GameObject))
+            {
+                field.SetValue(handler, Obj(field.Name, panel));
+            }
+            else if (field.FieldType == typeof(SkinnedMeshRenderer))
+            {
+                SkinnedMeshRenderer mesh = Obj(field.Name, panel).AddComponent<SkinnedMeshRenderer>();
+                mesh.material = NewMaterial(field.Name);
+                field.SetValue(handler, mesh);
+            }
+            else if (field.FieldType == typeof(Sprite))
+            {
+                int index = System.Array.IndexOf(defaults, field.Name);
+                field.SetValue(handler, NewSprite(index < 0 ? field.Name : defaults[index + 1]));
+            }
+        }
+        handler.MalePanels = new[] { Obj("MaleOptionsPanel", panel) };
+        handler.FemalePanels = new[] { Obj("FemaleOptionsPanel", panel) };
+        handler.femaleEyeMessangers = AvatarMessengers(panel, handler.currentEyes, "SetEyeColor", "blue_eye", "green_eye", "brown_eye");
+        handler.femaleShoeMessangers = AvatarMessengers(panel, handler.currentShoes, "SetShoesColor", "flatshoes_basictex1", "flatshoes_basictex2", "flatshoes_basictex3", "flatshoes_basictex4", "flatshoes_basictex5");
+        IXTELIXAvatarTypeMessenger[] skins = AvatarMessengers(panel, handler.currentSkin, "SetSkinColor", "female001_skin_type1", "female001_skin_type2", "female001_skin_type3", "female001_skin_type4");
+        handler.FemaleSkinOptions = System.Array.ConvertAll(skins, aSkin => aSkin.gameObject);
+        for (int model = 1; model <= 4; model++)
+        {
+            Sprite[] textures = new Sprite[skins.Length];
+            for (int i = 0; i < textures.Length; i++)
+            {
+                textures[i] = NewSprite("female00" + model + "_skin_type" + (i + 1));
+            }
+            typeof(AvatarOptionsHandler).GetField("Female00" + model + "SkinTextures").SetValue(handler, textures);
+        }
+        IXTELIXAvatarTypeMessenger[] shirts = AvatarMessengers(panel, handler.maleCurrentShirt, "SetShirtColor", "Shirt_Striped_Blue", "Shirt_Plain_Red");
+        foreach (IXTELIXAvatarTypeMessenger shirt in shirts)
+        {
+            shirt.meshRenderer = handler.MaleShirtMesh;
+        }
+    }
+
+    private static IXTELIXAvatarTypeMessenger[] AvatarMessengers(GameObject aPanel, Image aImage, string aFunction, params string[] aSprites)
+    {
+        IXTELIXAvatarTypeMessenger[] messengers = new IXTELIXAvatarTypeMessenger[aSprites.Length];
+        for (int i = 0; i < aSprites.Length; i++)
+        {
+            GameObject option = Obj(aFunction + "Option" + (i + 1), aPanel);
+            option.AddComponent<Image>().sprite = NewSprite(aSprites[i]);
+            option.AddComponent<Button>();
+            messengers[i] = option.AddComponent<IXTELIXAvatarTypeMessenger>();
+            messengers[i].targetName = PERSISTENT_ROOT;
+            messengers[i].functionName = aFunction;
+            messengers[i].image = aImage;
+        }
+        return messengers;
+    }
+
+    private static Sprite NewSprite(string aName)
+    {
+        Sprite sprite = new Sprite();
+        sprite.name = aName;
+        return sprite;
     }
 
     private static void AddViewPosition(GameObject aParent, string aName, Vector3 aEuler)

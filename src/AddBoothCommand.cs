@@ -52,6 +52,7 @@ public class AddBoothCommand : AbstractCommand
             if (boothType == 0)
             {
                 LoadLocalBooth();
+                FinishBoothSetup(mAddedObject);
             }
             else
             {
@@ -95,7 +96,8 @@ public class AddBoothCommand : AbstractCommand
         boothID = this.mSettings.ID;
         boothParent = newBooth.transform;
 
-        LoadNetworkedTextures();
+        if (mSettings.BoothType == 0) LoadLocalTextures();
+        else LoadNetworkedTextures();
         BuildWalls();
         LoadViewers();
         AddAudioZone();

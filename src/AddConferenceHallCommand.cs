@@ -22,7 +22,7 @@ public class AddConferenceHallCommand : AbstractCommand
     {
         GameObject confHall = null;
 
-        if (IXTELIXSingleton<RoomLoader>.Instance.currentRoom == RoomLoader.ROOMS.EXPO_HALL)
+        if (IXTELIXSingleton<RoomLoader>.Instance.currentRoom != RoomLoader.ROOMS.COCKTAIL_LOUNGE && IXTELIXSingleton<RoomLoader>.Instance.currentRoom != RoomLoader.ROOMS.PRACTICE_ROOM)
         {
             GameObject g = Instantiate(Resources.Load("Conference_Hall_Footprints")) as GameObject;
             g.transform.parent = GameObject.Find("Jobsite").transform;

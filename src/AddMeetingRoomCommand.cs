@@ -27,6 +27,7 @@ public class AddMeetingRoomCommand : AbstractCommand
         BuildPodium(meetingRoom.transform);
         BuildSponsorBoard(meetingRoom.transform);
         SetupPlatform(meetingRoom.transform);
+        BuildWalls(meetingRoom.transform);
         if (IXTELIXSingleton<RoomLoader>.Instance.meetingRoomVideoURL.Contains("edgecast"))
         {
             GameObject.Find("MeetingVideoPlayer").SetActive(false);

@@ -282,6 +282,7 @@ public class AssetLoader : MonoBehaviour
 	{
 
 		mLoadingUrls.Add(aBundleURL);
+		mNbrDownloading++;
 		string suffix = "";
 #if UNITY_WEBGL
 		suffix = "_web.unity3D";
@@ -295,6 +296,7 @@ public class AssetLoader : MonoBehaviour
 		UnityWebRequest uwr = UnityWebRequestAssetBundle.GetAssetBundle(bundleAssetsUri);
 
 		yield return uwr.SendWebRequest();
+		mNbrDownloading--;
 
 
 		AssetBundle mirarexAssets = DownloadHandlerAssetBundle.GetContent(uwr);

@@ -24,12 +24,18 @@ public class CollisionDetectionCommand : AbstractCommand
             return;
         }
 
-        Bounds lCraneBounds = lCrane.ComputeBounds();
+        // Each part's own bounds: the crane's root stays at the job-site origin, and ComputeBounds always holds its start point.
+        List<Bounds> lCraneParts = new List<Bounds>();
+        foreach (BasicObjectLogic lPart in lCrane.GetComponentsInChildren<BasicObjectLogic>())
+        {
+            lCraneParts.Add(lPart.gameObject.ComputeBounds());
+        }
         List<string> lCollisions = new List<string>();
         foreach (BasicObjectLogic lObject in FindObjectsOfType<BasicObjectLogic>())
         {
             Transform lTransform = lObject.transform;
-            if (!lTransform.IsChildOf(lCrane.transform) && !Utilities.ShouldIgnoreCollisions(lTransform) && lCraneBounds.Intersects(lObject.gameObject.ComputeBounds()))
+            Bounds lBounds = lObject.gameObject.ComputeBounds();
+            if (!lTransform.IsChildOf(lCrane.transform) && !Utilities.ShouldIgnoreCollisions(lTransform) && lCraneParts.Exists(aPart => aPart.Intersects(lBounds)))
             {
                 lCollisions.Add(lObject.name);
             }

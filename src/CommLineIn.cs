@@ -98,6 +98,8 @@ public class CommLineIn : MonoBehaviour
 
 	public void ShowJobsite(string aParams)
 	{
+        ShowJobsiteCommand command = new ShowJobsiteCommand(JsonMapper.ToObject<ShowJobsiteParameter>(aParams));
+        mCommander.ExecuteCommand(command);
 	}
 
     public void RemoveObject(string aParams)
@@ -160,7 +162,7 @@ public class CommLineIn : MonoBehaviour
     #region Camera Methods
     public void TakeSnapshot(string aParams)
     {
-        ScreenShot.Instance.TakeSnapshot();
+        ScreenShot.Instance.TakeSnapshot(JsonMapper.ToObject<RequestImageParameter>(aParams).PostUrl);
     }
 
     public void SetCameraTarget(string aParams)
@@ -305,7 +307,7 @@ public class CommLineIn : MonoBehaviour
     #region Crane config setting
     public void SetCraneColors(string aParams)
     {
-        CraneColorsCommand command = new CraneColorsCommand(JsonMapper.ToObject<CraneColorsParameter>(aParams));
+        SetCraneColors command = new SetCraneColors(JsonMapper.ToObject<CraneColorsParameters>(aParams));
         mCommander.ExecuteCommand(command);
     }
 	
@@ -360,9 +362,9 @@ public class CommLineIn : MonoBehaviour
 
     IEnumerator DoFileLoading(LoadFileParameter aParams)
     {
-        WWW fileLoader = null;
+        WWW fileLoader = new WWW(aParams.URL);
         yield return fileLoader;
-        aParams.fileContent = fileLoader.text;
+        aParams.fileContent = ConvertFileCommandsToReadableFormat(fileLoader.text);
         LoadFileCommand loadFile = new LoadFileCommand(aParams);
         mCommander.ExecuteCommand(loadFile);
         while (AssetLoader.Instance.IsLoading)

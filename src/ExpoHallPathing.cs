@@ -69,6 +69,7 @@ public class ExpoHallPathing : MonoBehaviour
                 }
             case NodeRow.ROW4:
                 {
+                    list = row4;
                     break;
                 }
         }
@@ -242,6 +243,7 @@ public class ExpoHallPathing : MonoBehaviour
                     }
                 case NodeRow.ROW4:
                     {
+                        list = row4;
                         break;
                     }
             }

@@ -14,7 +14,7 @@ public class FloatingMenuManager : MonoBehaviour
 
     private void Awake()
     {
-
+        floatingMenuContainer = transform.GetChild(0).gameObject;
     }
 
 
@@ -41,7 +41,7 @@ public class FloatingMenuManager : MonoBehaviour
     {
         Vector3 tempPos = floatingMenuAnchorPoint.position;
         Quaternion tempRot = floatingMenuAnchorPoint.rotation;
-        targetScreen.Rotate(Vector3.up * -0.5f);
+        targetScreenToRotate.Rotate(Vector3.up * -0.5f);
         floatingMenuAnchorPoint.position = tempPos;
         floatingMenuAnchorPoint.rotation = tempRot;
     }
@@ -50,7 +50,7 @@ public class FloatingMenuManager : MonoBehaviour
     {
         Vector3 tempPos = floatingMenuAnchorPoint.position;
         Quaternion tempRot = floatingMenuAnchorPoint.rotation;
-        targetScreen.Rotate(Vector3.up * 0.5f);
+        targetScreenToRotate.Rotate(Vector3.up * 0.5f);
         floatingMenuAnchorPoint.position = tempPos;
         floatingMenuAnchorPoint.rotation = tempRot;
     }

@@ -19,7 +19,7 @@ public class IXTELIXColorMessenger : MonoBehaviour
     {
         button = GetComponent<Button>();
         button.onClick.AddListener(OnButtonPress);
-        if (!string.IsNullOrEmpty(storedPrefKey) && itemToChange != null)
+        if (!string.IsNullOrEmpty(storedPrefKey) && itemToChange != null && PlayerPrefs.HasKey(storedPrefKey))
         {
             itemToChange.color = Utilities.GetColorFromString(PlayerPrefs.GetString(storedPrefKey));
         }

@@ -143,6 +143,7 @@ public class Jobsite : MonoBehaviour, ISettingHolder
 
     public void FetchSettings(ref Settings aAppSettings)
     {
+        mSettings = aAppSettings;
         aAppSettings.ShowJobsite = true;
         aAppSettings.ShowCranes = true;
     }

@@ -71,20 +71,12 @@ public class JsonUtil
 
     public static string GetTokenValue(string token, string data)
     {
-        JsonReader reader = new JsonReader(data);
-        bool returnNextValue = false;
-
         try
         {
-            while (reader.Read())
-            {
-                if (returnNextValue)
-                    return reader.Value.ToString();
-
-                if (reader.Value != null)
-                    if (reader.Value.ToString() == token)
-                        returnNextValue = true;
-            }
+            // Only the top-level key counts; an object value is handed on as its JSON text.
+            JsonData values = JsonMapper.ToObject(data);
+            if (values.ContainsKey(token) && values[token] != null)
+                return values[token].IsObject ? values[token].ToJson() : values[token].ToString();
         }
         catch (Exception ex)
         {

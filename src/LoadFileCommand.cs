@@ -43,7 +43,6 @@ public class LoadFileCommand : AbstractCommand
             {
                 string commandType = line.Substring(0, colonIndex);
                 string commandData = line.Substring(colonIndex + 2);
-                commandData = commandData.Substring(0, commandData.Length - 1);
                 AbstractCommand command = null;
                 switch (commandType)
                 {
@@ -86,7 +85,6 @@ public class LoadFileCommand : AbstractCommand
             {
                 string commandType = line.Substring(0, colonIndex);
                 string commandData = line.Substring(colonIndex + 2);
-                commandData = commandData.Substring(0, commandData.Length-1);
                 AbstractCommand command = null;
                 switch (commandType)
                 {

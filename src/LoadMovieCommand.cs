@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Video;
 
 public class LoadMovieCommand : AbstractCommand
 {
@@ -17,5 +18,8 @@ public class LoadMovieCommand : AbstractCommand
 
     private void LoadMovie()
     {
+        VideoPlayer lPlayer = Jobsite.Instance.FindGameObjectInJobSite(mSettings.ID.ToString()).GetComponentInChildren<VideoPlayer>();
+        lPlayer.url = mSettings.URL;
+        lPlayer.Play();
     }
 }

@@ -49,7 +49,7 @@ public class LogInOnPC : IXTELIXSingleton<LogInOnPC>
     {
         if (PhotonNetwork.IsConnected)
         {
-            if (PhotonNetwork.NetworkClientState == ClientState.ConnectedToGameServer)
+            if (PhotonNetwork.NetworkClientState == ClientState.Joined)
             {
                 yield return null;
                 PhotonNetwork.LeaveRoom();
@@ -66,7 +66,7 @@ public class LogInOnPC : IXTELIXSingleton<LogInOnPC>
                 g = FindObjectOfType<PhotonView>();
             }
         }
-        while (PhotonNetwork.NetworkClientState == ClientState.Disconnected)
+        while (PhotonNetwork.NetworkClientState == ClientState.Disconnecting)
         {
             yield return null;
         }

@@ -7,7 +7,6 @@ public class PamphletBooklet : MonoBehaviour
 
     //local variable to keep track of what page we are at
     private int currentPage; //int used to keep track of the page user want to go leftwards.
-    private int maxPage = 1; //int used to keep track of the page user want to go rightwards.
 
     //local variable to be set by pamphletRack to know if this booklet is to be hidden or destroyed
     public bool isLocal;
@@ -15,12 +14,15 @@ public class PamphletBooklet : MonoBehaviour
     //method to turn leftwards page at the back of the list.
     private void TurnPageLeft()
     {
+        pages[currentPage].SetActive(false);
         currentPage--;//decrementing the index by 1 to keep track of which page to show to user. 
 
-        if (currentPage <= pages.Count)//if condition to check if the index is out of range.
+        if (currentPage < 0)//if condition to check if the index is out of range.
         {
-            currentPage = maxPage;//Upon declining back to the last page the user leave off.
+            currentPage = pages.Count - 1;//Upon declining back to the last page.
         }
+
+        pages[currentPage].SetActive(true);
     }
 
     // method to turn right page at the front of the list.

@@ -189,7 +189,7 @@ public class LoadMovieParameter : AbstractParameter
 }
 public class ShowJobsiteParameter : AbstractParameter
 {
-    bool Visible;
+    public bool Visible;
 }
 public class LoadFileParameter : AbstractParameter
 {

@@ -1,4 +1,6 @@
 using Photon.Pun;
+using Photon.Realtime;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class PunPlayerManager : MonoBehaviourPunCallbacks
@@ -16,6 +18,16 @@ public class PunPlayerManager : MonoBehaviourPunCallbacks
             PhotonNetwork.Instantiate("IXTELIXPlayer", Vector3.zero, Quaternion.identity, 0);
             isInit = true;
         }
+    }
+
+    public override void OnJoinedRoom()
+    {
+        Init();
+    }
+
+    public override void OnRoomListUpdate(List<RoomInfo> roomList)
+    {
+        IXTELIXSingleton<GameStateManager>.Instance.roomList = roomList;
     }
 
     #endregion

@@ -18,6 +18,8 @@ public class QualitySettingsManager : MonoBehaviour
 
     void Awake()
     {
+        antiAliasingDropDown.onValueChanged.AddListener(SetAntiAliasing);
+        textureQualityDropDown.onValueChanged.AddListener(SetTextureQuality);
     }
 
     /// <summary>

@@ -11,6 +11,8 @@ public class RequestImageCommand : AbstractCommand
     public override void Execute()
     {
         UserModeHandler.Instance.ChangeMode(EUserModes.Print);
+        ScreenShot.Instance.RedirectToPrintPreview = true;
+        ScreenShot.Instance.SaveSelectedArea(Vector2.zero, new Vector2(Screen.width, Screen.height), mImageParams.PostUrl, mImageParams.IsHighRes, mImageParams.AntiAlias);
     }
 
     public RequestImageParameter ImageParams

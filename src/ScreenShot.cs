@@ -51,11 +51,13 @@ public class ScreenShot : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sets the capture size to width by height directly, with no scaling, and reuses whatever post
-	/// URL was stored last.
+	/// Sets the capture size to width by height directly, with no scaling, in high resolution so the
+	/// render texture is that size, and posts to the given URL.
 	/// </summary>
-	public void TakeSnapshot()
+	public void TakeSnapshot(string aPostURL)
 	{
+		mSSPostURL = aPostURL;
+		mHighRes = true;
 		mGrabShot = true;
 		mSnapshotPosition = new Vector2(0, 0);
 		mSnapshotSize = new Vector2(width,height);

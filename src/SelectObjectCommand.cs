@@ -20,6 +20,7 @@ public class SelectObjectCommand : AbstractCommand
 
     private void DelayExecution() {
         base.Execute();
+        ViewManager.Instance.mSelection = mNewSelection;
     }
 
     private void DimensionSelection()
@@ -76,7 +77,7 @@ public class SelectObjectCommand : AbstractCommand
 
         var id = mSettings.ID;
 
-        if(id == "0")
+        if(id == "0" || mNewSelection != null)
         {
             return true;
         }

@@ -21,6 +21,7 @@ public class SetCameraSelectionCommand : AbstractCommand
     private void DelayExecution()
     {
         base.Execute();
+        ViewManager.Instance.SelectionChanged(mNewSelection);
     }
 
     public override void Undo()

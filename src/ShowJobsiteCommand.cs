@@ -13,5 +13,8 @@ public class ShowJobsiteCommand : AbstractCommand
     public override void Execute()
     {
         base.Execute();
+        Settings settings = SettingsManager.Instance.CurrentSettings;
+        settings.ShowJobsite = mComplexParam.Visible;
+        Jobsite.Instance.ChangeSettings(settings);
     }
 }

@@ -79,9 +79,6 @@ public class SkyboxHandler : IXTELIXSingleton<SkyboxHandler>, ISettingHolder
     public void SetSkyBox(int skyboxID, bool bStoreID = true)
     {
 
-        //default
-        skyboxID = 4;
-
         //this way we can save new states while true but old while serializing old ones
         if (bStoreID)
         {

@@ -498,8 +498,12 @@ public class TdlpCamera : MonoBehaviour, IUserModeAffected
 
     public void TweenOrthoSize(float aDesiredDistance)
     {
-
-
+        iTween.ValueTo(this.gameObject, iTween.Hash(
+                                                    "from", desiredOrthoSize,
+                                                    "to", aDesiredDistance,
+                                                    "time", 1f,
+                                                    "easetype", iTween.EaseType.easeOutExpo,
+                                                    "onupdate", "OnUpdateOrthoSize"));
     }
 
     public void AdjustOrthoSize()

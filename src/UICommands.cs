@@ -14,5 +14,6 @@ public class UICommands : AbstractCommand
     public override void Execute()
     {
         base.Execute();
+        QuickActivateMenus.Instance.ToggleMainMenu(Settings.MainMenu);
     }
 }

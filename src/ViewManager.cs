@@ -233,6 +233,11 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
             IsGround = false;
             bool checkgroundView22d = false;
             string Cab_Text = PlayerPrefs.GetString("CabCoordinates");
+            if (Cab_Text.Length == 0) {
+                // No cab viewpoint stored yet: the default crane cab view.
+                startCamera.transform.SetPositionAndRotation(CabView.transform.position, CabView.transform.rotation);
+                return;
+            }
             string[] split = Cab_Text.Split(',');
             Vector3 lVec3 = new Vector3(Convert.ToSingle(split[0]), Convert.ToSingle(split[1]),
             Convert.ToSingle(split[2]));

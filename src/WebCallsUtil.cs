@@ -360,7 +360,7 @@ public static class WebCallsUtil
 
     public static void LoadMovie(CommLineIn mCommandLineIn, string Parent, int id, string url, int version)
     {
-        mCommandLineIn.AddMeetingRoom(
+        mCommandLineIn.LoadMovie(
                 "{" +
                     CreateParamNoBrackets("Parent", Parent) + "," +
                     CreateParamNoBrackets("ID", id) + "," +

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Rigidbody, joints, Collision, ContactPoint, RaycastHit and Physics (Unity engine): values kept as set; no physics engine, so no ray hits anything.
+// Stand-in for UnityEngine.Rigidbody, joints, Collision, ContactPoint, RaycastHit and Physics (Unity engine): values kept as set; no physics engine; RaycastAll of a ray meets the colliders' world bounds, other rays hit nothing.
 using System;
 using System.Collections.Generic;
 
@@ -152,7 +152,41 @@ namespace UnityEngine
 
         public static RaycastHit[] RaycastAll(Ray aRay, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
         {
-            return new RaycastHit[0];
+            List<RaycastHit> lHits = new List<RaycastHit>();
+            foreach (Collider lCollider in Object.FindObjectsOfType<Collider>())
+            {
+                if (lCollider.enabled && HitBounds(aRay, lCollider.bounds, out float lDistance) && lDistance <= aMaxDistance)
+                {
+                    lHits.Add(new RaycastHit { collider = lCollider, distance = lDistance, point = aRay.GetPoint(lDistance) });
+                }
+            }
+            return lHits.ToArray();
+        }
+
+        // Slab test of the ray against axis-aligned world bounds; the distance is where the ray enters them.
+        private static bool HitBounds(Ray aRay, Bounds aBounds, out float aDistance)
+        {
+            float lNear = 0f;
+            float lFar = float.PositiveInfinity;
+            for (int i = 0; i < 3; i++)
+            {
+                float lOrigin = aRay.origin[i];
+                float lDirection = aRay.direction[i];
+                if (Mathf.Abs(lDirection) < 1e-8f)
+                {
+                    if (lOrigin < aBounds.min[i] || lOrigin > aBounds.max[i])
+                    {
+                        lFar = -1f;
+                    }
+                    continue;
+                }
+                float lFirst = (aBounds.min[i] - lOrigin) / lDirection;
+                float lSecond = (aBounds.max[i] - lOrigin) / lDirection;
+                lNear = Mathf.Max(lNear, Mathf.Min(lFirst, lSecond));
+                lFar = Mathf.Min(lFar, Mathf.Max(lFirst, lSecond));
+            }
+            aDistance = lNear;
+            return lNear <= lFar;
         }
 
         public static RaycastHit[] RaycastAll(Vector3 aOrigin, Vector3 aDirection, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)

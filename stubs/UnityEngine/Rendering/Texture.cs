@@ -146,6 +146,11 @@ namespace UnityEngine
         // Nothing is rendered, so the area read from the active render target is blank.
         public void ReadPixels(Rect aSource, int aDestX, int aDestY)
         {
+            // As the engine, reading outside the active render texture logs an error.
+            if (RenderTexture.active != null && (aSource.xMax > RenderTexture.active.width || aSource.yMax > RenderTexture.active.height))
+            {
+                Debug.LogError("Trying to read pixel out of bounds");
+            }
             if (mPixels == null)
             {
                 return;

@@ -1,0 +1,401 @@
+using System.Collections.Generic;
+using Passer;
+using Photon.Pun;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Video;
+using Xunit;
+
+public class ConferenceAvatarTests
+{
+    private static IXTELIXHumanoidManger Humanoids { get { return IXTELIXSingleton<IXTELIXHumanoidManger>.Instance; } }
+
+    private static Transform Humanoid { get { return Humanoids.GetHumanoid().transform; } }
+
+    private static void Start()
+    {
+        HostScene.Start();
+        IXTELIX_OvrInputUtility.isAutomatedWalking = false;
+        IXTELIX_OvrInputUtility.hasKeyboardInputWalking = false;
+    }
+
+    private static GameObject Child(GameObject aParent, string aName, Vector3 aPosition = default(Vector3))
+    {
+        GameObject go = new GameObject(aName);
+        go.transform.SetParent(aParent == null ? null : aParent.transform, false);
+        go.transform.localPosition = aPosition;
+        return go;
+    }
+
+    // The spawned local player as PunPlayer expects it: its centre collider and announcer label.
+    private static PunPlayer LocalPlayer()
+    {
+        GameObject player = new GameObject("IXTELIXPlayer");
+        player.SetActive(false);
+        player.AddComponent<PhotonView>();
+        PunPlayer punPlayer = player.AddComponent<PunPlayer>();
+        punPlayer.centerCollider = Child(player, "IXTELIXPlayerCenterCollider").transform;
+        punPlayer.centerCollider.gameObject.AddComponent<SphereCollider>();
+        punPlayer.globalSpeakingTextObj = Child(player, "GlobalSpeakingText");
+        punPlayer.globalSpeakingTextObj.SetActive(false);
+        player.SetActive(true);
+        return punPlayer;
+    }
+
+    [Fact]
+    public void AvatarFemaleModelAndSkinOptionAreShownAndKeptInPlayerPrefs()
+    {
+        Start();
+        HostScene.Run("send AvatarOptions SwitchToFemale3", "send SetSkinColorOption3 OnPointerClick");
+
+        AvatarOptionsHandler handler = HostScene.Find("AvatarOptions").GetComponent<AvatarOptionsHandler>();
+        Assert.True(handler.Female3Model.activeSelf);
+        Assert.False(handler.MaleAvatar.activeSelf);
+        Assert.False(handler.MalePanels[0].activeSelf);
+        Assert.True(handler.Female003HairPanel.activeSelf);
+        Assert.Same(handler.F3SkinMesh, handler.FemaleSkinOptions[2].GetComponent<IXTELIXAvatarTypeMessenger>().meshRenderer);
+        Assert.Equal(3, PlayerPrefs.GetInt("GenderPrefKey"));
+        Assert.Equal("female003_skin_type3", PlayerPrefs.GetString("FemaleSkinColorPrefKey"));
+        Assert.Equal("female003_skin_type3", IXTELIXSingleton<DoNotDestroyData>.Instance.FemaleSkinColor);
+
+        // The next start (same persistentDataPath) reads the kept gender back.
+        Engine.Reset();
+        Host.Start();
+        Assert.True(HostScene.Find("AvatarOptions/Female3Model").activeSelf);
+        Assert.Equal(3, IXTELIXSingleton<DoNotDestroyData>.Instance.Gender);
+    }
+
+    [Fact]
+    public void ColorMessengerStartsWithoutAKeptColourAndAppliesAKeptOne()
+    {
+        Start();
+        System.IO.TextWriter original = System.Console.Out;
+        System.IO.StringWriter output = new System.IO.StringWriter();
+        System.Console.SetOut(output);
+        Image first = MakeColorMessenger();
+        System.Console.SetOut(original);
+        Assert.Equal("", output.ToString());
+        Assert.Equal(Color.white, first.color);
+
+        PlayerPrefs.SetString("ShirtTintPrefKey", "RGBA(1,0.5,0,1)");
+        Image second = MakeColorMessenger();
+        Assert.Equal(new Color(1f, 0.5f, 0f, 1f), second.color);
+    }
+
+    private static Image MakeColorMessenger()
+    {
+        GameObject button = new GameObject("ColorButton");
+        button.SetActive(false);
+        button.AddComponent<Button>();
+        IXTELIXColorMessenger messenger = button.AddComponent<IXTELIXColorMessenger>();
+        messenger.storedPrefKey = "ShirtTintPrefKey";
+        messenger.itemToChange = Child(button, "Swatch").AddComponent<Image>();
+        button.SetActive(true);
+        return messenger.itemToChange;
+    }
+
+    [Fact]
+    public void HumanoidGenderWearsTheChosenFemaleModel()
+    {
+        Start();
+        IXTELIXSingleton<DoNotDestroyData>.Instance.Gender = 2;
+        List<GameObject> models = new List<GameObject>();
+        for (int i = 1; i <= 4; i++)
+        {
+            GameObject model = Child(null, "female00" + i);
+            foreach (string mesh in new[] { "low-polyMesh", "braid01Mesh", "female01Mesh", "elvs_basic_flatshoe2aMesh", "female_casualsuit01Mesh" })
+            {
+                Child(model, mesh).AddComponent<SkinnedMeshRenderer>().material = new Material(Shader.Find("Standard"));
+            }
+            models.Add(model);
+        }
+        GameObject player = new GameObject("GenderedPlayer");
+        player.SetActive(false);
+        HumanoidGender gender = player.AddComponent<HumanoidGender>();
+        gender.femaleModels = models;
+        gender.colliders = Child(player, "Colliders").transform;
+        player.SetActive(true);
+
+        Assert.Same(models[1], Humanoids.humanoidControl.remoteAvatar);
+        Assert.Equal("female002(Clone)", Humanoids.avatar.name);
+        Assert.Same(Humanoid, Humanoids.avatar.parent);
+    }
+
+    [Fact]
+    public void KeysWalkTurnAndSidestepTheHumanoid()
+    {
+        Start();
+        Vector3 start = Humanoid.position;
+        HostScene.Run("key W 2");
+        Assert.Equal(start.z + 3f, Humanoid.position.z, 1);
+        HostScene.Run("key D 1");
+        Assert.InRange(Humanoid.eulerAngles.y, 59f, 61f);
+        HostScene.Run("key Mouse1 0.5");
+        Assert.InRange(Humanoid.eulerAngles.y, 14f, 16f);
+    }
+
+    [Fact]
+    public void ColliderAheadStopsWalkingForwardUntilLeft()
+    {
+        Start();
+        Child(Humanoid.gameObject, "FrontCollider").AddComponent<HumanoidCollider>().gameObject.AddComponent<BoxCollider>();
+        GameObject wall = Child(null, "Wall");
+        wall.AddComponent<BoxCollider>();
+        wall.tag = "HumanoidCollidable";
+        float z = Humanoid.position.z;
+
+        HostScene.Run("trigger FrontCollider OnTriggerEnter Wall", "key W 1");
+        Assert.Equal(z, Humanoid.position.z, 2);
+        HostScene.Run("trigger FrontCollider OnTriggerExit Wall", "key W 1");
+        Assert.Equal(z + 1.5f, Humanoid.position.z, 1);
+    }
+
+    [Fact]
+    public void ExpoHallPathingWalksToABoothInRowFour()
+    {
+        Start();
+        GameObject pathing = new GameObject("ExpoHallPathing");
+        ExpoHallPathing expo = pathing.AddComponent<ExpoHallPathing>();
+        List<GameObject>[] rows = { expo.row1, expo.row2, expo.row3, expo.row4 };
+        for (int row = 0; row < 4; row++)
+        {
+            GameObject parent = Child(pathing, "Row" + (row + 1));
+            for (int i = 0; i < 2; i++)
+            {
+                rows[row].Add(Child(parent, "Node" + i, new Vector3(0, 0, 4 + 4 * row + 16 * i)));
+            }
+        }
+        GameObject map = Child(null, "Map");
+        GameObject mapRow4 = Child(map, "Row4");
+        Child(mapRow4, "Booth41");
+        GameObject booth42 = Child(mapRow4, "Booth42");
+
+        pathing.SendMessage("StartWalking", booth42);
+        HostScene.Run("wait 25");
+
+        Assert.InRange(Humanoid.position.z, 30.5f, 31.5f);
+        Assert.False(IXTELIX_OvrInputUtility.isAutomatedWalking);
+    }
+
+    [Fact]
+    public void ChairClickSeatsTheHumanoidNearbyAndWalkingGetsUp()
+    {
+        Start();
+        HostScene.Run("send LogInOnPC AutoSignIn");
+        IXTELIXSitInChair near = MakeSeat<IXTELIXSitInChair>("NearChair", new Vector3(2, 0, 2));
+        IXTELIXSitInChair far = MakeSeat<IXTELIXSitInChair>("FarChair", new Vector3(20, 0, 20));
+        HumanoidBehaviours behaviours = Humanoids.humanoidBehaviours;
+
+        HostScene.Run("send FarChairSeat OnMouseDown");
+        Assert.False(far.isOccupied);
+        Assert.False(behaviours.isInSeat);
+
+        HostScene.Run("send NearChairSeat OnMouseDown");
+        Assert.True(near.isOccupied);
+        Assert.True(behaviours.isInSeat);
+        Assert.Equal(near.transform.GetChild(0).position, Humanoid.position);
+        Assert.Equal("Untagged", near.gameObject.tag);
+
+        HostScene.Run("key W 0.2");
+        Assert.False(behaviours.isInSeat);
+    }
+
+    [Fact]
+    public void PodiumNeedsTheExecutiveKey()
+    {
+        Start();
+        HostScene.Run("send LogInOnPC AutoSignIn");
+        IXTELIXStandAtPodium podium = MakeSeat<IXTELIXStandAtPodium>("Podium", new Vector3(3, 0, 8));
+        Vector3 start = Humanoid.position;
+
+        HostScene.Run("send PodiumSeat OnMouseDown");
+        Assert.Equal(start, Humanoid.position);
+
+        Input.SetKey(KeyCode.LeftControl, true);
+        HostScene.Run("send PodiumSeat OnMouseDown");
+        Input.SetKey(KeyCode.LeftControl, false);
+        Assert.Equal(podium.transform.GetChild(0).position, Humanoid.position);
+        Assert.True(Humanoids.humanoidBehaviours.isInSeat);
+    }
+
+    // A seat as the room commands make it: the seat object under its chair, its teleport target first.
+    private static T MakeSeat<T>(string aName, Vector3 aPosition) where T : MonoBehaviour
+    {
+        GameObject chair = Child(null, aName, aPosition);
+        GameObject seat = Child(chair, aName + "Seat");
+        seat.SetActive(false);
+        Child(seat, "Target", new Vector3(0, 0, -0.5f)).AddComponent<TeleportTarget>();
+        T component = seat.AddComponent<T>();
+        seat.SetActive(true);
+        return component;
+    }
+
+    [Fact]
+    public void HudButtonsGestureToggleViewTalkAndSendToThePracticeRoom()
+    {
+        Start();
+        MobileHUD hud = HostScene.Find("MobileHUD").GetComponent<MobileHUD>();
+        HostScene.Run("send MobileHUD Wave", "send GestureIconIMG OnPointerClick", "send CameraIMG OnPointerClick", "send MobileHUD PushToTalk");
+
+        Assert.Equal(Color.green, hud.waveIMG.color);
+        Assert.Equal(HumanoidGestures.ActiveGesture.WAVE, Humanoids.humanoidGestures.activeGesture);
+        Assert.False(hud.waveIMG.gameObject.activeSelf);
+        Assert.True(Humanoids.humanoidBehaviours.thirdPersonCamera.enabled);
+        Assert.True(IXTELIXSingleton<VoiceManager>.Instance.recorder.TransmitEnabled);
+
+        // The first tap only warns; a second one within 10 s goes to the practice room.
+        Host.Execute("send MobileHUD HelpButton");
+        Assert.StartsWith("Tapping Help again", Humanoids.fpcNotifications.text);
+        Assert.Equal(RoomLoader.ROOMS.ENTRANCE, IXTELIXSingleton<RoomLoader>.Instance.currentRoom);
+        HostScene.Run("send MobileHUD HelpButton", "wait 1");
+        Assert.Equal(RoomLoader.ROOMS.PRACTICE_ROOM, IXTELIXSingleton<RoomLoader>.Instance.currentRoom);
+        Assert.NotNull(HostScene.Find("PracticeRoomLoader"));
+    }
+
+    [Fact]
+    public void BoothVoiceZoneJoinsItsGroupPostsTheVisitAndAnnouncerOverrides()
+    {
+        Start();
+        PunPlayer player = LocalPlayer();
+        VoiceManager voice = IXTELIXSingleton<VoiceManager>.Instance;
+        InterestGroupTrigger zone = Child(null, "BoothAudioZone").AddComponent<InterestGroupTrigger>();
+        zone.Init(105, true);
+
+        string output = HostScene.Run("trigger BoothAudioZone OnTriggerEnter IXTELIXPlayerCenterCollider");
+        Assert.Equal(105, voice.interestGroupID);
+        Assert.Equal(105, voice.recorder.InterestGroup);
+        Assert.Equal(105, player.interestGroupID);
+        Assert.Contains("boothvisit/1/5/9", output);
+
+        Input.SetKey(KeyCode.LeftControl, true);
+        Input.SetKey(KeyCode.T, true);
+        Engine.Step(0.02f);
+        Input.SetKey(KeyCode.T, false);
+        Input.SetKey(KeyCode.LeftControl, false);
+        Engine.Step(0.02f);
+        Assert.Equal(0, voice.recorder.InterestGroup);
+        Assert.True(player.globalSpeakingTextObj.activeSelf);
+
+        HostScene.Run("trigger BoothAudioZone OnTriggerExit IXTELIXPlayerCenterCollider");
+        Assert.Equal(1, voice.interestGroupID);
+    }
+
+    [Fact]
+    public void BoothVideoPlaysOnApproachAndStopsOnLeaving()
+    {
+        Start();
+        LocalPlayer();
+        GameObject screen = Child(null, "BoothScreen");
+        screen.AddComponent<MeshRenderer>().enabled = false;
+        Child(null, "BoothTriggerZone").AddComponent<BoothVideo>().Init(7, 2, screen);
+
+        HostScene.Run("trigger BoothTriggerZone OnTriggerEnter IXTELIXPlayerCenterCollider");
+        VideoPlayer video = screen.GetComponent<VideoPlayer>();
+        Assert.EndsWith("/Booth/7/Video2.mp4", video.url);
+        Assert.True(video.isPlaying);
+        Assert.True(screen.GetComponent<MeshRenderer>().enabled);
+
+        HostScene.Run("trigger BoothTriggerZone OnTriggerExit IXTELIXPlayerCenterCollider");
+        Assert.Null(screen.GetComponent<VideoPlayer>());
+        Assert.False(screen.GetComponent<MeshRenderer>().enabled);
+    }
+
+    [Fact]
+    public void PamphletPagesTurnBothWaysAndTheRackFillsTheSwagBag()
+    {
+        Start();
+        GameObject booklet = Child(null, "Booklet");
+        PamphletBooklet pamphlet = booklet.AddComponent<PamphletBooklet>();
+        for (int i = 0; i < 3; i++)
+        {
+            pamphlet.pages.Add(Child(booklet, "Page" + i));
+            pamphlet.pages[i].SetActive(i == 0);
+        }
+
+        booklet.SendMessage("TurnPageLeft");
+        Assert.Equal(new[] { false, false, true }, pamphlet.pages.ConvertAll(aPage => aPage.activeSelf).ToArray());
+        booklet.SendMessage("TurnPageRight");
+        booklet.SendMessage("TurnPageRight");
+        Assert.Equal(new[] { false, true, false }, pamphlet.pages.ConvertAll(aPage => aPage.activeSelf).ToArray());
+
+        PamphletRack rack = Child(null, "PamphletRack").AddComponent<PamphletRack>();
+        rack.Init("Booth_Reference005", 5);
+        rack.pamphletBookletPrefab = booklet;
+        string output = HostScene.Run("send PamphletRack ShowPamhplet");
+        Assert.Contains("swagbag/1/5/9", output);
+        Assert.Same(rack.transform, rack.pamphletBooklet.transform.parent);
+    }
+
+    [Fact]
+    public void ScheduleShowsStartedItemsAndTheMeetingVideoStartsBySchedule()
+    {
+        Start();
+        GameObject board = Child(null, "Schedule");
+        board.SetActive(false);
+        ScheduleManager schedule = board.AddComponent<ScheduleManager>();
+        ScheduleItem started = Child(board, "Started").AddComponent<ScheduleItem>();
+        started.gameObject.AddComponent<Image>();
+        started.gameObject.AddComponent<CHWorldLookAtButton>();
+        ScheduleItem later = Child(board, "Later").AddComponent<ScheduleItem>();
+        later.gameObject.AddComponent<Image>();
+        later.gameObject.AddComponent<CHWorldLookAtButton>();
+        later.month = 13;
+        schedule.scheduleItems.Add(started);
+        schedule.scheduleItems.Add(later);
+        board.SetActive(true);
+        Assert.True(started.ItemButton.bEnabled);
+        Assert.False(later.ItemButton.bEnabled);
+
+        IXTELIXSingleton<RoomLoader>.Instance.meetingRoomScheduleItem = started;
+        GameObject screen = Child(null, "MeetingScreen");
+        screen.SetActive(false);
+        VideoPlayer player = screen.AddComponent<VideoPlayer>();
+        player.url = "https://media.example/session.mp4";
+        screen.AddComponent<VideoManager>().followSchedule = true;
+        screen.SetActive(true);
+        Engine.Step(0.02f);
+        Assert.True(player.isPlaying);
+    }
+
+    [Fact]
+    public void SponsorBoardOpensTheLinkAndTheLoungeMusicPlays()
+    {
+        Start();
+        Child(null, "SponsorBoard").AddComponent<SponsorBoardManager>();
+        string output = HostScene.Run("send SponsorBoard LaunchWebpage https://sponsor.example/booth");
+        Assert.Contains("OpenURL: https://sponsor.example/booth", output);
+
+        GameObject lounge = Child(null, "AudioLibrary");
+        lounge.SetActive(false);
+        AudioLibrary library = lounge.AddComponent<AudioLibrary>();
+        library.loungeSong1 = lounge.AddComponent<AudioSource>();
+        library.loungeSong2 = Child(lounge, "Song2").AddComponent<AudioSource>();
+        lounge.SetActive(true);
+        Engine.Step(0.02f);
+        Assert.True(library.loungeSong1.isPlaying);
+        Assert.Equal(0.5f, library.loungeSong1.volume);
+    }
+
+    [Fact]
+    public void FloatingMenuOpensAtItsAnchorRotatesTheScreenAndCloses()
+    {
+        Start();
+        GameObject managerObject = new GameObject("FloatingMenuManager");
+        managerObject.SetActive(false);
+        GameObject container = Child(managerObject, "FloatingMenuContainer");
+        container.SetActive(false);
+        FloatingMenuManager manager = managerObject.AddComponent<FloatingMenuManager>();
+        managerObject.SetActive(true);
+        manager.targetScreen = Child(null, "Screen").transform;
+        manager.targetScreenToRotate = Child(null, "ScreenPivot").transform;
+        manager.floatingMenuAnchorPoint = Child(null, "Anchor", new Vector3(1, 2, 3)).transform;
+
+        HostScene.Run("send FloatingMenuManager LaunchFloatingMenu", "send FloatingMenuManager RotateScreenRight");
+        Assert.True(container.activeSelf);
+        Assert.Equal(new Vector3(1, 2, 3), managerObject.transform.position);
+        Assert.Equal(0.5f, manager.targetScreenToRotate.eulerAngles.y, 2);
+
+        HostScene.Run("send FloatingMenuManager CloseFloatingMenu");
+        Assert.False(container.activeSelf);
+    }
+}
