@@ -30,7 +30,12 @@ public static class SceneBuilder
                 Obj("EXPO_HALLSpawn").transform.position = new Vector3(-15, 0, 17);
                 break;
             case "EXPO_HALL":
-                BuildRoom<ExpoHallRoomLoader>("ExpoHallRoomLoader").zones = Obj("Zones", null, false);
+                GameObject zones = Obj("Zones", null, false);
+                BuildRoom<ExpoHallRoomLoader>("ExpoHallRoomLoader").zones = zones;
+                // An aisle's zone: crossing it moves the player to that area's Photon room.
+                GameObject area = Obj("EXPO_HALL_AREA1_Zone", zones);
+                area.AddComponent<BoxCollider>().isTrigger = true;
+                area.AddComponent<PunRoomZone>().room = RoomLoader.ROOMS.EXPO_HALL_AREA1;
                 break;
             case "MEETING_ROOM":
                 Obj("MeetingVideoPlayer").AddComponent<UnityEngine.Video.VideoPlayer>();
@@ -61,6 +66,13 @@ public static class SceneBuilder
             case "ToolTipMenu":
                 Ui<Image>("Background", aPrefab);
                 Ui<TextMeshProUGUI>("Text", aPrefab);
+                break;
+            // The gaze buttons' fill: a filled image that starts empty.
+            case "FillerBox":
+                aPrefab.AddComponent<RectTransform>();
+                Image filler = aPrefab.AddComponent<Image>();
+                filler.type = Image.Type.Filled;
+                filler.fillAmount = 0;
                 break;
             case "CylinderLine":
                 aPrefab.AddComponent<MeshFilter>();
@@ -134,8 +146,15 @@ public static class SceneBuilder
                 punPlayer.globalSpeakingTextObj = Obj("GlobalSpeakingText", aPrefab, false);
                 punPlayer.globalSpeakingIndicator = Obj("GlobalSpeakingIndicator", aPrefab, false);
                 break;
+            // The seats' teleport targets (HumanoidBehaviours.TeleportToSeat / TeleportToPodium read the seat's first child).
+            case "TeleportToSeat":
+            case "TeleportToSofa":
+            case "TeleportToPodium":
+                aPrefab.AddComponent<TeleportTarget>();
+                break;
             // A saved-account or room button: HostLogin, CompanyID and ClientLogin write the name in its first child.
             case "LoginButton":
+                aPrefab.AddComponent<RectTransform>().sizeDelta = new Vector2(160, 30);
                 aPrefab.AddComponent<HandButtonUI>().bSendString = true;
                 Ui<TextMeshProUGUI>("Text", aPrefab);
                 break;
@@ -153,6 +172,13 @@ public static class SceneBuilder
             case "Meeting_Room":
                 AddParts(aPrefab, "Meeting_Chair001", "Meeting_Chair002", "Meeting_Chair003", "Meeting_Podium", "Wall_Long1", "Wall_Short1",
                     "Stage_Platform", "Sponsor_ImageL1", "Sponsor_ImageR1", "Meeting_Ceiling");
+                // The rest of the front row pair (15 seats left, 15 right) that MeetingRoomLoader.FindAChairToSitIn walks.
+                for (int i = 4; i <= 30; i++)
+                {
+                    GameObject chair = Obj("Meeting_Chair" + i.ToString("000"), aPrefab);
+                    chair.transform.localPosition = new Vector3((i - 1) % 15 - 7, 0, (i - 1) / 15 * 2 + 2);
+                    Obj("Anchor", chair);
+                }
                 break;
             case "Cocktail_Lounge":
                 AddParts(aPrefab, "Lounge_Chair01", "Lounge_Sofa01", "Lounge_Wall_North", "Lounge_Carpet", "Wall_Sconce01");
@@ -285,6 +311,7 @@ public static class SceneBuilder
         BuildViewerControls(camera);
         Obj("SceneStart").AddComponent<SceneStart>();
         BuildAvatarOptions();
+        BuildSignIn();
     }
 
     // The viewer's canvas: view dropdown, camera buttons, settings panel with its tabs, section, slider and tool tip.
@@ -363,7 +390,8 @@ public static class SceneBuilder
         GameObject root = Obj(PERSISTENT_ROOT);
         DoNotDestroyData data = root.AddComponent<DoNotDestroyData>();
 
-        Obj("CommLineIn", root).AddComponent<CommLineIn>();
+        // The kept Commander: one made by Commander.Instance in a room scene would go with that scene.
+        Obj("CommLineIn", root).AddComponent<CommLineIn>().gameObject.AddComponent<Commander>();
 
         SettingsManager settings = Obj("SettingsManager", root).AddComponent<SettingsManager>();
         settings.diffuse = Shader.Find("Legacy Shaders/Diffuse");
@@ -562,6 +590,52 @@ public static class SceneBuilder
         // The HUD's icon buttons whose handlers take a bool: the scene's onClick passes false.
         hud.gestureIconIMG.gameObject.AddComponent<Button>().onClick.AddListener(() => hud.ToggleGestures(false));
         hud.cameraIMG.gameObject.AddComponent<Button>().onClick.AddListener(() => hud.ToggleThirdPersonCamera(false));
+    }
+
+    // The entrance's sign-in panel (the name and company fields tell the kept DoNotDestroyData) and its saved-account lists.
+    private static void BuildSignIn()
+    {
+        GameObject panel = Obj("SignIn");
+        CredentialsChecker checker = panel.AddComponent<CredentialsChecker>();
+        checker.emailInputField = Ui<TMP_InputField>("EmailInputField", panel);
+        checker.keyInputField = Ui<TMP_InputField>("KeyInputField", panel);
+        checker.nameInputField = SignInField(panel, "NameInputField", "SetNameTag", "NameTagPrefKey");
+        checker.companyInputField = SignInField(panel, "CompanyInputField", "SetCompanyNameTag", "CompanyNameTagPrefKey");
+        checker.emailCheck = Obj("EmailCheck", panel);
+        checker.keyCheck = Obj("KeyCheck", panel);
+        checker.nameCheck = Obj("NameCheck", panel);
+        checker.companyCheck = Obj("CompanyCheck", panel);
+        checker.emailX = Obj("EmailX", panel, false);
+        checker.keyX = Obj("KeyX", panel, false);
+        checker.BackArrow = Obj("BackArrow", panel);
+        checker.NextArrow = Obj("NextArrow", panel);
+        checker.ValidateButton = Ui<Button>("ValidateButton", panel);
+        Ui<Text>("Text", checker.ValidateButton.gameObject).text = "Validate";
+
+        GameObject loginButton = Resources.Load<GameObject>("LoginButton");
+        HostLogin hostLogin = Obj("HostLogin").AddComponent<HostLogin>();
+        hostLogin.loginButtonPrefab = loginButton;
+        hostLogin.loginButtonContainer = Obj("HostLoginButtons", hostLogin.gameObject).transform;
+        hostLogin.toggleKeyboard = Obj("HostLoginKeyboard", hostLogin.gameObject);
+        CompanyID companyID = Obj("CompanyID").AddComponent<CompanyID>();
+        companyID.loginButtonPrefab = loginButton;
+        companyID.loginButtonContainer = Obj("CompanyIDButtons", companyID.gameObject).transform;
+        companyID.toggleKeyboard = Obj("CompanyIDKeyboard", companyID.gameObject);
+        companyID.confirmIDHandButton = Ui<HandButtonUI>("ConfirmIDButton", companyID.gameObject);
+        companyID.confirmIDHandButton.GetComponent<RectTransform>().sizeDelta = new Vector2(160, 30);
+        ClientLogin clientLogin = Obj("ClientLogin").AddComponent<ClientLogin>();
+        clientLogin.loginButtonPrefab = loginButton;
+        clientLogin.loginButtonContainer = Obj("ClientLoginButtons", clientLogin.gameObject).transform;
+    }
+
+    private static TMP_InputField SignInField(GameObject aPanel, string aName, string aFunction, string aPrefKey)
+    {
+        TMP_InputField field = Ui<TMP_InputField>(aName, aPanel);
+        IXTELIXInputFieldMessenger messenger = field.gameObject.AddComponent<IXTELIXInputFieldMessenger>();
+        messenger.target = Object.FindObjectsOfType<DoNotDestroyData>(true)[0].gameObject;
+        messenger.functionName = aFunction;
+        messenger.inputFieldPrefKey = aPrefKey;
+        return field;
     }
 
     // The entrance's avatar options: each panel, image, mesh and default sprite named after its field; the option

@@ -29,7 +29,7 @@ public class HumanoidGender : MonoBehaviour
         humanoidControl.ChangeAvatar(this.femaleModels[IXTELIXSingleton<DoNotDestroyData>.Instance.Gender - 1]);
         if (null == meetingHUD)
         {
-            meetingHUD = GameObject.Find("MeetingRoomHUD");
+            meetingHUD = GameObject.Find("MeetingRoomHud");
             if (null != meetingHUD)
             {
                 meetingHUD.GetComponent<HudPositionManager>().FemaleSetup(new Vector3(-0.501f, 1.626f, 0.504f));

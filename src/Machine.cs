@@ -15,11 +15,20 @@ public enum CraneParts
     ConnectorL2, 
     Arm, 
     Clew,
+    BoomSection,
+    Carrier,
+    Counterweight,
+    Crane,
+    CraneTrim,
+    Lattice,
+    Outrigger,
+    Upperworks,
+    UpperworksTrim,
 }
 
 public class CraneLogic : AbstractObjectLogic
 {
-    Dictionary<CraneParts, Color> mPartsColor;
+    Dictionary<CraneParts, Color> mPartsColor = new Dictionary<CraneParts, Color>();
     CraneParameters mCraneParameters;
     Transform mTopPart;
 
@@ -41,12 +50,11 @@ public class CraneLogic : AbstractObjectLogic
     {
         base.Start();
         mIsSelectable = false;
-        mPartsColor = new Dictionary<CraneParts, Color>();
     }
 
     public void SetPartColor(CraneParts aPart, Color aPartColor)
     {
-        mPartsColor.Add(aPart, aPartColor);
+        mPartsColor[aPart] = aPartColor;
     }
 
     public Color GetPartColor(CraneParts aPart)

@@ -19,10 +19,10 @@ public class SetCraneColors : AbstractCommand
         Type lColorsParamType = typeof(CraneColorsParameters);
         foreach (var cranePart in (Enum.GetValues(typeof(CraneParts)) as CraneParts[]))
         {
-            var lPartProperty = lColorsParamType.GetProperty(cranePart.ToString());
+            var lPartProperty = lColorsParamType.GetField(cranePart.ToString());
             if (lPartProperty != null)
             {
-                var lColor = lPartProperty.GetValue(mColorsParam, null) as string;
+                var lColor = lPartProperty.GetValue(mColorsParam) as string;
                 lCrane.SetPartColor(cranePart, ColorUtil.ColorFromHex(lColor) );
             }
         }

@@ -8,7 +8,7 @@ namespace Photon.Pun
 {
     public static class PhotonNetwork
     {
-        private const int LocalActorNumber = 1;
+        internal const int LocalActorNumber = 1;
 
         private static ClientState sState = ClientState.PeerCreated;
         private static Room sCurrentRoom;

@@ -1,4 +1,4 @@
-// Stand-in for Photon.Pun.PhotonView, PunRPC and RpcTarget (Photon PUN 2): the local player owns every view; RPCs run the [PunRPC] methods locally.
+// Stand-in for Photon.Pun.PhotonView, PunRPC and RpcTarget (Photon PUN 2): the local player owns every view but another actor's (ViewID / 1000); RPCs run the [PunRPC] methods locally.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -29,7 +29,7 @@ namespace Photon.Pun
 
         public bool IsMine
         {
-            get { return true; }
+            get { return mViewID < 1000 || mViewID / 1000 == PhotonNetwork.LocalActorNumber; }
         }
 
         public void RPC(string aMethodName, RpcTarget aTarget, params object[] aParameters)

@@ -47,6 +47,20 @@ public class ViewerPageTests
     }
 
     [Fact]
+    public void SetCraneColorsColoursTheCranesPartsAgainAndAgain()
+    {
+        HostScene.Start();
+        HostScene.Run("AddCrane: {\"ID\":\"C1\"}", "SetCraneColors: {\"Parent\":\"C1\",\"Carrier\":\"#FF0000\",\"Lattice\":\"#00FF00\"}");
+        CraneLogic crane = HostScene.Find("Jobsite/C1").GetComponent<CraneLogic>();
+        Assert.Equal(Color.red, crane.GetPartColor(CraneParts.Carrier));
+        Assert.Equal(Color.green, crane.GetPartColor(CraneParts.Lattice));
+
+        HostScene.Run("SetCraneColors: {\"Parent\":\"C1\",\"Carrier\":\"#0000FF\"}");
+        Assert.Equal(Color.blue, crane.GetPartColor(CraneParts.Carrier));
+        Assert.Equal(Color.white, crane.GetPartColor(CraneParts.Lattice));
+    }
+
+    [Fact]
     public void SelectObjectWaitsForARealIdAndZeroSelectsNone()
     {
         HostScene.Start();
