@@ -96,8 +96,14 @@ public class AddBoothCommand : AbstractCommand
         boothID = this.mSettings.ID;
         boothParent = newBooth.transform;
 
-        if (mSettings.BoothType == 0) LoadLocalTextures();
-        else LoadNetworkedTextures();
+        if (mSettings.BoothType == 0)
+        {
+            LoadLocalTextures();
+        }
+        else
+        {
+            LoadNetworkedTextures();
+        }
         BuildWalls();
         LoadViewers();
         AddAudioZone();
