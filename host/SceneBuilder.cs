@@ -93,8 +93,7 @@ public static class SceneBuilder
             case "Conference_Hall_Footprints":
                 for (int i = 0; i <= 60; i++)
                 {
-                    GameObject slot = new GameObject("Booth_Reference0" + i.ToString("00"));
-                    slot.transform.SetParent(aPrefab.transform, false);
+                    GameObject slot = Obj("Booth_Reference0" + i.ToString("00"), aPrefab);
                     slot.transform.localPosition = new Vector3(i % 10 * 8, 0, i / 10 * 10);
                 }
                 break;
@@ -204,8 +203,7 @@ public static class SceneBuilder
     {
         for (int i = 0; i < aRooms.Length; i++)
         {
-            GameObject door = new GameObject(aRooms[i] + "_Door");
-            door.transform.SetParent(aRoom.transform, false);
+            GameObject door = Obj(aRooms[i] + "_Door", aRoom);
             door.transform.localPosition = new Vector3(-15 + 10 * i, 0, 20);
         }
     }
