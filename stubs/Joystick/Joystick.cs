@@ -15,11 +15,6 @@ public class Joystick : MonoBehaviour
         get { return mInput.y; }
     }
 
-    public void SetInput(Vector2 aInput)
-    {
-        mInput = Vector2.ClampMagnitude(aInput, 1f);
-    }
-
     public void RestSticks()
     {
         mInput = Vector2.zero;

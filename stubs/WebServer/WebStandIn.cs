@@ -227,10 +227,6 @@ public class WebStandIn : IDisposable
         {
             posted.Image = Convert.FromBase64String(form["imageCapture"]);
         }
-        else if (aContentType.StartsWith("image/"))
-        {
-            posted.Image = aBody;
-        }
         lock (mLock)
         {
             mPosts.Add(posted);
@@ -243,48 +239,20 @@ public class WebStandIn : IDisposable
         return new byte[0];
     }
 
-    // Fields of a URL-encoded (name=value&...) or multipart form body; null when the body is not a form.
+    // Fields of a URL-encoded (name=value&...) form body; null when the body is not a form.
     private static Dictionary<string, string> ReadForm(string aContentType, byte[] aBody)
     {
-        Dictionary<string, string> fields = new Dictionary<string, string>();
-        if (aContentType.StartsWith("application/x-www-form-urlencoded"))
-        {
-            string text = Encoding.UTF8.GetString(aBody);
-            if (!text.Contains('='))
-            {
-                return null;
-            }
-            foreach (string pair in text.Split('&', StringSplitOptions.RemoveEmptyEntries))
-            {
-                int equals = pair.IndexOf('=');
-                string name = equals < 0 ? pair : pair.Substring(0, equals);
-                fields[WebUtility.UrlDecode(name)] = equals < 0 ? "" : WebUtility.UrlDecode(pair.Substring(equals + 1));
-            }
-            return fields;
-        }
-        int boundaryAt = aContentType.IndexOf("boundary=");
-        if (!aContentType.StartsWith("multipart/form-data") || boundaryAt < 0)
+        string text = Encoding.UTF8.GetString(aBody);
+        if (!aContentType.StartsWith("application/x-www-form-urlencoded") || !text.Contains('='))
         {
             return null;
         }
-        // Latin-1 keeps one char per byte, so part bodies can be cut out and turned back into their bytes.
-        string raw = Encoding.Latin1.GetString(aBody);
-        string boundary = "--" + aContentType.Substring(boundaryAt + 9).Split(';')[0].Trim('"', ' ');
-        foreach (string part in raw.Split(boundary))
+        Dictionary<string, string> fields = new Dictionary<string, string>();
+        foreach (string pair in text.Split('&', StringSplitOptions.RemoveEmptyEntries))
         {
-            int headerEnd = part.IndexOf("\r\n\r\n");
-            int nameAt = part.IndexOf("name=\"");
-            if (headerEnd < 0 || nameAt < 0 || nameAt > headerEnd)
-            {
-                continue;
-            }
-            string name = part.Substring(nameAt + 6, part.IndexOf('"', nameAt + 6) - nameAt - 6);
-            string value = part.Substring(headerEnd + 4);
-            if (value.EndsWith("\r\n"))
-            {
-                value = value.Substring(0, value.Length - 2);
-            }
-            fields[name] = Encoding.UTF8.GetString(Encoding.Latin1.GetBytes(value));
+            int equals = pair.IndexOf('=');
+            string name = equals < 0 ? pair : pair.Substring(0, equals);
+            fields[WebUtility.UrlDecode(name)] = equals < 0 ? "" : WebUtility.UrlDecode(pair.Substring(equals + 1));
         }
         return fields;
     }

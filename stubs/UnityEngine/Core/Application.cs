@@ -18,32 +18,15 @@ namespace UnityEngine
         WebGLPlayer = 17
     }
 
-    public enum NetworkReachability
-    {
-        NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
-        ReachableViaLocalAreaNetwork = 2
-    }
-
     public static class Application
     {
         public static string persistentDataPath { get { return Engine.DataPath; } }
         public static string dataPath { get { return System.IO.Path.Combine(Resources.RepositoryRoot ?? Engine.DataPath, "Assets"); } }
-        public static string streamingAssetsPath { get { return System.IO.Path.Combine(dataPath, "StreamingAssets"); } }
-        public static string temporaryCachePath { get { return Engine.DataPath; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.WebGLPlayer; } }
-        public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
         public static bool isFocused { get { return true; } }
         public static bool runInBackground { get; set; }
-        public static int targetFrameRate { get; set; } = -1;
         public static string version { get { return "1.0"; } }
-        public static string productName { get { return "Program"; } }
-        public static string companyName { get { return "IXTELIX"; } }
-        public static string unityVersion { get { return "2019.4.0f1"; } }
-        public static string absoluteURL { get { return ""; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
         public static void ExternalCall(string aFunctionName, params object[] aArgs)
         {
@@ -105,13 +88,6 @@ namespace UnityEngine
         }
     }
 
-    public enum CursorLockMode
-    {
-        None = 0,
-        Locked = 1,
-        Confined = 2
-    }
-
     public enum ScreenOrientation
     {
         Portrait = 1,
@@ -125,33 +101,18 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1920;
         public static int height { get; set; } = 1080;
-        public static float dpi { get { return 96f; } }
         public static bool fullScreen { get; set; }
-        public static int sleepTimeout { get; set; }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-
-        public static void SetResolution(int aWidth, int aHeight, bool aFullScreen)
-        {
-            width = aWidth;
-            height = aHeight;
-            fullScreen = aFullScreen;
-        }
     }
 
     public static class Cursor
     {
         public static bool visible { get; set; } = true;
-        public static CursorLockMode lockState { get; set; }
     }
 
     public static class Random
     {
         private static System.Random sRandom = new System.Random();
-
-        public static void InitState(int aSeed)
-        {
-            sRandom = new System.Random(aSeed);
-        }
 
         public static float value { get { return (float)sRandom.NextDouble(); } }
 

@@ -191,10 +191,6 @@ namespace UnityEngine
             return lOperation;
         }
 
-        public static void UnloadAsset(Object aAsset)
-        {
-        }
-
         private static IEnumerable<string> FilesUnder(string aPath)
         {
             foreach (string lFolder in Folders)

@@ -33,16 +33,6 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteAlways : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class DisallowMultipleComponent : Attribute
-    {
-    }
-
     [AttributeUsage(AttributeTargets.Field)]
     public class TextAreaAttribute : PropertyAttribute
     {

@@ -52,14 +52,6 @@ namespace UnityEngine
         public void SendMessage(string aMethodName, object aValue) { mEngineGameObject.SendMessage(aMethodName, aValue); }
         public void SendMessage(string aMethodName, SendMessageOptions aOptions) { mEngineGameObject.SendMessage(aMethodName, aOptions); }
         public void SendMessage(string aMethodName, object aValue, SendMessageOptions aOptions) { mEngineGameObject.SendMessage(aMethodName, aValue, aOptions); }
-        public void SendMessageUpwards(string aMethodName) { mEngineGameObject.SendMessageUpwards(aMethodName); }
-        public void SendMessageUpwards(string aMethodName, object aValue) { mEngineGameObject.SendMessageUpwards(aMethodName, aValue); }
-        public void SendMessageUpwards(string aMethodName, SendMessageOptions aOptions) { mEngineGameObject.SendMessageUpwards(aMethodName, aOptions); }
-        public void SendMessageUpwards(string aMethodName, object aValue, SendMessageOptions aOptions) { mEngineGameObject.SendMessageUpwards(aMethodName, aValue, aOptions); }
-        public void BroadcastMessage(string aMethodName) { mEngineGameObject.BroadcastMessage(aMethodName); }
-        public void BroadcastMessage(string aMethodName, object aValue) { mEngineGameObject.BroadcastMessage(aMethodName, aValue); }
-        public void BroadcastMessage(string aMethodName, SendMessageOptions aOptions) { mEngineGameObject.BroadcastMessage(aMethodName, aOptions); }
-        public void BroadcastMessage(string aMethodName, object aValue, SendMessageOptions aOptions) { mEngineGameObject.BroadcastMessage(aMethodName, aValue, aOptions); }
     }
 
     public class Behaviour : Component
@@ -94,8 +86,6 @@ namespace UnityEngine
         internal bool mEngineAwoken;
         internal bool mEngineStarted;
 
-        public bool useGUILayout { get; set; }
-
         public static void print(object aMessage)
         {
             Debug.Log(aMessage);
@@ -106,11 +96,6 @@ namespace UnityEngine
         public void Invoke(string aMethodName, float aTime)
         {
             Engine.AddInvoke(this, aMethodName, aTime, -1f);
-        }
-
-        public void InvokeRepeating(string aMethodName, float aTime, float aRepeatRate)
-        {
-            Engine.AddInvoke(this, aMethodName, aTime, aRepeatRate);
         }
 
         public void CancelInvoke()
@@ -190,11 +175,6 @@ namespace UnityEngine
         public void StopCoroutine(string aMethodName)
         {
             Engine.StopCoroutines(this, aC => aC.MethodName == aMethodName);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this, aC => true);
         }
     }
 }

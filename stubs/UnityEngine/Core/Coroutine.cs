@@ -23,10 +23,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -87,7 +83,6 @@ namespace UnityEngine
         public virtual bool isDone { get { return mIsDone; } }
         public virtual float progress { get { return mIsDone ? 1f : 0f; } }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
 
         public event Action<AsyncOperation> completed
         {

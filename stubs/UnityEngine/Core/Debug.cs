@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
-
         private static void Write(string aPrefix, object aMessage)
         {
             string lText = aMessage == null ? "Null" : aMessage.ToString();
@@ -19,9 +17,6 @@ namespace UnityEngine
         public static void LogWarning(object aMessage, Object aContext) { Write("Warning: ", aMessage); }
         public static void LogError(object aMessage) { Write("Error: ", aMessage); }
         public static void LogError(object aMessage, Object aContext) { Write("Error: ", aMessage); }
-        public static void LogFormat(string aFormat, params object[] aArgs) { Write("Log: ", string.Format(aFormat, aArgs)); }
-        public static void LogWarningFormat(string aFormat, params object[] aArgs) { Write("Warning: ", string.Format(aFormat, aArgs)); }
-        public static void LogErrorFormat(string aFormat, params object[] aArgs) { Write("Error: ", string.Format(aFormat, aArgs)); }
 
         // As the console's Collapse mode: an exception that repeats (e.g. in every Update) is printed once.
         private static readonly System.Collections.Generic.HashSet<string> mSeenExceptions = new System.Collections.Generic.HashSet<string>();

@@ -15,11 +15,9 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -34,9 +32,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
         public static Vector2 mouseScrollDelta { get; set; }
-        public static bool mousePresent { get { return true; } }
-        public static bool touchSupported { get; set; }
-        public static bool multiTouchEnabled { get; set; } = true;
         public static string inputString { get; set; } = "";
 
         // Setters for the host and tests
@@ -75,11 +70,6 @@ namespace UnityEngine
             sAxes[aAxisName] = aValue;
         }
 
-        public static void SetTouches(params Touch[] aTouches)
-        {
-            sTouches = aTouches ?? new Touch[0];
-        }
-
         // Called by Engine at the end of each frame so that Down and Up last one frame.
         internal static void EndFrame()
         {
@@ -116,9 +106,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int aButton) { return GetKeyUp(KeyCode.Mouse0 + aButton); }
         public static bool GetButton(string aButtonName) { return sButtons.Contains(aButtonName); }
         public static bool GetButtonDown(string aButtonName) { return sButtons.Contains(aButtonName) && !sLastButtons.Contains(aButtonName); }
-        public static bool GetButtonUp(string aButtonName) { return !sButtons.Contains(aButtonName) && sLastButtons.Contains(aButtonName); }
-        public static bool anyKey { get { return sKeys.Count > 0 || sButtons.Count > 0; } }
-        public static bool anyKeyDown { get { return !sLastKeys.IsSupersetOf(sKeys) || !sLastButtons.IsSupersetOf(sButtons); } }
         public static int touchCount { get { return sTouches.Length; } }
         public static Touch[] touches { get { return (Touch[])sTouches.Clone(); } }
         public static Touch GetTouch(int aIndex) { return sTouches[aIndex]; }

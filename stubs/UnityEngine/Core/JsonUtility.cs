@@ -11,11 +11,6 @@ namespace UnityEngine
     {
         private sealed class ObjectReferenceConverter : JsonConverter<Object>
         {
-            public override bool CanConvert(Type aType)
-            {
-                return typeof(Object).IsAssignableFrom(aType);
-            }
-
             public override Object Read(ref Utf8JsonReader aReader, Type aType, JsonSerializerOptions aOptions)
             {
                 aReader.Skip();
@@ -114,23 +109,6 @@ namespace UnityEngine
                 return null;
             }
             return JsonSerializer.Deserialize(aJson, aType, sOptions);
-        }
-
-        public static void FromJsonOverwrite(string aJson, object aObjectToOverwrite)
-        {
-            using (JsonDocument lDocument = JsonDocument.Parse(aJson))
-            {
-                for (Type lType = aObjectToOverwrite.GetType(); lType != null && lType != typeof(object); lType = lType.BaseType)
-                {
-                    foreach (FieldInfo lField in lType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        if (IsSerialized(lField) && lDocument.RootElement.TryGetProperty(lField.Name, out JsonElement lValue))
-                        {
-                            lField.SetValue(aObjectToOverwrite, lValue.Deserialize(lField.FieldType, sOptions));
-                        }
-                    }
-                }
-            }
         }
     }
 }

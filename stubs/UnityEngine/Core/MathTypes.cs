@@ -8,7 +8,6 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = (float)(Math.PI / 180.0);
         public const float Rad2Deg = (float)(180.0 / Math.PI);
-        public const float Infinity = float.PositiveInfinity;
         public const float NegativeInfinity = float.NegativeInfinity;
         public static readonly float Epsilon = float.Epsilon;
 
@@ -45,10 +44,7 @@ namespace UnityEngine
         public static float Clamp01(float aValue) { return aValue < 0f ? 0f : aValue > 1f ? 1f : aValue; }
         public static float Lerp(float aA, float aB, float aT) { return aA + (aB - aA) * Clamp01(aT); }
         public static float LerpUnclamped(float aA, float aB, float aT) { return aA + (aB - aA) * aT; }
-        public static float InverseLerp(float aA, float aB, float aValue) { return aA != aB ? Clamp01((aValue - aA) / (aB - aA)) : 0f; }
         public static float Repeat(float aT, float aLength) { return Clamp(aT - Floor(aT / aLength) * aLength, 0f, aLength); }
-        public static float PingPong(float aT, float aLength) { aT = Repeat(aT, aLength * 2f); return aLength - Abs(aT - aLength); }
-        public static bool IsPowerOfTwo(int aValue) { return aValue > 0 && (aValue & (aValue - 1)) == 0; }
 
         public static bool Approximately(float aA, float aB)
         {
@@ -64,28 +60,6 @@ namespace UnityEngine
         {
             float lDelta = Repeat(aTarget - aCurrent, 360f);
             return lDelta > 180f ? lDelta - 360f : lDelta;
-        }
-
-        public static float LerpAngle(float aA, float aB, float aT)
-        {
-            return aA + DeltaAngle(aA, aB) * Clamp01(aT);
-        }
-
-        public static float MoveTowardsAngle(float aCurrent, float aTarget, float aMaxDelta)
-        {
-            float lDelta = DeltaAngle(aCurrent, aTarget);
-            if (-aMaxDelta < lDelta && lDelta < aMaxDelta)
-            {
-                return aTarget;
-            }
-            return MoveTowards(aCurrent, aCurrent + lDelta, aMaxDelta);
-        }
-
-        public static float SmoothStep(float aFrom, float aTo, float aT)
-        {
-            aT = Clamp01(aT);
-            aT = -2f * aT * aT * aT + 3f * aT * aT;
-            return aTo * aT + aFrom * (1f - aT);
         }
     }
 
@@ -114,15 +88,11 @@ namespace UnityEngine
         }
 
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-        public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
         public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
         public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
         public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
-        public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
-        public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
         public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-        public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
         public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
         public float this[int aIndex]
@@ -251,11 +221,6 @@ namespace UnityEngine
             return Vector3.Min(Vector3.Max(aPoint, min), max);
         }
 
-        public float SqrDistance(Vector3 aPoint)
-        {
-            return (ClosestPoint(aPoint) - aPoint).sqrMagnitude;
-        }
-
         public static bool operator ==(Bounds aA, Bounds aB) { return aA.mCenter == aB.mCenter && aA.mExtents == aB.mExtents; }
         public static bool operator !=(Bounds aA, Bounds aB) { return !(aA == aB); }
 
@@ -309,11 +274,6 @@ namespace UnityEngine
         public bool Contains(Vector3 aPoint)
         {
             return Contains(new Vector2(aPoint.x, aPoint.y));
-        }
-
-        public bool Overlaps(Rect aOther)
-        {
-            return aOther.xMax > xMin && aOther.xMin < xMax && aOther.yMax > yMin && aOther.yMin < yMax;
         }
 
         public static bool operator ==(Rect aA, Rect aB) { return aA.Equals(aB); }
@@ -372,11 +332,6 @@ namespace UnityEngine
             return Vector3.Dot(mNormal, aPoint) + mDistance;
         }
 
-        public bool GetSide(Vector3 aPoint)
-        {
-            return GetDistanceToPoint(aPoint) > 0f;
-        }
-
         public bool Raycast(Ray aRay, out float aEnter)
         {
             float lDen = Vector3.Dot(aRay.direction, mNormal);
@@ -406,25 +361,6 @@ namespace UnityEngine
         public static int NameToLayer(string aName)
         {
             return string.IsNullOrEmpty(aName) ? -1 : Array.IndexOf(sNames, aName);
-        }
-
-        public static string LayerToName(int aLayer)
-        {
-            return aLayer >= 0 && aLayer < sNames.Length ? sNames[aLayer] : "";
-        }
-
-        public static int GetMask(params string[] aNames)
-        {
-            int lMask = 0;
-            foreach (string lName in aNames)
-            {
-                int lLayer = NameToLayer(lName);
-                if (lLayer >= 0)
-                {
-                    lMask |= 1 << lLayer;
-                }
-            }
-            return lMask;
         }
     }
 }

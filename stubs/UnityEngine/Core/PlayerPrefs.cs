@@ -83,17 +83,5 @@ namespace UnityEngine
         {
             return Data.Ints.ContainsKey(aKey) || Data.Floats.ContainsKey(aKey) || Data.Strings.ContainsKey(aKey);
         }
-
-        public static void DeleteKey(string aKey)
-        {
-            Remove(aKey);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            sStore = new Store();
-            Save();
-        }
     }
 }

@@ -47,18 +47,6 @@ namespace UnityEngine
             this = LookRotation(aForward, Vector3.up);
         }
 
-        public void ToAngleAxis(out float aAngle, out Vector3 aAxis)
-        {
-            Quaternion lQ = Normalize(this);
-            if (lQ.w < 0f)
-            {
-                lQ = new Quaternion(-lQ.x, -lQ.y, -lQ.z, -lQ.w);
-            }
-            aAngle = 2f * (float)Math.Acos(Mathf.Clamp(lQ.w, -1f, 1f)) * Mathf.Rad2Deg;
-            float lS = (float)Math.Sqrt(Math.Max(0f, 1f - lQ.w * lQ.w));
-            aAxis = lS < 1e-6f ? Vector3.right : new Vector3(lQ.x / lS, lQ.y / lS, lQ.z / lS);
-        }
-
         public static Quaternion Normalize(Quaternion aQ)
         {
             float lMag = (float)Math.Sqrt(Dot(aQ, aQ));
@@ -260,16 +248,6 @@ namespace UnityEngine
             return SlerpUnclamped(aA, aB, Mathf.Clamp01(aT));
         }
 
-        public static Quaternion RotateTowards(Quaternion aFrom, Quaternion aTo, float aMaxDegrees)
-        {
-            float lAngle = Angle(aFrom, aTo);
-            if (lAngle == 0f)
-            {
-                return aTo;
-            }
-            return SlerpUnclamped(aFrom, aTo, Math.Min(1f, aMaxDegrees / lAngle));
-        }
-
         public static Quaternion operator *(Quaternion aA, Quaternion aB)
         {
             return new Quaternion(
@@ -348,14 +326,6 @@ namespace UnityEngine
         public Vector4 GetColumn(int aIndex) { return new Vector4(this[0, aIndex], this[1, aIndex], this[2, aIndex], this[3, aIndex]); }
         public Vector4 GetRow(int aIndex) { return new Vector4(this[aIndex, 0], this[aIndex, 1], this[aIndex, 2], this[aIndex, 3]); }
 
-        public void SetColumn(int aIndex, Vector4 aColumn)
-        {
-            this[0, aIndex] = aColumn.x;
-            this[1, aIndex] = aColumn.y;
-            this[2, aIndex] = aColumn.z;
-            this[3, aIndex] = aColumn.w;
-        }
-
         public static Matrix4x4 TRS(Vector3 aPos, Quaternion aRot, Vector3 aScale)
         {
             Vector3 lX = aRot * new Vector3(aScale.x, 0f, 0f);
@@ -373,13 +343,6 @@ namespace UnityEngine
         public static Matrix4x4 Translate(Vector3 aPos) { return TRS(aPos, Quaternion.identity, Vector3.one); }
         public static Matrix4x4 Rotate(Quaternion aRot) { return TRS(Vector3.zero, aRot, Vector3.one); }
         public static Matrix4x4 Scale(Vector3 aScale) { return TRS(Vector3.zero, Quaternion.identity, aScale); }
-
-        public Vector3 MultiplyPoint(Vector3 aP)
-        {
-            float lW = m30 * aP.x + m31 * aP.y + m32 * aP.z + m33;
-            Vector3 lR = MultiplyPoint3x4(aP);
-            return lW != 0f && lW != 1f ? lR / lW : lR;
-        }
 
         public Vector3 MultiplyPoint3x4(Vector3 aP)
         {

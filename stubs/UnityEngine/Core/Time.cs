@@ -10,14 +10,10 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time - LevelLoadTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedTime { get; internal set; }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        internal static float LevelLoadTime { get; set; }
 
         public static float deltaTime
         {
@@ -46,7 +42,6 @@ namespace UnityEngine
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
             fixedTime = 0f;
-            LevelLoadTime = 0f;
         }
     }
 }

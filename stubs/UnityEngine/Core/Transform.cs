@@ -158,11 +158,6 @@ namespace UnityEngine
             return lCurrent;
         }
 
-        public Transform FindChild(string aName)
-        {
-            return Find(aName);
-        }
-
         public bool IsChildOf(Transform aParent)
         {
             for (Transform lT = this; lT != null; lT = lT.mParent)
@@ -173,14 +168,6 @@ namespace UnityEngine
                 }
             }
             return false;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform lChild in mChildren.ToArray())
-            {
-                lChild.SetParent(null, true);
-            }
         }
 
         private List<Transform> Siblings
@@ -208,11 +195,6 @@ namespace UnityEngine
         public void SetAsFirstSibling()
         {
             SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
         }
 
         public IEnumerator GetEnumerator()
@@ -365,21 +347,6 @@ namespace UnityEngine
             return TransformDirection(new Vector3(aX, aY, aZ));
         }
 
-        public Vector3 InverseTransformDirection(Vector3 aDirection)
-        {
-            return Quaternion.Inverse(rotation) * aDirection;
-        }
-
-        public Vector3 TransformVector(Vector3 aVector)
-        {
-            return localToWorldMatrix.MultiplyVector(aVector);
-        }
-
-        public Vector3 InverseTransformVector(Vector3 aVector)
-        {
-            return worldToLocalMatrix.MultiplyVector(aVector);
-        }
-
         // Movement
 
         public void Translate(Vector3 aTranslation)
@@ -487,20 +454,6 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1
-        }
-
-        public enum Edge
-        {
-            Left = 0,
-            Right = 1,
-            Top = 2,
-            Bottom = 3
-        }
-
         private Vector2 mAnchorMin = new Vector2(0.5f, 0.5f);
         private Vector2 mAnchorMax = new Vector2(0.5f, 0.5f);
         private Vector2 mSizeDelta = new Vector2(100f, 100f);
@@ -574,24 +527,6 @@ namespace UnityEngine
                 mSizeDelta += lOffset;
                 anchoredPosition += Vector2.Scale(lOffset, mPivot);
             }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis aAxis, float aSize)
-        {
-            Vector2 lParentSize = ParentSize;
-            int lI = (int)aAxis;
-            Vector2 lSizeDelta = mSizeDelta;
-            lSizeDelta[lI] = aSize - lParentSize[lI] * (mAnchorMax[lI] - mAnchorMin[lI]);
-            mSizeDelta = lSizeDelta;
-        }
-
-        public void GetWorldCorners(Vector3[] aCorners)
-        {
-            Rect lRect = rect;
-            aCorners[0] = TransformPoint(new Vector3(lRect.xMin, lRect.yMin, 0f));
-            aCorners[1] = TransformPoint(new Vector3(lRect.xMin, lRect.yMax, 0f));
-            aCorners[2] = TransformPoint(new Vector3(lRect.xMax, lRect.yMax, 0f));
-            aCorners[3] = TransformPoint(new Vector3(lRect.xMax, lRect.yMin, 0f));
         }
     }
 }

@@ -133,8 +133,6 @@ namespace UnityEngine
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
         public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
-        public static Vector3 positiveInfinity { get { return new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity); } }
-        public static Vector3 negativeInfinity { get { return new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity); } }
 
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
@@ -168,8 +166,6 @@ namespace UnityEngine
         }
 
         public static Vector3 Normalize(Vector3 aV) { return aV.normalized; }
-        public static float Magnitude(Vector3 aV) { return aV.magnitude; }
-        public static float SqrMagnitude(Vector3 aV) { return aV.sqrMagnitude; }
         public static float Distance(Vector3 aA, Vector3 aB) { return (aA - aB).magnitude; }
         public static float Dot(Vector3 aA, Vector3 aB) { return aA.x * aB.x + aA.y * aB.y + aA.z * aB.z; }
         public static Vector3 Cross(Vector3 aA, Vector3 aB) { return new Vector3(aA.y * aB.z - aA.z * aB.y, aA.z * aB.x - aA.x * aB.z, aA.x * aB.y - aA.y * aB.x); }
@@ -179,8 +175,6 @@ namespace UnityEngine
         public static Vector3 Min(Vector3 aA, Vector3 aB) { return new Vector3(Math.Min(aA.x, aB.x), Math.Min(aA.y, aB.y), Math.Min(aA.z, aB.z)); }
         public static Vector3 Max(Vector3 aA, Vector3 aB) { return new Vector3(Math.Max(aA.x, aB.x), Math.Max(aA.y, aB.y), Math.Max(aA.z, aB.z)); }
         public static Vector3 Project(Vector3 aV, Vector3 aNormal) { float lSq = aNormal.sqrMagnitude; return lSq < 1e-15f ? zero : aNormal * (Dot(aV, aNormal) / lSq); }
-        public static Vector3 ProjectOnPlane(Vector3 aV, Vector3 aNormal) { return aV - Project(aV, aNormal); }
-        public static Vector3 Reflect(Vector3 aDir, Vector3 aNormal) { return aDir - 2f * Dot(aDir, aNormal) * aNormal; }
         public static Vector3 ClampMagnitude(Vector3 aV, float aMax) { return aV.sqrMagnitude > aMax * aMax ? aV.normalized * aMax : aV; }
 
         public static Vector3 MoveTowards(Vector3 aCurrent, Vector3 aTarget, float aMaxDelta)
@@ -198,12 +192,6 @@ namespace UnityEngine
                 return 0f;
             }
             return (float)Math.Acos(Mathf.Clamp(Dot(aFrom, aTo) / lDen, -1f, 1f)) * Mathf.Rad2Deg;
-        }
-
-        public static float SignedAngle(Vector3 aFrom, Vector3 aTo, Vector3 aAxis)
-        {
-            float lAngle = Angle(aFrom, aTo);
-            return Dot(aAxis, Cross(aFrom, aTo)) < 0f ? -lAngle : lAngle;
         }
 
         public static Vector3 Slerp(Vector3 aA, Vector3 aB, float aT)

@@ -5,7 +5,6 @@ namespace UnityEngine.XR
     {
         public static bool enabled { get; set; }
         public static string loadedDeviceName { get; private set; } = "";
-        public static bool isDeviceActive { get { return enabled && loadedDeviceName.Length > 0 && loadedDeviceName != "None"; } }
 
         // Loads at once (the engine waits for the next frame); "" or "None" unloads.
         public static void LoadDeviceByName(string aDeviceName)

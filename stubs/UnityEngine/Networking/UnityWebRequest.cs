@@ -235,14 +235,6 @@ namespace UnityEngine.Networking
         }
     }
 
-    public static class UnityWebRequestTexture
-    {
-        public static UnityWebRequest GetTexture(string aUrl)
-        {
-            return new UnityWebRequest(aUrl, UnityWebRequest.kHttpVerbGET, new DownloadHandlerTexture(), null);
-        }
-    }
-
     public static class UnityWebRequestAssetBundle
     {
         public static UnityWebRequest GetAssetBundle(string aUrl)

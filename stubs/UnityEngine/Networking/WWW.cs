@@ -8,24 +8,14 @@ using UnityEngine.Networking;
 
 namespace UnityEngine
 {
-    // Fields sent URL-encoded, or as multipart/form-data once binary data was added.
+    // Fields sent URL-encoded.
     public class WWWForm
     {
-        private sealed class Field
-        {
-            public string Name;
-            public byte[] Value;
-            public string FileName;
-            public string MimeType;
-        }
-
-        private readonly List<Field> mFields = new List<Field>();
-        private readonly string mBoundary = "standin-" + Guid.NewGuid().ToString("N");
-        private bool mMultipart;
+        private readonly List<KeyValuePair<string, string>> mFields = new List<KeyValuePair<string, string>>();
 
         public void AddField(string aFieldName, string aValue)
         {
-            mFields.Add(new Field { Name = aFieldName, Value = Encoding.UTF8.GetBytes(aValue ?? "") });
+            mFields.Add(new KeyValuePair<string, string>(aFieldName, aValue ?? ""));
         }
 
         public void AddField(string aFieldName, int aValue)
@@ -33,18 +23,12 @@ namespace UnityEngine
             AddField(aFieldName, aValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
-        public void AddBinaryData(string aFieldName, byte[] aContents, string aFileName = null, string aMimeType = null)
-        {
-            mMultipart = true;
-            mFields.Add(new Field { Name = aFieldName, Value = aContents, FileName = aFileName ?? aFieldName + ".dat", MimeType = aMimeType ?? "application/octet-stream" });
-        }
-
         public Dictionary<string, string> headers
         {
             get
             {
                 Dictionary<string, string> lHeaders = new Dictionary<string, string>();
-                lHeaders["Content-Type"] = mMultipart ? "multipart/form-data; boundary=\"" + mBoundary + "\"" : "application/x-www-form-urlencoded";
+                lHeaders["Content-Type"] = "application/x-www-form-urlencoded";
                 return lHeaders;
             }
         }
@@ -53,29 +37,12 @@ namespace UnityEngine
         {
             get
             {
-                MemoryStream lOut = new MemoryStream();
-                for (int i = 0; i < mFields.Count; i++)
+                StringBuilder lOut = new StringBuilder();
+                foreach (KeyValuePair<string, string> lField in mFields)
                 {
-                    Field lField = mFields[i];
-                    if (mMultipart)
-                    {
-                        string lHead = "--" + mBoundary + "\r\nContent-Disposition: form-data; name=\"" + lField.Name + "\"";
-                        lHead += lField.FileName == null ? "\r\nContent-Type: text/plain; charset=\"utf-8\"" : "; filename=\"" + lField.FileName + "\"\r\nContent-Type: " + lField.MimeType;
-                        lOut.Write(Encoding.UTF8.GetBytes(lHead + "\r\n\r\n"));
-                        lOut.Write(lField.Value);
-                        lOut.Write(Encoding.UTF8.GetBytes("\r\n"));
-                    }
-                    else
-                    {
-                        string lPair = (i > 0 ? "&" : "") + WebUtility.UrlEncode(lField.Name) + "=" + WebUtility.UrlEncode(Encoding.UTF8.GetString(lField.Value));
-                        lOut.Write(Encoding.UTF8.GetBytes(lPair));
-                    }
+                    lOut.Append(lOut.Length > 0 ? "&" : "").Append(WebUtility.UrlEncode(lField.Key)).Append('=').Append(WebUtility.UrlEncode(lField.Value));
                 }
-                if (mMultipart)
-                {
-                    lOut.Write(Encoding.UTF8.GetBytes("--" + mBoundary + "--\r\n"));
-                }
-                return lOut.ToArray();
+                return Encoding.UTF8.GetBytes(lOut.ToString());
             }
         }
     }
@@ -197,11 +164,6 @@ namespace UnityEngine
         public Object LoadAsset(string aName, Type aType)
         {
             return mainAsset != null && aType.IsInstanceOfType(mainAsset) ? mainAsset : null;
-        }
-
-        public Object[] LoadAllAssets()
-        {
-            return mainAsset == null ? new Object[0] : new Object[] { mainAsset };
         }
 
         public void Unload(bool aUnloadAllLoadedObjects)

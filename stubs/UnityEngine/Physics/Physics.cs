@@ -4,14 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode
-    {
-        Force = 0,
-        Impulse = 1,
-        VelocityChange = 2,
-        Acceleration = 5
-    }
-
     public enum QueryTriggerInteraction
     {
         UseGlobal = 0,
@@ -42,44 +34,14 @@ namespace UnityEngine
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
         public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
         public RigidbodyConstraints constraints { get; set; }
-
-        // The change in velocity that the force gives over one physics step.
-        public void AddForce(Vector3 aForce, ForceMode aMode = ForceMode.Force)
-        {
-            if (isKinematic)
-            {
-                return;
-            }
-            switch (aMode)
-            {
-                case ForceMode.Force:
-                    velocity += aForce * (Time.fixedDeltaTime / mass);
-                    break;
-                case ForceMode.Acceleration:
-                    velocity += aForce * Time.fixedDeltaTime;
-                    break;
-                case ForceMode.Impulse:
-                    velocity += aForce / mass;
-                    break;
-                default:
-                    velocity += aForce;
-                    break;
-            }
-        }
     }
 
     public class Joint : Component
     {
         public Rigidbody connectedBody { get; set; }
         public Vector3 anchor { get; set; }
-        public Vector3 connectedAnchor { get; set; }
         public Vector3 axis { get; set; } = Vector3.right;
-        public bool autoConfigureConnectedAnchor { get; set; } = true;
-        public float breakForce { get; set; } = float.PositiveInfinity;
-        public float breakTorque { get; set; } = float.PositiveInfinity;
-        public bool enableCollision { get; set; }
     }
 
     public class FixedJoint : Joint
@@ -94,7 +56,6 @@ namespace UnityEngine
     {
         public Vector3 point { get; set; }
         public Vector3 normal { get; set; }
-        public Collider thisCollider { get; set; }
         public Collider otherCollider { get; set; }
     }
 
@@ -104,8 +65,6 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
         public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
-        public Vector3 relativeVelocity { get; set; }
     }
 
     public struct RaycastHit
@@ -122,11 +81,8 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = -5;
         public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 4;
 
         private static readonly HashSet<(Collider, Collider)> mIgnored = new HashSet<(Collider, Collider)>();
-
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         public static bool Raycast(Vector3 aOrigin, Vector3 aDirection, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
         {
@@ -194,11 +150,6 @@ namespace UnityEngine
             return new RaycastHit[0];
         }
 
-        public static Collider[] OverlapSphere(Vector3 aPosition, float aRadius, int aLayerMask = AllLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
-        {
-            return new Collider[0];
-        }
-
         public static void IgnoreCollision(Collider aFirst, Collider aSecond, bool aIgnore = true)
         {
             lock (mIgnored)
@@ -212,14 +163,6 @@ namespace UnityEngine
                     mIgnored.Remove((aFirst, aSecond));
                     mIgnored.Remove((aSecond, aFirst));
                 }
-            }
-        }
-
-        public static bool GetIgnoreCollision(Collider aFirst, Collider aSecond)
-        {
-            lock (mIgnored)
-            {
-                return mIgnored.Contains((aFirst, aSecond)) || mIgnored.Contains((aSecond, aFirst));
             }
         }
     }

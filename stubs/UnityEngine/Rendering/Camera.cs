@@ -26,7 +26,6 @@ namespace UnityEngine
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; } = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
         public RenderTexture targetTexture { get; set; }
         // The viewport as a fraction of the screen.
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
@@ -76,7 +75,6 @@ namespace UnityEngine
         }
 
         public int pixelWidth { get { return Mathf.RoundToInt(pixelRect.width); } }
-        public int pixelHeight { get { return Mathf.RoundToInt(pixelRect.height); } }
 
         public float aspect
         {
@@ -127,11 +125,6 @@ namespace UnityEngine
                 mProjection = value;
                 mHasProjection = true;
             }
-        }
-
-        public void ResetProjectionMatrix()
-        {
-            mHasProjection = false;
         }
 
         public void Render()

@@ -19,10 +19,8 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public LightType type { get; set; } = LightType.Point;
-        public float intensity { get; set; } = 1f;
         public Color color { get; set; } = Color.white;
         public LightShadows shadows { get; set; } = LightShadows.None;
-        public float shadowStrength { get; set; } = 1f;
     }
 
     public class Skybox : Behaviour
@@ -33,10 +31,6 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static Material skybox { get; set; }
-        public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
-        public static bool fog { get; set; }
-        public static Color fogColor { get; set; } = Color.gray;
-        public static float fogDensity { get; set; } = 0.01f;
         public static Light sun { get; set; }
     }
 
@@ -52,11 +46,6 @@ namespace UnityEngine
         {
             get { return masterTextureLimit; }
             set { masterTextureLimit = value; }
-        }
-
-        public static int GetQualityLevel()
-        {
-            return mLevel;
         }
 
         public static void SetQualityLevel(int aIndex)

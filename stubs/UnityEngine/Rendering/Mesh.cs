@@ -7,7 +7,6 @@ namespace UnityEngine
     public struct CombineInstance
     {
         public Mesh mesh { get; set; }
-        public int subMeshIndex { get; set; }
         public Matrix4x4 transform { get; set; }
     }
 
@@ -69,26 +68,6 @@ namespace UnityEngine
                 lBounds.Encapsulate(lVertex);
             }
             mBounds = lBounds;
-        }
-
-        public void RecalculateNormals()
-        {
-            Vector3[] lNormals = new Vector3[mVertices.Length];
-            for (int i = 0; i + 2 < mTriangles.Length; i += 3)
-            {
-                Vector3 a = mVertices[mTriangles[i]];
-                Vector3 b = mVertices[mTriangles[i + 1]];
-                Vector3 c = mVertices[mTriangles[i + 2]];
-                Vector3 lFace = Vector3.Cross(b - a, c - a);
-                lNormals[mTriangles[i]] += lFace;
-                lNormals[mTriangles[i + 1]] += lFace;
-                lNormals[mTriangles[i + 2]] += lFace;
-            }
-            for (int i = 0; i < lNormals.Length; i++)
-            {
-                lNormals[i] = lNormals[i].normalized;
-            }
-            mNormals = lNormals;
         }
 
         public void CombineMeshes(CombineInstance[] aCombine)

@@ -18,21 +18,6 @@ namespace UnityEngine
         BGRA32 = 14
     }
 
-    public enum TextureWrapMode
-    {
-        Repeat,
-        Clamp,
-        Mirror,
-        MirrorOnce
-    }
-
-    public enum FilterMode
-    {
-        Point,
-        Bilinear,
-        Trilinear
-    }
-
     public class Texture : Object
     {
         protected int mWidth;
@@ -40,8 +25,6 @@ namespace UnityEngine
 
         public int width { get { return mWidth; } }
         public int height { get { return mHeight; } }
-        public TextureWrapMode wrapMode { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
     }
 
     public class Texture2D : Texture
@@ -89,15 +72,6 @@ namespace UnityEngine
             return mPixels;
         }
 
-        private Color Stored(Color aColor)
-        {
-            if (!HasAlpha)
-            {
-                aColor.a = 1f;
-            }
-            return aColor;
-        }
-
         public Color GetPixel(int aX, int aY)
         {
             if (mPixels == null || mWidth == 0 || mHeight == 0)
@@ -105,14 +79,6 @@ namespace UnityEngine
                 return mBlank;
             }
             return mPixels[Math.Clamp(aY, 0, mHeight - 1) * mWidth + Math.Clamp(aX, 0, mWidth - 1)];
-        }
-
-        public void SetPixel(int aX, int aY, Color aColor)
-        {
-            if (aX >= 0 && aY >= 0 && aX < mWidth && aY < mHeight)
-            {
-                WritablePixels()[aY * mWidth + aX] = Stored(aColor);
-            }
         }
 
         public Color[] GetPixels()
@@ -124,19 +90,6 @@ namespace UnityEngine
                 return lBlank;
             }
             return (Color[])mPixels.Clone();
-        }
-
-        public void SetPixels(Color[] aColors)
-        {
-            if (aColors.Length < mWidth * mHeight)
-            {
-                throw new ArgumentException("Array size must be at least width*height");
-            }
-            Color[] lPixels = WritablePixels();
-            for (int i = 0; i < lPixels.Length; i++)
-            {
-                lPixels[i] = Stored(aColors[i]);
-            }
         }
 
         public void Apply()

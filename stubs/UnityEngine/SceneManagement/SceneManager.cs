@@ -22,27 +22,7 @@ namespace UnityEngine.SceneManagement
         internal int handle { get { return mHandle; } }
 
         public string name { get { return SceneManager.NameOf(mHandle); } }
-        public int buildIndex { get { return SceneManager.BuildIndexOf(mHandle); } }
         public bool isLoaded { get { return SceneManager.IsLoaded(mHandle); } }
-        public string path { get { return "Assets/Scenes/" + name + ".unity"; } }
-
-        public bool IsValid()
-        {
-            return mHandle != 0;
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            List<GameObject> lResult = new List<GameObject>();
-            foreach (GameObject lRoot in Engine.Roots())
-            {
-                if (lRoot.mSceneHandle == mHandle)
-                {
-                    lResult.Add(lRoot);
-                }
-            }
-            return lResult.ToArray();
-        }
 
         public static bool operator ==(Scene aA, Scene aB) { return aA.mHandle == aB.mHandle; }
         public static bool operator !=(Scene aA, Scene aB) { return aA.mHandle != aB.mHandle; }
@@ -56,7 +36,6 @@ namespace UnityEngine.SceneManagement
         private sealed class SceneData
         {
             public string Name;
-            public int BuildIndex;
             public bool Loaded;
         }
 
@@ -64,13 +43,8 @@ namespace UnityEngine.SceneManagement
         private const string InitialScene = "Untitled";
 
         private static readonly Dictionary<int, SceneData> sScenes = new Dictionary<int, SceneData>();
-        private static readonly List<string> sBuildScenes = new List<string>();
         private static int sNextHandle;
         private static int sActive;
-
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
-        public static event Action<Scene, Scene> activeSceneChanged;
 
         static SceneManager()
         {
@@ -79,47 +53,19 @@ namespace UnityEngine.SceneManagement
 
         internal static int ActiveHandle { get { return sActive; } }
 
-        public static int sceneCount
-        {
-            get
-            {
-                int lCount = 0;
-                foreach (SceneData lData in sScenes.Values)
-                {
-                    lCount += lData.Loaded ? 1 : 0;
-                }
-                return lCount;
-            }
-        }
-
-        // Build list order: scenes get indexes in the order they are first named.
-        public static int sceneCountInBuildSettings { get { return sBuildScenes.Count; } }
-
         internal static void Reset()
         {
             sScenes.Clear();
-            sBuildScenes.Clear();
             sNextHandle = 0;
-            sScenes[DontDestroyOnLoadHandle] = new SceneData { Name = "DontDestroyOnLoad", BuildIndex = -1, Loaded = true };
+            sScenes[DontDestroyOnLoadHandle] = new SceneData { Name = "DontDestroyOnLoad", Loaded = true };
             sActive = ++sNextHandle;
-            sScenes[sActive] = new SceneData { Name = InitialScene, BuildIndex = -1, Loaded = true };
-        }
-
-        private static int BuildIndex(string aName)
-        {
-            int lIndex = sBuildScenes.IndexOf(aName);
-            if (lIndex < 0)
-            {
-                sBuildScenes.Add(aName);
-                lIndex = sBuildScenes.Count - 1;
-            }
-            return lIndex;
+            sScenes[sActive] = new SceneData { Name = InitialScene, Loaded = true };
         }
 
         private static int NewScene(string aName)
         {
             int lHandle = ++sNextHandle;
-            sScenes[lHandle] = new SceneData { Name = aName, BuildIndex = BuildIndex(aName), Loaded = true };
+            sScenes[lHandle] = new SceneData { Name = aName, Loaded = true };
             return lHandle;
         }
 
@@ -128,19 +74,9 @@ namespace UnityEngine.SceneManagement
             return sScenes.TryGetValue(aHandle, out SceneData lData) ? lData.Name : null;
         }
 
-        internal static int BuildIndexOf(int aHandle)
-        {
-            return sScenes.TryGetValue(aHandle, out SceneData lData) ? lData.BuildIndex : -1;
-        }
-
         internal static bool IsLoaded(int aHandle)
         {
             return sScenes.TryGetValue(aHandle, out SceneData lData) && lData.Loaded;
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene(sActive);
         }
 
         public static bool SetActiveScene(Scene aScene)
@@ -149,9 +85,7 @@ namespace UnityEngine.SceneManagement
             {
                 return false;
             }
-            Scene lOld = GetActiveScene();
             sActive = aScene.handle;
-            activeSceneChanged?.Invoke(lOld, aScene);
             return true;
         }
 
@@ -167,37 +101,9 @@ namespace UnityEngine.SceneManagement
             return new Scene(0);
         }
 
-        public static Scene GetSceneAt(int aIndex)
-        {
-            int lI = 0;
-            foreach (KeyValuePair<int, SceneData> lPair in sScenes)
-            {
-                if (lPair.Value.Loaded && lPair.Key != DontDestroyOnLoadHandle && lI++ == aIndex)
-                {
-                    return new Scene(lPair.Key);
-                }
-            }
-            return new Scene(0);
-        }
-
-        private static string NameOfIndex(int aBuildIndex)
-        {
-            return aBuildIndex >= 0 && aBuildIndex < sBuildScenes.Count ? sBuildScenes[aBuildIndex] : "Scene" + aBuildIndex;
-        }
-
         public static void LoadScene(string aName)
         {
             LoadScene(aName, LoadSceneMode.Single);
-        }
-
-        public static void LoadScene(int aBuildIndex)
-        {
-            LoadScene(NameOfIndex(aBuildIndex), LoadSceneMode.Single);
-        }
-
-        public static void LoadScene(int aBuildIndex, LoadSceneMode aMode)
-        {
-            LoadScene(NameOfIndex(aBuildIndex), aMode);
         }
 
         // As in the engine, the scene loads at the start of the next frame.
@@ -222,7 +128,6 @@ namespace UnityEngine.SceneManagement
                     if (lPair.Key != DontDestroyOnLoadHandle && lPair.Value.Loaded)
                     {
                         lPair.Value.Loaded = false;
-                        sceneUnloaded?.Invoke(new Scene(lPair.Key));
                     }
                 }
             }
@@ -237,32 +142,10 @@ namespace UnityEngine.SceneManagement
             {
                 Debug.LogException(lException);
             }
-            Scene lScene = new Scene(lHandle);
             if (aMode == LoadSceneMode.Additive)
             {
                 sActive = lPrevious;
             }
-            else
-            {
-                Time.LevelLoadTime = Time.time;
-                activeSceneChanged?.Invoke(new Scene(lPrevious), lScene);
-            }
-            sceneLoaded?.Invoke(lScene, aMode);
-        }
-
-        public static AsyncOperation LoadSceneAsync(string aName)
-        {
-            return LoadSceneAsync(aName, LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int aBuildIndex)
-        {
-            return LoadSceneAsync(NameOfIndex(aBuildIndex), LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int aBuildIndex, LoadSceneMode aMode)
-        {
-            return LoadSceneAsync(NameOfIndex(aBuildIndex), aMode);
         }
 
         public static AsyncOperation LoadSceneAsync(string aName, LoadSceneMode aMode)
@@ -287,11 +170,6 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation UnloadSceneAsync(string aName)
         {
             return UnloadSceneAsync(GetSceneByName(aName));
-        }
-
-        public static AsyncOperation UnloadSceneAsync(int aBuildIndex)
-        {
-            return UnloadSceneAsync(GetSceneByName(NameOfIndex(aBuildIndex)));
         }
 
         public static AsyncOperation UnloadSceneAsync(Scene aScene)
@@ -322,7 +200,6 @@ namespace UnityEngine.SceneManagement
                         }
                     }
                 }
-                sceneUnloaded?.Invoke(aScene);
                 lOperation.SetDone();
             });
             return lOperation;

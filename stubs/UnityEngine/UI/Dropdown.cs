@@ -63,13 +63,6 @@ namespace UnityEngine.UI
             RefreshShownValue();
         }
 
-        public void ClearOptions()
-        {
-            options.Clear();
-            mValue = 0;
-            RefreshShownValue();
-        }
-
         public void RefreshShownValue()
         {
             if (captionText != null)

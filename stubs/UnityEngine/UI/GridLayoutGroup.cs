@@ -5,16 +5,7 @@ namespace UnityEngine.UI
 {
     public class GridLayoutGroup : UIBehaviour
     {
-        public enum Constraint
-        {
-            Flexible,
-            FixedColumnCount,
-            FixedRowCount
-        }
-
         public Vector2 cellSize = new Vector2(100f, 100f);
-        public Vector2 spacing = Vector2.zero;
-        public Constraint constraint = Constraint.Flexible;
         public int constraintCount = 2;
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine.UI
         private float mFillAmount = 1f;
 
         public Type type;
-        public bool preserveAspect;
 
         public Sprite sprite
         {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.InputField (Unity engine): text whose change fires onValueChanged; ending an edit fires onEndEdit.
+// Stand-in for UnityEngine.UI.InputField (Unity engine): text whose change fires onValueChanged, and onEndEdit.
 using System;
 using UnityEngine.Events;
 
@@ -17,7 +17,6 @@ namespace UnityEngine.UI
         }
 
         private string mText = "";
-        private bool mIsFocused;
 
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public SubmitEvent onEndEdit = new SubmitEvent();
@@ -34,25 +33,6 @@ namespace UnityEngine.UI
                 }
                 mText = newText;
                 onValueChanged.Invoke(mText);
-            }
-        }
-
-        public bool isFocused
-        {
-            get { return mIsFocused; }
-        }
-
-        public void ActivateInputField()
-        {
-            mIsFocused = true;
-        }
-
-        public void DeactivateInputField()
-        {
-            if (mIsFocused)
-            {
-                mIsFocused = false;
-                onEndEdit.Invoke(mText);
             }
         }
     }

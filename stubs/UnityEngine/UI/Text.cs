@@ -7,7 +7,6 @@ namespace UnityEngine.UI
 
         public Font font;
         public int fontSize = 14;
-        public TextAnchor alignment = TextAnchor.UpperLeft;
 
         public virtual string text
         {

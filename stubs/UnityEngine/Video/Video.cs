@@ -7,15 +7,6 @@ namespace UnityEngine.Video
         Url = 1
     }
 
-    public enum VideoRenderMode
-    {
-        CameraFarPlane = 0,
-        CameraNearPlane = 1,
-        RenderTexture = 2,
-        MaterialOverride = 3,
-        APIOnly = 4
-    }
-
     public enum VideoAudioOutputMode
     {
         None = 0,
@@ -39,7 +30,6 @@ namespace UnityEngine.Video
         public VideoSource source { get; set; } = VideoSource.VideoClip;
         public string url { get; set; }
         public VideoClip clip { get; set; }
-        public VideoRenderMode renderMode { get; set; } = VideoRenderMode.MaterialOverride;
         public RenderTexture targetTexture { get; set; }
         public VideoAudioOutputMode audioOutputMode { get; set; } = VideoAudioOutputMode.Direct;
         public bool playOnAwake { get; set; } = true;
