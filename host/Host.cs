@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 public static class Host
@@ -69,6 +70,24 @@ public static class Host
                 break;
             case "trigger":
                 Trigger(rest);
+                break;
+            case "type":
+                Type(rest);
+                break;
+            case "click":
+                Click(rest);
+                break;
+            case "pick":
+                Pick(rest);
+                break;
+            case "mouse":
+                string[] position = (rest + " 0").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                Input.mousePosition = new Vector3(ParseFloat(position[0]), ParseFloat(position[1]), 0);
+                break;
+            case "axis":
+                // The axis name may hold spaces ("Mouse X"); its value is the last word and stays until set again.
+                int last = rest.LastIndexOf(' ');
+                Input.SetAxis(rest.Substring(0, Math.Max(last, 0)), ParseFloat(rest.Substring(last + 1)));
                 break;
             case "wait":
                 Engine.Run(ParseFloat(rest));
@@ -161,6 +180,74 @@ public static class Host
         }
     }
 
+    private static GameObject FindOrSay(string aObject, string aUsage)
+    {
+        GameObject target = aObject.Length == 0 ? null : GameObject.Find(aObject);
+        if (target == null)
+        {
+            Console.WriteLine(aObject.Length == 0 ? "host: " + aUsage : "host: no object " + aObject);
+        }
+        return target;
+    }
+
+    // type <object> <text>: the text a user types into the object's input field, then leaves it (value changed, end edit).
+    private static void Type(string aRest)
+    {
+        int space = aRest.IndexOf(' ');
+        GameObject target = FindOrSay(space < 0 ? aRest : aRest.Substring(0, space), "type <object> <text>");
+        string text = space < 0 ? "" : aRest.Substring(space + 1);
+        InputField field = target == null ? null : target.GetComponent<InputField>();
+        TMPro.TMP_InputField tmpField = target == null ? null : target.GetComponent<TMPro.TMP_InputField>();
+        if (field != null)
+        {
+            field.text = text;
+            field.onEndEdit.Invoke(text);
+        }
+        else if (tmpField != null)
+        {
+            tmpField.text = text;
+            tmpField.onEndEdit.Invoke(text);
+        }
+        else if (target != null)
+        {
+            Console.WriteLine("host: no input field on " + target.name);
+        }
+    }
+
+    // click <object>: the left button pressed and let go over the object, as the engine's pointer events deliver it
+    // (Button, Toggle, EventTrigger; OnMouseDown, OnMouseUp and OnMouseUpAsButton when it has a collider).
+    private static void Click(string aObject)
+    {
+        GameObject target = FindOrSay(aObject, "click <object>");
+        if (target != null)
+        {
+            Engine.PointerDown(target);
+            Engine.PointerUp(target, true);
+        }
+    }
+
+    // pick <object> <index>: the entry a user picks in the object's dropdown (raises onValueChanged when it changes).
+    private static void Pick(string aRest)
+    {
+        int space = aRest.LastIndexOf(' ');
+        GameObject target = FindOrSay(space < 0 ? "" : aRest.Substring(0, space), "pick <object> <index>");
+        int index = (int)ParseFloat(aRest.Substring(space + 1));
+        Dropdown dropdown = target == null ? null : target.GetComponent<Dropdown>();
+        TMPro.TMP_Dropdown tmpDropdown = target == null ? null : target.GetComponent<TMPro.TMP_Dropdown>();
+        if (dropdown != null)
+        {
+            dropdown.value = index;
+        }
+        else if (tmpDropdown != null)
+        {
+            tmpDropdown.value = index;
+        }
+        else if (target != null)
+        {
+            Console.WriteLine("host: no dropdown on " + target.name);
+        }
+    }
+
     // trigger <object> <OnTriggerEnter|OnTriggerExit> <other>: delivers the other object's collider as the engine would.
     private static void Trigger(string aRest)
     {
@@ -175,18 +262,29 @@ public static class Host
         target.SendMessage(parts[1], other.GetComponent<Collider>());
     }
 
+    // key <KeyCode>[+<KeyCode>...] <seconds>: the keys held down together for that time.
     private static void HoldKey(string aRest)
     {
         string[] parts = aRest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-        KeyCode key;
-        if (parts.Length < 1 || !Enum.TryParse(parts[0], true, out key))
+        List<KeyCode> keys = new List<KeyCode>();
+        foreach (string name in parts.Length < 1 ? new string[0] : parts[0].Split('+'))
         {
-            Console.WriteLine("host: key <KeyCode> <seconds>");
+            KeyCode key;
+            if (!Enum.TryParse(name, true, out key))
+            {
+                keys.Clear();
+                break;
+            }
+            keys.Add(key);
+        }
+        if (keys.Count == 0)
+        {
+            Console.WriteLine("host: key <KeyCode>[+<KeyCode>...] <seconds>");
             return;
         }
-        Input.SetKey(key, true);
+        keys.ForEach(aKey => Input.SetKey(aKey, true));
         Engine.Run(parts.Length > 1 ? ParseFloat(parts[1]) : FRAME);
-        Input.SetKey(key, false);
+        keys.ForEach(aKey => Input.SetKey(aKey, false));
     }
 
     private static float ParseFloat(string aText)
@@ -203,7 +301,7 @@ public static class Host
         {
             if (component != null && !(component is Transform))
             {
-                components.Add(component.GetType().Name);
+                components.Add(component.GetType().Name + Text(component) + (Enabled(component) ? "" : " (disabled)"));
             }
         }
         aText.Append(new string(' ', aDepth * 2)).Append(go.name)
@@ -216,6 +314,20 @@ public static class Host
         {
             Describe(aTransform.GetChild(i), aDepth + 1, aText);
         }
+    }
+
+    private static string Text(Component aComponent)
+    {
+        string text = (aComponent as Text)?.text ?? (aComponent as TMPro.TMP_Text)?.text
+            ?? (aComponent as InputField)?.text ?? (aComponent as TMPro.TMP_InputField)?.text;
+        return text == null ? "" : " \"" + text.Replace("\n", "\\n") + "\"";
+    }
+
+    private static bool Enabled(Component aComponent)
+    {
+        return aComponent is Behaviour ? ((Behaviour)aComponent).enabled
+            : aComponent is Renderer ? ((Renderer)aComponent).enabled
+            : !(aComponent is Collider) || ((Collider)aComponent).enabled;
     }
 
     private static string Format(Vector3 aVector)

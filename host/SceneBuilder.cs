@@ -152,9 +152,15 @@ public static class SceneBuilder
                 aPrefab.AddComponent<TeleportTarget>();
                 break;
             // A saved-account or room button: HostLogin, CompanyID and ClientLogin write the name in its first child.
+            // Pressing it selects the account or room named on it.
             case "LoginButton":
                 aPrefab.AddComponent<RectTransform>().sizeDelta = new Vector2(160, 30);
-                aPrefab.AddComponent<HandButtonUI>().bSendString = true;
+                HandButtonUI loginHand = aPrefab.AddComponent<HandButtonUI>();
+                loginHand.bSendString = true;
+                loginHand.targetName = "HostLogin";
+                loginHand.functionName = "AccountNameSelected";
+                aPrefab.AddComponent<Button>();
+                aPrefab.AddComponent<LoginButtonClick>();
                 Ui<TextMeshProUGUI>("Text", aPrefab);
                 break;
         }
@@ -308,6 +314,11 @@ public static class SceneBuilder
         gizmo.worldGizmo = Obj("WorldGizmo", overlay);
         BuildViewerControls(camera);
         Obj("SceneStart").AddComponent<SceneStart>();
+        // U8: the converter's Awake reads commands.txt from the working folder; it is held when there is one to convert.
+        if (System.IO.File.Exists("Assets/IXTELIX/Resources/commands.txt"))
+        {
+            Obj("CommandLineConverter").AddComponent<CommandLineConverter>();
+        }
         BuildAvatarOptions();
         BuildSignIn();
     }
@@ -597,8 +608,9 @@ public static class SceneBuilder
         CredentialsChecker checker = panel.AddComponent<CredentialsChecker>();
         checker.emailInputField = Ui<TMP_InputField>("EmailInputField", panel);
         checker.keyInputField = Ui<TMP_InputField>("KeyInputField", panel);
-        checker.nameInputField = SignInField(panel, "NameInputField", "SetNameTag", "NameTagPrefKey");
-        checker.companyInputField = SignInField(panel, "CompanyInputField", "SetCompanyNameTag", "CompanyNameTagPrefKey");
+        GameObject data = Object.FindObjectsOfType<DoNotDestroyData>(true)[0].gameObject;
+        checker.nameInputField = SignInField(panel, "NameInputField", data, "SetNameTag", "NameTagPrefKey");
+        checker.companyInputField = SignInField(panel, "CompanyInputField", data, "SetCompanyNameTag", "CompanyNameTagPrefKey");
         checker.emailCheck = Obj("EmailCheck", panel);
         checker.keyCheck = Obj("KeyCheck", panel);
         checker.nameCheck = Obj("NameCheck", panel);
@@ -609,16 +621,20 @@ public static class SceneBuilder
         checker.NextArrow = Obj("NextArrow", panel);
         checker.ValidateButton = Ui<Button>("ValidateButton", panel);
         Ui<Text>("Text", checker.ValidateButton.gameObject).text = "Validate";
+        checker.ValidateButton.onClick.AddListener(checker.ValidateCredentials);
 
         GameObject loginButton = Resources.Load<GameObject>("LoginButton");
         HostLogin hostLogin = Obj("HostLogin").AddComponent<HostLogin>();
         hostLogin.loginButtonPrefab = loginButton;
         hostLogin.loginButtonContainer = Obj("HostLoginButtons", hostLogin.gameObject).transform;
         hostLogin.toggleKeyboard = Obj("HostLoginKeyboard", hostLogin.gameObject);
+        // The name fields: a name typed and left is added to the saved accounts.
+        SignInField(hostLogin.gameObject, "HostLoginNameField", hostLogin.gameObject, "AddAccountName", "");
         CompanyID companyID = Obj("CompanyID").AddComponent<CompanyID>();
         companyID.loginButtonPrefab = loginButton;
         companyID.loginButtonContainer = Obj("CompanyIDButtons", companyID.gameObject).transform;
         companyID.toggleKeyboard = Obj("CompanyIDKeyboard", companyID.gameObject);
+        SignInField(companyID.gameObject, "CompanyIDNameField", companyID.gameObject, "AddAccountName", "");
         companyID.confirmIDHandButton = Ui<HandButtonUI>("ConfirmIDButton", companyID.gameObject);
         companyID.confirmIDHandButton.GetComponent<RectTransform>().sizeDelta = new Vector2(160, 30);
         ClientLogin clientLogin = Obj("ClientLogin").AddComponent<ClientLogin>();
@@ -626,11 +642,11 @@ public static class SceneBuilder
         clientLogin.loginButtonContainer = Obj("ClientLoginButtons", clientLogin.gameObject).transform;
     }
 
-    private static TMP_InputField SignInField(GameObject aPanel, string aName, string aFunction, string aPrefKey)
+    private static TMP_InputField SignInField(GameObject aPanel, string aName, GameObject aTarget, string aFunction, string aPrefKey)
     {
         TMP_InputField field = Ui<TMP_InputField>(aName, aPanel);
         IXTELIXInputFieldMessenger messenger = field.gameObject.AddComponent<IXTELIXInputFieldMessenger>();
-        messenger.target = Object.FindObjectsOfType<DoNotDestroyData>(true)[0].gameObject;
+        messenger.target = aTarget;
         messenger.functionName = aFunction;
         messenger.inputFieldPrefKey = aPrefKey;
         return field;
@@ -765,5 +781,15 @@ public class SceneStart : MonoBehaviour
     private void Start()
     {
         IXTELIXSingleton<GameStateManager>.Instance.StartGame();
+    }
+}
+
+// The LoginButton prefab's onClick as its inspector joins it: a click sends what a finger press on its HandButtonUI sends.
+public class LoginButtonClick : MonoBehaviour
+{
+    private void Awake()
+    {
+        HandButtonUI hand = GetComponent<HandButtonUI>();
+        GetComponent<Button>().onClick.AddListener(() => GameObject.Find(hand.targetName).SendMessage(hand.functionName, hand.stringValue));
     }
 }

@@ -23,17 +23,15 @@ public class CameraUiTests
     private static void ChooseView(string aName)
     {
         Dropdown views = HostScene.Find("ViewModeDropdown").GetComponent<Dropdown>();
-        views.value = views.options.FindIndex(o => o.text == aName);
-        HostScene.Run("wait 1.5");
+        HostScene.Run("pick ViewModeDropdown " + views.options.FindIndex(o => o.text == aName), "wait 1.5");
     }
 
-    private static void Drag(int aButton, float aMouseX, float aSeconds)
+    private static void Drag(string aButton, string aSeconds)
     {
-        Input.SetMouseButton(aButton, true);
-        Input.SetAxis("Mouse X", aMouseX);
-        Engine.Run(aSeconds);
-        Input.SetMouseButton(aButton, false);
-        Input.SetAxis("Mouse X", 0);
+        foreach (string line in new[] { "axis Mouse X 1", "key " + aButton + " " + aSeconds, "axis Mouse X 0" })
+        {
+            Host.Execute(line);
+        }
     }
 
     // U1
@@ -42,19 +40,18 @@ public class CameraUiTests
     {
         HostScene.Start();
         float distance = Tdlp().Distance;
-        Drag(0, 1, 0.25f);
+        Drag("Mouse0", "0.25");
         Assert.InRange(Camera().eulerAngles.y, 20f, 90f);
         Assert.Equal(distance, Vector3.Distance(Camera().position, HostScene.Find("CameraTarget").transform.position), 1);
 
-        Drag(1, 1, 0.1f);
+        Drag("Mouse1", "0.1");
         Vector3 target = HostScene.Find("CameraTarget").transform.position;
         Assert.True(Vector3.Dot(target, Camera().right) < -20f);
 
         HostScene.Run("key UpArrow 0.2");
         Assert.True(Tdlp().DesiredDistance < distance * 0.5f);
-        Input.mouseScrollDelta = new Vector2(0, -1);
         float before = Tdlp().DesiredDistance;
-        Engine.Step(0.02f);
+        Host.Execute("axis Mouse ScrollWheel -1");
         Assert.True(Tdlp().DesiredDistance > before);
     }
 
@@ -290,10 +287,10 @@ public class CameraUiTests
         Assert.Null(HostScene.Find("MainMenu/EDIT_GRID"));
         Assert.Equal((int)QuickActivateMenus.Menus.EDIT_JOBSITE, QuickActivateMenus.Instance.dropdownMenu.value);
 
-        HostScene.Find("SettingsTabs").GetComponent<TMP_Dropdown>().value = 2;
+        HostScene.Run("pick SettingsTabs 2");
         Assert.NotNull(HostScene.Find("SettingsPanel/QualityOptions"));
         Assert.Null(HostScene.Find("SettingsPanel/GeneralSettings"));
-        HostScene.Find("DisplayTab").GetComponent<Button>().onClick.Invoke();
+        HostScene.Run("click DisplayTab");
         Assert.NotNull(HostScene.Find("SettingsPanel/DisplaySettings"));
         Assert.Null(HostScene.Find("SettingsPanel/QualityOptions"));
 
@@ -305,11 +302,9 @@ public class CameraUiTests
         Assert.Equal(120f, HostScene.Find("ViewSection").GetComponent<LayoutElement>().minHeight);
 
         Transform panel = HostScene.Find("SlidingPanel").transform;
-        HostScene.Find("SlideButton").GetComponent<Button>().onClick.Invoke();
-        HostScene.Run("wait 0.5");
+        HostScene.Run("click SlideButton", "wait 0.5");
         Assert.True(panel.localPosition.x < -9f);
-        HostScene.Find("SlideButton").GetComponent<Button>().onClick.Invoke();
-        HostScene.Run("wait 0.5");
+        HostScene.Run("click SlideButton", "wait 0.5");
         Assert.Equal(0f, panel.localPosition.x, 1);
 
         HostScene.Run("send FieldOperatorMenus SetMenusActive");
@@ -339,9 +334,9 @@ public class CameraUiTests
         Assert.False(HostScene.Find("HelpCloseButton").GetComponent<Button>().interactable);
 
         Image grid = HostScene.Find("GridButton").GetComponent<Image>();
-        HostScene.Find("GridButton").GetComponent<Button>().onClick.Invoke();
+        HostScene.Run("click GridButton");
         Assert.Equal("GridOff", grid.sprite.name);
-        HostScene.Find("GridButton").GetComponent<Button>().onClick.Invoke();
+        HostScene.Run("click GridButton");
         Assert.Equal("GridOn", grid.sprite.name);
     }
 
@@ -350,8 +345,7 @@ public class CameraUiTests
     public void QualityDropdownsSetAntiAliasingAndTextureQuality()
     {
         HostScene.Start();
-        HostScene.Find("AntiAliasingDropdown").GetComponent<TMP_Dropdown>().value = 2;
-        HostScene.Find("TextureQualityDropdown").GetComponent<TMP_Dropdown>().value = 1;
+        HostScene.Run("pick AntiAliasingDropdown 2", "pick TextureQualityDropdown 1");
         Assert.Equal(4, QualitySettings.antiAliasing);
         Assert.Equal(1, QualitySettings.masterTextureLimit);
         HostScene.Run("send IXTELIXSceneManager SetLowestQualitySettings");
@@ -373,7 +367,7 @@ public class CameraUiTests
         Assert.True(Quaternion.Angle(Camera().rotation, HostScene.Find("CompassLabel").transform.rotation) < 0.1f);
         Assert.True(Quaternion.Angle(Quaternion.identity, HostScene.Find("WorldGizmo").transform.rotation) < 0.1f);
 
-        HostScene.Find("CameraModeToggle").GetComponent<Toggle>().isOn = true;
+        HostScene.Run("click CameraModeToggle");
         Input.SetMouseButton(1, true);
         HostScene.Run("wait 0.1");
         Input.mousePosition = new Vector3(960, 640, 0);
@@ -382,7 +376,8 @@ public class CameraUiTests
         Assert.True(HostScene.Find("FreeCamera").transform.position.y > 0);
     }
 
-    // U8: supported commands become CommLineIn calls, line for line; others become blank lines.
+    // U8: started where a commands.txt is, the start converts it: supported commands become CommLineIn calls, line for
+    // line; others become blank lines.
     [Fact]
     public void CommandLineConverterTurnsSupportedCommandsIntoCommLineInCalls()
     {
@@ -392,17 +387,7 @@ public class CameraUiTests
             "'AddCrane:&apos;{\"ID\":1}&apos;\\n'+",
             "'AddPanel:&apos;{\"ID\":2}&apos;\\n'+",
             "'EditSettings:&apos;{\"Shadows\":true}&apos;\\n'+" });
-        string current = Directory.GetCurrentDirectory();
-        HostScene.Start();
-        try
-        {
-            Directory.SetCurrentDirectory(folder);
-            new GameObject("Converter").AddComponent<CommandLineConverter>();
-        }
-        finally
-        {
-            Directory.SetCurrentDirectory(current);
-        }
+        HostScene.StartIn(folder);
         Assert.Equal(new[] {
             "mCommandLineIn.AddCrane(\"{\\\"ID\\\":1}\"); ",
             "",

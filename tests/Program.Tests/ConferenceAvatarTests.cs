@@ -46,7 +46,7 @@ public class ConferenceAvatarTests
     public void AvatarFemaleModelAndSkinOptionAreShownAndKeptInPlayerPrefs()
     {
         Start();
-        HostScene.Run("send AvatarOptions SwitchToFemale3", "send SetSkinColorOption3 OnPointerClick");
+        HostScene.Run("send AvatarOptions SwitchToFemale3", "click SetSkinColorOption3");
 
         AvatarOptionsHandler handler = HostScene.Find("AvatarOptions").GetComponent<AvatarOptionsHandler>();
         Assert.True(handler.Female3Model.activeSelf);
@@ -235,7 +235,7 @@ public class ConferenceAvatarTests
     {
         Start();
         MobileHUD hud = HostScene.Find("MobileHUD").GetComponent<MobileHUD>();
-        HostScene.Run("send MobileHUD Wave", "send GestureIconIMG OnPointerClick", "send CameraIMG OnPointerClick", "send MobileHUD PushToTalk");
+        HostScene.Run("send MobileHUD Wave", "click GestureIconIMG", "click CameraIMG", "send MobileHUD PushToTalk");
 
         Assert.Equal(Color.green, hud.waveIMG.color);
         Assert.Equal(HumanoidGestures.ActiveGesture.WAVE, Humanoids.humanoidGestures.activeGesture);
@@ -267,12 +267,7 @@ public class ConferenceAvatarTests
         Assert.Equal(105, player.interestGroupID);
         Assert.Contains("boothvisit/1/5/9", output);
 
-        Input.SetKey(KeyCode.LeftControl, true);
-        Input.SetKey(KeyCode.T, true);
-        Engine.Step(0.02f);
-        Input.SetKey(KeyCode.T, false);
-        Input.SetKey(KeyCode.LeftControl, false);
-        Engine.Step(0.02f);
+        Host.Execute("key LeftControl+T 0.02");
         Assert.Equal(0, voice.recorder.InterestGroup);
         Assert.True(player.globalSpeakingTextObj.activeSelf);
 

@@ -150,9 +150,7 @@ public class ConferenceRoomTests
     private static string SignIn(string aEmail, string aCode)
     {
         HostScene.Start();
-        Find("SignIn/EmailInputField").GetComponent<TMP_InputField>().text = aEmail;
-        Find("SignIn/KeyInputField").GetComponent<TMP_InputField>().text = aCode;
-        return HostScene.Run("send SignIn ValidateCredentials");
+        return HostScene.Run("type SignIn/EmailInputField " + aEmail, "type SignIn/KeyInputField " + aCode, "click SignIn/ValidateButton");
     }
 
     // C4: a known attendee (looked up on the sign-in stand-in) fills the name and company, locks the fields and shows the arrows.
@@ -193,7 +191,7 @@ public class ConferenceRoomTests
     public void HostLoginAddsSelectsAndClearsSavedAccounts()
     {
         HostScene.Start();
-        HostScene.Run("send HostLogin AddAccountName Crane Crew", "send HostLogin AddAccountName Site Office", "send HostLogin AccountNameSelected Site Office");
+        HostScene.Run("type HostLoginNameField Crane Crew", "type HostLoginNameField Site Office", "click HostLoginButtons/Site Office");
 
         string file = Path.Combine(Application.persistentDataPath, "LoginAccounts.json");
         Assert.Contains("\"Crane Crew\",\"Site Office\"", File.ReadAllText(file));
@@ -211,7 +209,7 @@ public class ConferenceRoomTests
     public void CompanyIDKeepsTheLastCompanyAndLoadsItBack()
     {
         HostScene.Start();
-        HostScene.Run("send CompanyID AddAccountName EVVEVEX", "send CompanyID AddAccountName ACME");
+        HostScene.Run("type CompanyIDNameField EVVEVEX", "type CompanyIDNameField ACME");
 
         Assert.Equal(new[] { "ACME" }, Find("CompanyID/CompanyIDButtons").transform.Cast<Transform>().Select(t => t.name));
         Assert.Equal("ACME", Find("CompanyID/ConfirmIDButton").GetComponent<HandButtonUI>().stringValue);

@@ -18,6 +18,21 @@ public static class HostScene
         Host.Start();
     }
 
+    // Starts as the start does from the given working folder.
+    public static void StartIn(string aFolder)
+    {
+        string current = Directory.GetCurrentDirectory();
+        try
+        {
+            Directory.SetCurrentDirectory(aFolder);
+            Start();
+        }
+        finally
+        {
+            Directory.SetCurrentDirectory(current);
+        }
+    }
+
     // Runs the lines as the start reads them from standard input, lets pending work finish and returns what was printed.
     public static string Run(params string[] aLines)
     {

@@ -159,15 +159,11 @@ public class ViewerPageTests
     [Fact]
     public void GetCommandsFromFileRunsAConvertedCommandFileThenTellsThePage()
     {
-        HostScene.Start();
         string folder = TempFolder();
         string resources = Path.Combine(folder, "Assets", "IXTELIX", "Resources");
         Directory.CreateDirectory(resources);
         File.Copy(Path.Combine(DataFolder(), "commands.txt"), Path.Combine(resources, "commands.txt"));
-        string current = Directory.GetCurrentDirectory();
-        Directory.SetCurrentDirectory(folder);
-        new GameObject("Converter").AddComponent<CommandLineConverter>();
-        Directory.SetCurrentDirectory(current);
+        HostScene.StartIn(folder);
         File.Copy(Path.Combine(resources, "UnityCommands.txt"), Path.Combine(folder, "Content", "UnityCommands.txt"));
         using (WebStandIn server = WebStandIn.Start(folder))
         {

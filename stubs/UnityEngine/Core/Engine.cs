@@ -1,8 +1,9 @@
-// Stand-in for the Unity player loop (Unity engine): runs frames, lifecycle messages, coroutines, Invokes and deferred Destroys.
+// Stand-in for the Unity player loop (Unity engine): runs frames, lifecycle and mouse messages, coroutines, Invokes and deferred Destroys.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
@@ -26,6 +27,7 @@ namespace UnityEngine
         private static int sBuildingAssets;
         private static float sFixedAccumulator;
         private static string sDataPath;
+        private static GameObject sMouseDown;
 
         public static Action<string> SceneBuilder;
         public static Action<string, GameObject> PrefabBuilder;
@@ -111,6 +113,7 @@ namespace UnityEngine
                 CallAll("FixedUpdate");
                 Time.sInFixedStep = false;
             }
+            SendMouseEvents();
             CallAll("Update");
             RunInvokes();
             RunCoroutines(false);
@@ -207,12 +210,91 @@ namespace UnityEngine
                 sMainThreadQueue.Clear();
             }
             sFixedAccumulator = 0f;
+            sMouseDown = null;
             QuitRequested = false;
             Time.Reset();
             Input.Reset();
             PlayerPrefs.ClearCache();
             Resources.ClearCache();
             SceneManagement.SceneManager.Reset();
+        }
+
+        // The left button on what is under the pointer (the main camera's ray to the nearest collider): pressed, dragged
+        // while held, let go.
+        private static void SendMouseEvents()
+        {
+            GameObject lDown = sMouseDown;
+            if (Input.GetMouseButtonDown(0))
+            {
+                sMouseDown = UnderMouse();
+                PointerDown(sMouseDown);
+            }
+            else if (Input.GetMouseButton(0))
+            {
+                SendMouseMessage(lDown, "OnMouseDrag");
+            }
+            else if (lDown != null)
+            {
+                sMouseDown = null;
+                PointerUp(lDown, UnderMouse() == lDown);
+            }
+        }
+
+        private static GameObject UnderMouse()
+        {
+            Camera lCamera = Camera.main;
+            return lCamera != null && Physics.Raycast(lCamera.ScreenPointToRay(Input.mousePosition), out RaycastHit lHit) ? lHit.collider.gameObject : null;
+        }
+
+        // A press on the object: the pointer-down handlers of it or its nearest parent that has one (the UI's event
+        // system), and OnMouseDown when it has a collider.
+        public static void PointerDown(GameObject aTarget)
+        {
+            PointerEventData lData = new PointerEventData(EventSystem.current);
+            ExecuteHierarchy<IPointerDownHandler>(aTarget, aHandler => aHandler.OnPointerDown(lData));
+            SendMouseMessage(aTarget, "OnMouseDown");
+        }
+
+        // The release of a press on the object: a click when it is let go over the same object.
+        public static void PointerUp(GameObject aTarget, bool aOver)
+        {
+            PointerEventData lData = new PointerEventData(EventSystem.current);
+            ExecuteHierarchy<IPointerUpHandler>(aTarget, aHandler => aHandler.OnPointerUp(lData));
+            SendMouseMessage(aTarget, "OnMouseUp");
+            if (aOver)
+            {
+                ExecuteHierarchy<IPointerClickHandler>(aTarget, aHandler => aHandler.OnPointerClick(lData));
+                SendMouseMessage(aTarget, "OnMouseUpAsButton");
+            }
+        }
+
+        private static void ExecuteHierarchy<T>(GameObject aTarget, Action<T> aCall)
+        {
+            for (Transform lCurrent = aTarget == null ? null : aTarget.transform; lCurrent != null; lCurrent = lCurrent.parent)
+            {
+                T[] lHandlers = lCurrent.GetComponents<T>();
+                foreach (T lHandler in lHandlers)
+                {
+                    Behaviour lBehaviour = lHandler as Behaviour;
+                    if (lBehaviour == null || lBehaviour.isActiveAndEnabled)
+                    {
+                        aCall(lHandler);
+                    }
+                }
+                if (lHandlers.Length > 0)
+                {
+                    return;
+                }
+            }
+        }
+
+        private static void SendMouseMessage(GameObject aTarget, string aMessage)
+        {
+            Collider lCollider = aTarget == null ? null : aTarget.GetComponent<Collider>();
+            if (lCollider != null && lCollider.enabled)
+            {
+                aTarget.SendMessage(aMessage, SendMessageOptions.DontRequireReceiver);
+            }
         }
 
         private static void RunMainThreadQueue()

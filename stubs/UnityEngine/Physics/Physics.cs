@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Rigidbody, joints, Collision, ContactPoint, RaycastHit and Physics (Unity engine): values kept as set; no physics engine; RaycastAll of a ray meets the colliders' world bounds, other rays hit nothing.
+// Stand-in for UnityEngine.Rigidbody, joints, Collision, ContactPoint, RaycastHit and Physics (Unity engine): values kept as set; no physics engine; a ray meets the enabled colliders' world bounds on the layers of its mask (Raycast: the nearest).
 using System;
 using System.Collections.Generic;
 
@@ -84,26 +84,23 @@ namespace UnityEngine
 
         private static readonly HashSet<(Collider, Collider)> mIgnored = new HashSet<(Collider, Collider)>();
 
-        public static bool Raycast(Vector3 aOrigin, Vector3 aDirection, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
-        {
-            return false;
-        }
-
         public static bool Raycast(Vector3 aOrigin, Vector3 aDirection, out RaycastHit aHit, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
         {
-            aHit = new RaycastHit();
-            return false;
+            return Raycast(new Ray(aOrigin, aDirection), out aHit, aMaxDistance, aLayerMask);
         }
 
-        public static bool Raycast(Ray aRay, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
-        {
-            return false;
-        }
-
+        // The nearest of the hits RaycastAll finds.
         public static bool Raycast(Ray aRay, out RaycastHit aHit, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
         {
             aHit = new RaycastHit();
-            return false;
+            foreach (RaycastHit lHit in RaycastAll(aRay, aMaxDistance, aLayerMask))
+            {
+                if (aHit.collider == null || lHit.distance < aHit.distance)
+                {
+                    aHit = lHit;
+                }
+            }
+            return aHit.collider != null;
         }
 
         public static RaycastHit[] RaycastAll(Ray aRay, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
@@ -111,7 +108,7 @@ namespace UnityEngine
             List<RaycastHit> lHits = new List<RaycastHit>();
             foreach (Collider lCollider in Object.FindObjectsOfType<Collider>())
             {
-                if (lCollider.enabled && HitBounds(aRay, lCollider.bounds, out float lDistance) && lDistance <= aMaxDistance)
+                if (lCollider.enabled && (aLayerMask & (1 << lCollider.gameObject.layer)) != 0 && HitBounds(aRay, lCollider.bounds, out float lDistance) && lDistance <= aMaxDistance)
                 {
                     lHits.Add(new RaycastHit { collider = lCollider, distance = lDistance, point = aRay.GetPoint(lDistance) });
                 }
@@ -143,11 +140,6 @@ namespace UnityEngine
             }
             aDistance = lNear;
             return lNear <= lFar;
-        }
-
-        public static RaycastHit[] RaycastAll(Vector3 aOrigin, Vector3 aDirection, float aMaxDistance = float.PositiveInfinity, int aLayerMask = DefaultRaycastLayers, QueryTriggerInteraction aQuery = QueryTriggerInteraction.UseGlobal)
-        {
-            return new RaycastHit[0];
         }
 
         public static void IgnoreCollision(Collider aFirst, Collider aSecond, bool aIgnore = true)
