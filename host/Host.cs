@@ -248,18 +248,20 @@ public static class Host
         }
     }
 
-    // trigger <object> <OnTriggerEnter|OnTriggerExit> <other>: delivers the other object's collider as the engine would.
+    // trigger <object> <OnTriggerEnter|OnTriggerExit> <other>: delivers the other object's collider as the engine would
+    // (the names may hold spaces, as "IXTELIXPlayer (Local)").
     private static void Trigger(string aRest)
     {
         string[] parts = aRest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-        GameObject target = parts.Length == 3 ? GameObject.Find(parts[0]) : null;
-        GameObject other = parts.Length == 3 ? GameObject.Find(parts[2]) : null;
+        int message = Array.FindIndex(parts, aPart => aPart.StartsWith("OnTrigger"));
+        GameObject target = message > 0 ? GameObject.Find(string.Join(" ", parts, 0, message)) : null;
+        GameObject other = message > 0 ? GameObject.Find(string.Join(" ", parts, message + 1, parts.Length - message - 1)) : null;
         if (target == null || other == null)
         {
             Console.WriteLine("host: trigger <object> <OnTriggerEnter|OnTriggerExit> <other>");
             return;
         }
-        target.SendMessage(parts[1], other.GetComponent<Collider>());
+        target.SendMessage(parts[message], other.GetComponent<Collider>());
     }
 
     // key <KeyCode>[+<KeyCode>...] <seconds>: the keys held down together for that time.
