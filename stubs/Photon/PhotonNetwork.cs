@@ -1,4 +1,4 @@
-// Stand-in for Photon.Pun.PhotonNetwork (Photon PUN 2): one local player on a local stand-in server; state changes and callbacks arrive on later frames.
+// Stand-in for Photon.Pun.PhotonNetwork (Photon PUN 2): one local player on a local stand-in server, where another client's objects can arrive; state changes and callbacks arrive on later frames.
 using System;
 using System.Collections.Generic;
 using Photon.Realtime;
@@ -172,6 +172,17 @@ namespace Photon.Pun
 
         public static GameObject Instantiate(string aPrefabName, Vector3 aPosition, Quaternion aRotation, byte aGroup = 0, object[] aData = null)
         {
+            return Spawn(LocalActorNumber, aPrefabName, aPosition, aRotation);
+        }
+
+        // Another client in the current room instantiates the prefab: its object arrives here as that client's (a remote one).
+        public static GameObject InstantiateAsOtherClient(string aPrefabName, Vector3 aPosition, Quaternion aRotation)
+        {
+            return Spawn(LocalActorNumber + 1, aPrefabName, aPosition, aRotation);
+        }
+
+        private static GameObject Spawn(int aActorNumber, string aPrefabName, Vector3 aPosition, Quaternion aRotation)
+        {
             if (sCurrentRoom == null)
             {
                 Debug.LogError("PhotonNetwork.Instantiate() can only instantiate objects when in a room. Current state: " + sState);
@@ -188,7 +199,7 @@ namespace Photon.Pun
             {
                 prefabView = prefab.AddComponent<PhotonView>();
             }
-            prefabView.ViewID = LocalActorNumber * 1000 + (++sLastViewNumber);
+            prefabView.ViewID = aActorNumber * 1000 + (++sLastViewNumber);
             GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab, aPosition, aRotation);
             prefabView.ViewID = 0;
             sInstantiated.Add(go);
