@@ -144,6 +144,7 @@ public static class SceneBuilder
                 punPlayer.remoteFaceCamera = Obj("RemoteFaceCamera", aPrefab);
                 punPlayer.globalSpeakingTextObj = Obj("GlobalSpeakingText", aPrefab, false);
                 punPlayer.globalSpeakingIndicator = Obj("GlobalSpeakingIndicator", aPrefab, false);
+                AddPlayerPointers(aPrefab, punPlayer);
                 break;
             // The seats' teleport targets (HumanoidBehaviours.TeleportToSeat / TeleportToPodium read the seat's first child).
             case "TeleportToSeat":
@@ -192,6 +193,24 @@ public static class SceneBuilder
                 AddParts(aPrefab, "Practice_Chair01", "Practice_Wall_North", "Floor_Tile01");
                 break;
         }
+    }
+
+    // C12: the player's mute icons over a remote avatar, its voice speaker's audio source, and the body a Shift-click
+    // (PunPlayerInteraction) lands on; its collider is switched on a second after the spawn.
+    private static void AddPlayerPointers(GameObject aPrefab, PunPlayer aPunPlayer)
+    {
+        PointersController pointers = aPrefab.GetComponent<PointersController>();
+        pointers.muteIcon = Obj("MuteIcon", aPrefab);
+        pointers.boothMuteIcon = Obj("BoothMuteIcon", aPrefab, false);
+        aPunPlayer.pointersController = pointers;
+        aPrefab.AddComponent<AudioSource>();
+        PunPlayerInteraction interaction = Obj("PlayerInteraction", aPrefab).AddComponent<PunPlayerInteraction>();
+        interaction.punPlayer = aPunPlayer;
+        CapsuleCollider body = interaction.gameObject.AddComponent<CapsuleCollider>();
+        body.center = new Vector3(0, -0.9f, 0);
+        body.height = 1.6f;
+        body.radius = 0.3f;
+        body.enabled = false;
     }
 
     private static void AddParts(GameObject aParent, params string[] aNames)

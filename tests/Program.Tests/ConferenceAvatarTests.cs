@@ -27,19 +27,12 @@ public class ConferenceAvatarTests
         return go;
     }
 
-    // The spawned local player as PunPlayer expects it: its centre collider and announcer label.
-    private static PunPlayer LocalPlayer()
+    // Signs in and walks through the lobby's door into the expo hall, then runs the lines there.
+    private static string ExpoHall(params string[] aLines)
     {
-        GameObject player = new GameObject("IXTELIXPlayer");
-        player.SetActive(false);
-        player.AddComponent<PhotonView>();
-        PunPlayer punPlayer = player.AddComponent<PunPlayer>();
-        punPlayer.centerCollider = Child(player, "IXTELIXPlayerCenterCollider").transform;
-        punPlayer.centerCollider.gameObject.AddComponent<SphereCollider>();
-        punPlayer.globalSpeakingTextObj = Child(player, "GlobalSpeakingText");
-        punPlayer.globalSpeakingTextObj.SetActive(false);
-        player.SetActive(true);
-        return punPlayer;
+        Start();
+        HostScene.Run("send LogInOnPC AutoSignIn", "wait 3", "send EXPO_HALL_Door EnterRoom", "wait 3");
+        return HostScene.Run(aLines);
     }
 
     [Fact]
@@ -255,42 +248,36 @@ public class ConferenceAvatarTests
     [Fact]
     public void BoothVoiceZoneJoinsItsGroupPostsTheVisitAndAnnouncerOverrides()
     {
-        Start();
-        PunPlayer player = LocalPlayer();
+        string zone = "trigger Booth1/BoothAudioZone(Clone)/AudioZone ";
+        string output = ExpoHall(zone + "OnTriggerEnter IXTELIXPlayerCenterCollider");
         VoiceManager voice = IXTELIXSingleton<VoiceManager>.Instance;
-        InterestGroupTrigger zone = Child(null, "BoothAudioZone").AddComponent<InterestGroupTrigger>();
-        zone.Init(105, true);
-
-        string output = HostScene.Run("trigger BoothAudioZone OnTriggerEnter IXTELIXPlayerCenterCollider");
-        Assert.Equal(105, voice.interestGroupID);
-        Assert.Equal(105, voice.recorder.InterestGroup);
-        Assert.Equal(105, player.interestGroupID);
-        Assert.Contains("boothvisit/1/5/9", output);
+        PunPlayer player = HostScene.Find("IXTELIXPlayer (Local)").GetComponent<PunPlayer>();
+        Assert.Equal(101, voice.interestGroupID);
+        Assert.Equal(101, voice.recorder.InterestGroup);
+        Assert.Equal(101, player.interestGroupID);
+        Assert.Contains("boothvisit/1/1/9", output);
 
         Host.Execute("key LeftControl+T 0.02");
         Assert.Equal(0, voice.recorder.InterestGroup);
         Assert.True(player.globalSpeakingTextObj.activeSelf);
 
-        HostScene.Run("trigger BoothAudioZone OnTriggerExit IXTELIXPlayerCenterCollider");
+        HostScene.Run(zone + "OnTriggerExit IXTELIXPlayerCenterCollider");
         Assert.Equal(1, voice.interestGroupID);
     }
 
     [Fact]
     public void BoothVideoPlaysOnApproachAndStopsOnLeaving()
     {
-        Start();
-        LocalPlayer();
-        GameObject screen = Child(null, "BoothScreen");
-        screen.AddComponent<MeshRenderer>().enabled = false;
-        Child(null, "BoothTriggerZone").AddComponent<BoothVideo>().Init(7, 2, screen);
-
-        HostScene.Run("trigger BoothTriggerZone OnTriggerEnter IXTELIXPlayerCenterCollider");
+        string viewer = "Booth12/Booth_Monitor/Anchor/BoothMonitorViewer(Clone)";
+        string zone = "trigger " + viewer + "/BoothTriggerZone(Clone)/VideoZone ";
+        ExpoHall(zone + "OnTriggerEnter IXTELIXPlayerCenterCollider");
+        GameObject screen = HostScene.Find(viewer + "/Screen");
         VideoPlayer video = screen.GetComponent<VideoPlayer>();
-        Assert.EndsWith("/Booth/7/Video2.mp4", video.url);
+        Assert.EndsWith("/Booth/12/Video1.mp4", video.url);
         Assert.True(video.isPlaying);
         Assert.True(screen.GetComponent<MeshRenderer>().enabled);
 
-        HostScene.Run("trigger BoothTriggerZone OnTriggerExit IXTELIXPlayerCenterCollider");
+        HostScene.Run(zone + "OnTriggerExit IXTELIXPlayerCenterCollider");
         Assert.Null(screen.GetComponent<VideoPlayer>());
         Assert.False(screen.GetComponent<MeshRenderer>().enabled);
     }

@@ -401,72 +401,35 @@ public class ConferenceGazeTests
         Assert.True(Humanoids.humanoidBehaviours.isInSeat);
     }
 
-    // A player as the IXTELIXPlayer prefab holds it; a view ID of another actor (2001) makes it a remote player.
-    private static PunPlayer Player(string aName, int aViewID)
-    {
-        GameObject player = new GameObject(aName);
-        player.SetActive(false);
-        player.AddComponent<Rigidbody>();
-        player.AddComponent<SphereCollider>();
-        player.AddComponent<AudioSource>();
-        player.AddComponent<PhotonView>().ViewID = aViewID;
-        PointersController pointers = player.AddComponent<PointersController>();
-        pointers.muteIcon = Child(player, "MuteIcon");
-        pointers.boothMuteIcon = Child(player, "BoothMuteIcon");
-        PunPlayer punPlayer = player.AddComponent<PunPlayer>();
-        punPlayer.pointersController = pointers;
-        punPlayer.centerCollider = Child(player, "IXTELIXPlayerCenterCollider").transform;
-        punPlayer.centerCollider.gameObject.AddComponent<SphereCollider>();
-        punPlayer.globalSpeakingTextObj = Child(player, "GlobalSpeakingText");
-        punPlayer.globalSpeakingIndicator = Child(player, "GlobalSpeakingIndicator");
-        punPlayer.globalSpeakingIndicator.SetActive(false);
-        player.SetActive(true);
-        return punPlayer;
-    }
-
     [Fact]
     public void NearbyRemotePlayersShowMuteIconsByVoiceGroupAndShiftClickMutesAll()
     {
         Start();
-        PunPlayer local = Player("LocalPlayer", 1001);
-        PunPlayer remote = Player("RemotePlayer", 2001);
+        HostScene.Run("send LogInOnPC AutoSignIn", "wait 3", "send EXPO_HALL_Door EnterRoom", "wait 3");
+        // Another attendee's player arrives 4 m ahead (the Photon stand-in plays the other client).
+        PunPlayer remote = PhotonNetwork.InstantiateAsOtherClient("IXTELIXPlayer", new Vector3(0, 1.7f, 4), Quaternion.identity).GetComponent<PunPlayer>();
         PointersController pointers = remote.pointersController;
+        HostScene.Run("wait 1.1", "trigger IXTELIXPlayer (Local) OnTriggerEnter IXTELIXPlayer (Remote)");
         Assert.Equal("IXTELIXPlayer (Remote)", remote.name);
-        Assert.Null(local.pointersController);
-
-        local.SendMessage("OnTriggerEnter", remote.GetComponent<Collider>());
         Assert.False(pointers.muteIcon.activeSelf);
         Assert.False(pointers.boothMuteIcon.activeSelf);
 
-        // The local player walks into a booth's voice zone: the nearby remote is no longer heard.
-        InterestGroupTrigger zone = Child(null, "BoothAudioZone").AddComponent<InterestGroupTrigger>();
-        zone.Init(105, true);
-        HostScene.Run("trigger BoothAudioZone OnTriggerEnter IXTELIXPlayerCenterCollider");
+        // The local player walks into a booth's voice zone: the nearby remote is no longer heard, until it follows.
+        string zone = "trigger Booth1/BoothAudioZone(Clone)/AudioZone OnTriggerEnter ";
+        HostScene.Run(zone + "IXTELIXPlayer (Local)/IXTELIXPlayerCenterCollider");
         Assert.True(pointers.muteIcon.activeSelf);
-        remote.UpdateInterestGroup(105, true);
-        local.GetComponent<ProximityInterestGroupTrigger>().CheckInterestGroupChange();
+        HostScene.Run(zone + "IXTELIXPlayer (Remote)/IXTELIXPlayerCenterCollider");
         Assert.False(pointers.muteIcon.activeSelf);
-        local.SendMessage("OnTriggerExit", remote.GetComponent<Collider>());
+        HostScene.Run("trigger IXTELIXPlayer (Local) OnTriggerExit IXTELIXPlayer (Remote)");
         Assert.True(pointers.boothMuteIcon.activeSelf);
-        Assert.Empty(local.GetComponent<ProximityInterestGroupTrigger>().humanoidsNearby);
 
         // Shift-click on the remote player puts it in the all-hear group 0, and again back.
-        PunPlayerInteraction interaction = Make<PunPlayerInteraction>(remote.gameObject, "Interaction", aInteraction =>
-        {
-            aInteraction.punPlayer = remote;
-            aInteraction.gameObject.AddComponent<CapsuleCollider>().enabled = false;
-        }, false);
-        HostScene.Run("wait 1.1", "send Interaction OnMouseDown");
-        Assert.True(interaction.GetComponent<CapsuleCollider>().enabled);
-        Assert.Equal(105, remote.interestGroupID);
-        Input.SetKey(KeyCode.LeftShift, true);
-        string output = HostScene.Run("send Interaction OnMouseDown");
+        string output = HostScene.Run("mouse 960 300", "key LeftShift+Mouse0 0.1");
         Assert.Equal(0, remote.interestGroupID);
         Assert.True(remote.globalSpeakingIndicator.activeSelf);
         Assert.Contains("Override Player Interest Goup: 0", output);
-        HostScene.Run("send Interaction OnMouseDown");
-        Input.SetKey(KeyCode.LeftShift, false);
-        Assert.Equal(105, remote.interestGroupID);
+        HostScene.Run("key LeftShift+Mouse0 0.1");
+        Assert.Equal(101, remote.interestGroupID);
         Assert.False(remote.globalSpeakingIndicator.activeSelf);
 
         // Another client's announcer turns this remote voice from 3D to 2D.
