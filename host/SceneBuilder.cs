@@ -125,6 +125,10 @@ public static class SceneBuilder
                 break;
             case "Viewers/PamphletViewer":
                 aPrefab.AddComponent<PamphletRack>();
+                BuildPamphletRack(aPrefab);
+                break;
+            case "Viewers/PamphletBooklet":
+                BuildPamphletBooklet(aPrefab);
                 break;
             case "BoothAudioZone":
                 GameObject audioZone = Obj("AudioZone", aPrefab);
@@ -211,6 +215,38 @@ public static class SceneBuilder
         body.height = 1.6f;
         body.radius = 0.3f;
         body.enabled = false;
+    }
+
+    // C13: the booth's pamphlet rack opens its booklet when clicked or gazed at.
+    private static void BuildPamphletRack(GameObject aPrefab)
+    {
+        aPrefab.GetComponent<PamphletRack>().pamphletBookletPrefab = Resources.Load<GameObject>("Viewers/PamphletBooklet");
+        aPrefab.AddComponent<BoxCollider>();
+        CHWorldLookAtButton3D open = aPrefab.AddComponent<CHWorldLookAtButton3D>();
+        open.target = aPrefab;
+        open.functionName = "ShowPamhplet";
+    }
+
+    // C13: the booklet the rack opens: its two pages (named as PamphletRack textures them) and the page-turning buttons.
+    private static void BuildPamphletBooklet(GameObject aPrefab)
+    {
+        PamphletBooklet booklet = aPrefab.AddComponent<PamphletBooklet>();
+        for (int i = 1; i <= 2; i++)
+        {
+            GameObject page = Obj("Booth_Pamphlet_Page" + i, aPrefab, i == 1);
+            page.AddComponent<MeshRenderer>().material = NewMaterial(page.name);
+            booklet.pages.Add(page);
+        }
+        foreach (string side in new[] { "Left", "Right" })
+        {
+            GameObject turn = Obj("TurnPage" + side + "Button", aPrefab);
+            turn.transform.localPosition = new Vector3(side == "Left" ? -0.3f : 0.3f, 0, 0);
+            turn.transform.localScale = Vector3.one * 0.1f;
+            turn.AddComponent<BoxCollider>();
+            CHWorldLookAtButton3D button = turn.AddComponent<CHWorldLookAtButton3D>();
+            button.target = aPrefab;
+            button.functionName = "TurnPage" + side;
+        }
     }
 
     private static void AddParts(GameObject aParent, params string[] aNames)

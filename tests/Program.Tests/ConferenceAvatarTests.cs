@@ -285,27 +285,19 @@ public class ConferenceAvatarTests
     [Fact]
     public void PamphletPagesTurnBothWaysAndTheRackFillsTheSwagBag()
     {
-        Start();
-        GameObject booklet = Child(null, "Booklet");
-        PamphletBooklet pamphlet = booklet.AddComponent<PamphletBooklet>();
-        for (int i = 0; i < 3; i++)
-        {
-            pamphlet.pages.Add(Child(booklet, "Page" + i));
-            pamphlet.pages[i].SetActive(i == 0);
-        }
+        string rack = "Booth1/PamphletViewer(Clone)";
+        string output = ExpoHall("click " + rack);
+        Assert.Contains("swagbag/1/1/9", output);
+        PamphletBooklet booklet = HostScene.Find(rack + "/PamphletBooklet(Clone)").GetComponent<PamphletBooklet>();
 
-        booklet.SendMessage("TurnPageLeft");
-        Assert.Equal(new[] { false, false, true }, pamphlet.pages.ConvertAll(aPage => aPage.activeSelf).ToArray());
-        booklet.SendMessage("TurnPageRight");
-        booklet.SendMessage("TurnPageRight");
-        Assert.Equal(new[] { false, true, false }, pamphlet.pages.ConvertAll(aPage => aPage.activeSelf).ToArray());
+        HostScene.Run("click " + rack + "/PamphletBooklet(Clone)/TurnPageLeftButton");
+        Assert.Equal(new[] { false, true }, booklet.pages.ConvertAll(aPage => aPage.activeSelf).ToArray());
+        HostScene.Run("click " + rack + "/PamphletBooklet(Clone)/TurnPageRightButton");
+        Assert.Equal(new[] { true, false }, booklet.pages.ConvertAll(aPage => aPage.activeSelf).ToArray());
 
-        PamphletRack rack = Child(null, "PamphletRack").AddComponent<PamphletRack>();
-        rack.Init("Booth_Reference005", 5);
-        rack.pamphletBookletPrefab = booklet;
-        string output = HostScene.Run("send PamphletRack ShowPamhplet");
-        Assert.Contains("swagbag/1/5/9", output);
-        Assert.Same(rack.transform, rack.pamphletBooklet.transform.parent);
+        // The open booklet stays the one: a second click posts no second swag bag.
+        Assert.DoesNotContain("swagbag", HostScene.Run("click " + rack));
+        Assert.Single(HostScene.Find(rack).GetComponentsInChildren<PamphletBooklet>());
     }
 
     [Fact]
