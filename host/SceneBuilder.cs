@@ -38,12 +38,13 @@ public static class SceneBuilder
                 area.AddComponent<PunRoomZone>().room = RoomLoader.ROOMS.EXPO_HALL_AREA1;
                 break;
             case "MEETING_ROOM":
-                Obj("MeetingVideoPlayer").AddComponent<UnityEngine.Video.VideoPlayer>();
+                BuildMeetingRoomMedia(Obj("MeetingVideoPlayer").AddComponent<UnityEngine.Video.VideoPlayer>());
                 Obj("LiveStreamPlayer", Obj("LiveStreamPlayerContainer"), false);
                 BuildRoom<MeetingRoomLoader>("MeetingRoomLoader");
                 break;
             case "COCKTAIL_LOUNGE":
                 BuildRoom<CocktailLoungeLoader>("CocktailLoungeLoader");
+                BuildLoungeMusic();
                 break;
             case "PRACTICE_ROOM":
                 BuildRoom<PracticeRoomLoader>("PracticeRoomLoader");
@@ -85,6 +86,7 @@ public static class SceneBuilder
                 meetingDoor.room = RoomLoader.ROOMS.MEETING_ROOM;
                 meetingDoor.sessionType = RoomLoader.SessionType.EDUCATIONAL;
                 meetingDoor.videoURL = "https://media.example/Content/Conference/1/Meeting/session.mp4";
+                BuildMeetingSchedule(aPrefab, meetingDoor);
                 AddParts(aPrefab, "Lobby_Chair01", "Lobby_Chair02", "Lobby_Sofa01", "Lobby_Wall_North", "Lobby_Wall_South", "LobbyCarpet");
                 GameObject meetingHud = Obj("MeetingRoomHud", aPrefab);
                 meetingHud.AddComponent<HudPositionManager>().container = Obj("MeetingRoomHudContainer", meetingHud, false);
@@ -182,6 +184,7 @@ public static class SceneBuilder
             case "Meeting_Room":
                 AddParts(aPrefab, "Meeting_Chair001", "Meeting_Chair002", "Meeting_Chair003", "Meeting_Podium", "Wall_Long1", "Wall_Short1",
                     "Stage_Platform", "Sponsor_ImageL1", "Sponsor_ImageR1", "Meeting_Ceiling");
+                AddSponsorLinks(aPrefab);
                 // The rest of the front row pair (15 seats left, 15 right) that MeetingRoomLoader.FindAChairToSitIn walks.
                 for (int i = 4; i <= 30; i++)
                 {
@@ -247,6 +250,81 @@ public static class SceneBuilder
             button.target = aPrefab;
             button.functionName = "TurnPage" + side;
         }
+    }
+
+    // C13: the meeting room's video follows the session's schedule; the sponsor images open their sponsor's page.
+    private static void BuildMeetingRoomMedia(UnityEngine.Video.VideoPlayer aVideo)
+    {
+        aVideo.gameObject.AddComponent<VideoManager>().followSchedule = true;
+        Obj("SponsorBoard").AddComponent<SponsorBoardManager>();
+    }
+
+    private static void AddSponsorLinks(GameObject aPrefab)
+    {
+        foreach (string[] link in new[] { new[] { "Sponsor_ImageL1", "lift_systems_inc" }, new[] { "Sponsor_ImageR1", "rigging_gear_sales" } })
+        {
+            GameObject sponsor = aPrefab.transform.Find(link[0]).gameObject;
+            sponsor.AddComponent<BoxCollider>();
+            CHWorldLookAtButton3D button = sponsor.AddComponent<CHWorldLookAtButton3D>();
+            button.targetName = "SponsorBoard";
+            button.functionName = "LaunchWebpage";
+            button.bSendString = true;
+            button.stringValue = "https://www.events.example/Sponsors/" + link[1];
+        }
+    }
+
+    // C13: the lobby's meeting schedule by the meeting-room door: each session is a button that enters the meeting room
+    // (DoorMessenger) with its schedule (ScheduleItem); ScheduleManager enables the sessions that have started.
+    // The door itself carries its session's schedule too.
+    private static void BuildMeetingSchedule(GameObject aLobby, DoorMessenger aDoor)
+    {
+        aDoor.gameObject.AddComponent<ScheduleItem>();
+        GameObject board = Obj("MeetingSchedule", aLobby);
+        board.transform.localPosition = new Vector3(-8, 2, 19.5f);
+        board.transform.localScale = Vector3.one * 0.01f;
+        ScheduleManager schedule = board.AddComponent<ScheduleManager>();
+        string[] sessions = { "session", "keynote" };
+        for (int i = 0; i < sessions.Length; i++)
+        {
+            Image image = Ui<Image>("Session" + (i + 1), board);
+            image.GetComponent<RectTransform>().sizeDelta = new Vector2(160, 30);
+            image.transform.localPosition = new Vector3(0, -40 * i, 0);
+            CHWorldLookAtButton button = image.gameObject.AddComponent<CHWorldLookAtButton>();
+            button.functionName = "EnterRoom";
+            button.activeColor = Color.white;
+            button.inactiveColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+            DoorMessenger session = image.gameObject.AddComponent<DoorMessenger>();
+            session.room = RoomLoader.ROOMS.MEETING_ROOM;
+            session.sessionType = i == 0 ? RoomLoader.SessionType.EDUCATIONAL : RoomLoader.SessionType.KEYNOTE;
+            session.videoURL = "https://media.example/Content/Conference/1/Meeting/" + sessions[i] + ".mp4";
+            ScheduleItem item = image.gameObject.AddComponent<ScheduleItem>();
+            // The first session has started; the second starts on the last minute of the year.
+            if (i > 0)
+            {
+                item.month = item.playVideoMonth = 12;
+                item.day = item.playVideoDay = 31;
+                item.hour = item.playVideoHour = 23;
+                item.minute = item.playVideoMinute = 59;
+            }
+            schedule.scheduleItems.Add(item);
+        }
+    }
+
+    // C13: the cocktail lounge's two songs, which AudioLibrary plays in turn.
+    private static void BuildLoungeMusic()
+    {
+        AudioLibrary library = Obj("AudioLibrary").AddComponent<AudioLibrary>();
+        library.loungeSong1 = LoungeSong(library.gameObject, "LoungeSong1");
+        library.loungeSong2 = LoungeSong(library.gameObject, "LoungeSong2");
+    }
+
+    private static AudioSource LoungeSong(GameObject aParent, string aName)
+    {
+        AudioSource song = Obj(aName, aParent).AddComponent<AudioSource>();
+        song.playOnAwake = false;
+        song.clip = new AudioClip();
+        song.clip.name = aName;
+        return song;
     }
 
     private static void AddParts(GameObject aParent, params string[] aNames)

@@ -304,50 +304,30 @@ public class ConferenceAvatarTests
     public void ScheduleShowsStartedItemsAndTheMeetingVideoStartsBySchedule()
     {
         Start();
-        GameObject board = Child(null, "Schedule");
-        board.SetActive(false);
-        ScheduleManager schedule = board.AddComponent<ScheduleManager>();
-        ScheduleItem started = Child(board, "Started").AddComponent<ScheduleItem>();
-        started.gameObject.AddComponent<Image>();
-        started.gameObject.AddComponent<CHWorldLookAtButton>();
-        ScheduleItem later = Child(board, "Later").AddComponent<ScheduleItem>();
-        later.gameObject.AddComponent<Image>();
-        later.gameObject.AddComponent<CHWorldLookAtButton>();
-        later.month = 13;
-        schedule.scheduleItems.Add(started);
-        schedule.scheduleItems.Add(later);
-        board.SetActive(true);
-        Assert.True(started.ItemButton.bEnabled);
-        Assert.False(later.ItemButton.bEnabled);
+        HostScene.Run("send LogInOnPC AutoSignIn", "wait 3", "click Session2");
+        Assert.True(HostScene.Find("Session1").GetComponent<CHWorldLookAtButton>().bEnabled);
+        Assert.False(HostScene.Find("Session2").GetComponent<CHWorldLookAtButton>().bEnabled);
+        Assert.Equal(RoomLoader.ROOMS.LOBBY, IXTELIXSingleton<RoomLoader>.Instance.currentRoom);
 
-        IXTELIXSingleton<RoomLoader>.Instance.meetingRoomScheduleItem = started;
-        GameObject screen = Child(null, "MeetingScreen");
-        screen.SetActive(false);
-        VideoPlayer player = screen.AddComponent<VideoPlayer>();
-        player.url = "https://media.example/session.mp4";
-        screen.AddComponent<VideoManager>().followSchedule = true;
-        screen.SetActive(true);
-        Engine.Step(0.02f);
-        Assert.True(player.isPlaying);
+        HostScene.Run("click Session1", "wait 3");
+        Assert.Equal(RoomLoader.ROOMS.MEETING_ROOM, IXTELIXSingleton<RoomLoader>.Instance.currentRoom);
+        VideoPlayer video = HostScene.Find("MeetingVideoPlayer").GetComponent<VideoPlayer>();
+        Assert.EndsWith("/Meeting/session.mp4", video.url);
+        Assert.True(video.isPlaying);
     }
 
     [Fact]
     public void SponsorBoardOpensTheLinkAndTheLoungeMusicPlays()
     {
         Start();
-        Child(null, "SponsorBoard").AddComponent<SponsorBoardManager>();
-        string output = HostScene.Run("send SponsorBoard LaunchWebpage https://sponsor.example/booth");
-        Assert.Contains("OpenURL: https://sponsor.example/booth", output);
-
-        GameObject lounge = Child(null, "AudioLibrary");
-        lounge.SetActive(false);
-        AudioLibrary library = lounge.AddComponent<AudioLibrary>();
-        library.loungeSong1 = lounge.AddComponent<AudioSource>();
-        library.loungeSong2 = Child(lounge, "Song2").AddComponent<AudioSource>();
-        lounge.SetActive(true);
-        Engine.Step(0.02f);
+        HostScene.Run("send LogInOnPC AutoSignIn", "wait 3", "send COCKTAIL_LOUNGE_Door EnterRoom", "wait 3");
+        AudioLibrary library = HostScene.Find("AudioLibrary").GetComponent<AudioLibrary>();
         Assert.True(library.loungeSong1.isPlaying);
         Assert.Equal(0.5f, library.loungeSong1.volume);
+
+        string output = HostScene.Run("send LOBBY_Door EnterRoom", "wait 3", "send MEETING_ROOM_Door EnterRoom", "wait 3",
+            "click Jobsite/Meeting_Room(Clone)/Sponsor_ImageL1");
+        Assert.Contains("OpenURL: https://www.events.example/Sponsors/lift_systems_inc", output);
     }
 
     [Fact]
