@@ -327,6 +327,14 @@ public static class SceneBuilder
         return song;
     }
 
+    // C6: the Join Audio button: the voice joins the Photon room's audio once the player is in a room.
+    private static void BuildJoinAudioButton(LogInOnPC aLogIn)
+    {
+        Button join = Ui<Button>("JoinAudioButton", aLogIn.gameObject);
+        Ui<Text>("Text", join.gameObject).text = "Join Audio";
+        join.onClick.AddListener(aLogIn.JoinAudioRoom);
+    }
+
     private static void AddParts(GameObject aParent, params string[] aNames)
     {
         for (int i = 0; i < aNames.Length; i++)
@@ -603,6 +611,7 @@ public static class SceneBuilder
         logInOnPC.punPlayerManager = login.AddComponent<PunPlayerManager>();
         logInOnPC.networkingStarter = login.AddComponent<NetworkingStarter>();
         logInOnPC.photonVoiceNetwork = (PhotonVoiceNetwork)voice.voiceConnection;
+        BuildJoinAudioButton(logInOnPC);
 
         BuildHumanoid(root);
         BuildMobileHUD(root);

@@ -223,7 +223,7 @@ public class ConferenceRoomTests
     [Fact]
     public void AutoSignInJoinsTheLobbyRoomSpawnsThePlayerAndJoinsTheAudioRoom()
     {
-        string output = Conference("send LogInOnPC JoinAudioRoom");
+        string output = Conference("click JoinAudioButton");
 
         Assert.Equal(ClientState.Joined, PhotonNetwork.NetworkClientState);
         Assert.Equal("LOBBY", PhotonNetwork.CurrentRoom.Name);
