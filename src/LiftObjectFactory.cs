@@ -47,6 +47,7 @@ public class LiftObjectFactory
                 break;
             case EObjectType.ZCylinder:
                 lLogic = Build<ZCylinderObjectLogic>(GameObject.CreatePrimitive(PrimitiveType.Cylinder), aSettings);
+                lLogic.transform.localRotation = Quaternion.Euler(90, 0, 0);
                 break;
             case EObjectType.Sphere:
                 lLogic = Build<SphereObjectLogic>(GameObject.CreatePrimitive(PrimitiveType.Sphere), aSettings);

@@ -239,4 +239,13 @@ public class ViewerObjectTests
         Assert.Contains("Error: The required crane level does not exist.", output);
         Assert.Null(HostScene.Find("X_L1"));
     }
+
+    // V3: a ZCylinder lies along z (its logic keeps x/z and sets only y), turned by its Rotation.
+    [Fact]
+    public void ZCylinderLiesAlongZ()
+    {
+        HostScene.Start();
+        HostScene.Run(Obj("ZCylinder", 401, "Jobsite", ",\"Y\":10,\"Z\":30,\"Size\":2,\"Length\":10,\"Rotation\":30"));
+        Near(new Vector3(90, 30, 0), HostScene.Find("Jobsite/401").transform.localEulerAngles);
+    }
 }
