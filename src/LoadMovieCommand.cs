@@ -18,7 +18,7 @@ public class LoadMovieCommand : AbstractCommand
 
     private void LoadMovie()
     {
-        VideoPlayer lPlayer = Jobsite.Instance.FindGameObjectInJobSite(mSettings.ID.ToString()).GetComponentInChildren<VideoPlayer>();
+        VideoPlayer lPlayer = Jobsite.Instance.FindGameObjectInJobSite(mSettings.Parent).GetComponentInChildren<VideoPlayer>();
         lPlayer.url = mSettings.URL;
         lPlayer.Play();
     }

@@ -279,4 +279,16 @@ public class ViewerPageTests
         Assert.DoesNotContain("Exception", output);
         Assert.DoesNotContain("Error", output);
     }
+
+    // V24: LoadMovie finds a booth by its Parent and plays the URL on the VideoPlayer a child of the booth holds.
+    [Fact]
+    public void LoadMoviePlaysOnTheBoothsVideoPlayer()
+    {
+        HostScene.Start();
+        HostScene.Run("send LogInOnPC AutoSignIn", "wait 1", "send EXPO_HALL_Door EnterRoom", "wait 2",
+            "LoadMovie: {\"Parent\":\"Booth12\",\"ID\":12,\"URL\":\"https://media.example/Content/movie.mp4\"}");
+        VideoPlayer player = HostScene.Find("Booth12").GetComponentInChildren<VideoPlayer>();
+        Assert.Equal("https://media.example/Content/movie.mp4", player.url);
+        Assert.True(player.isPlaying);
+    }
 }
