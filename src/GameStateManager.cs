@@ -121,6 +121,7 @@ public class GameStateManager : IXTELIXSingleton<GameStateManager>
 
         }
         yield return null;
+        IXTELIXSingleton<RoomLoader>.Instance.currentRoom = RoomLoader.ROOMS.ENTRANCE;
 
 
 

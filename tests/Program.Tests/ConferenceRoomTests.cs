@@ -309,4 +309,14 @@ public class ConferenceRoomTests
         Assert.Same(Find("Jobsite/Lobby(Clone)/MeetingRoomHud"), gender.meetingHUD);
         Assert.Equal(new Vector3(-0.501f, 1.626f, 0.504f), gender.meetingHUD.GetComponent<HudPositionManager>().StartPos);
     }
+
+    // C6: after ResetLiftPlan (RESET_GAME reloads the main scene) signing in again loads the lobby again.
+    [Fact]
+    public void SignInAfterAResetLoadsTheLobbyAgain()
+    {
+        Conference("send IXTELIXSceneManager ResetLiftPlan", "wait 3", SIGN_IN, "wait 1");
+
+        Assert.Equal(RoomLoader.ROOMS.LOBBY, RoomLoader.Instance.currentRoom);
+        Assert.NotNull(Find("Jobsite/Lobby(Clone)"));
+    }
 }
