@@ -309,7 +309,7 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
         float closestValue = float.PositiveInfinity;
         int closestIndex = 0;
         Vector3 euler = mCamLogic.transform.localRotation.eulerAngles;
-        float currentAngle = aIsAngle ? euler.y : euler.x;
+        float currentAngle = Mathf.Round(aIsAngle ? euler.y : euler.x).Modulo(360);
 
         for (int i = 0; i < (aIsAngle ? ANGLES.Count : HEIGHT_COUNT); i++) {
             float temp = (aIsAngle ? ANGLES[i] : GetHeightRotation(i)).Modulo(360);

@@ -418,4 +418,14 @@ public class CameraUiTests
         HostScene.Run("key Escape");
         Assert.True(Engine.QuitRequested);
     }
+
+    // U2: next height goes one level from where the camera stands, also when its pitch is a hair above level.
+    [Fact]
+    public void NextHeightFromANearlyLevelViewGoesOneLevel()
+    {
+        HostScene.Start();
+        HostScene.Run("SetCabViewpoint: {\"vPosition\":{\"X\":0,\"Y\":10,\"Z\":-100},\"vRotation\":{\"X\":0.00001,\"Y\":0,\"Z\":0}}",
+            "send ViewManager SetCameraAtViewPosition Cab", "wait 0.5", "send ViewManager NextHeight", "wait 1");
+        Assert.Equal(45f, Camera().localEulerAngles.x, 1);
+    }
 }
