@@ -10,4 +10,10 @@ public class CraneObjectLogic : BasicObjectLogic
         CraneSettingParameter lParam = mObjectSettings as CraneSettingParameter;
         name = string.Concat(lParam.CraneType, lParam.ID);
     }
+
+    public override void ObjectDestroyed()
+    {
+        name = mObjectSettings.ID.ToString();
+        base.ObjectDestroyed();
+    }
 }

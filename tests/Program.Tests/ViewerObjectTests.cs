@@ -248,4 +248,15 @@ public class ViewerObjectTests
         HostScene.Run(Obj("ZCylinder", 401, "Jobsite", ",\"Y\":10,\"Z\":30,\"Size\":2,\"Length\":10,\"Rotation\":30"));
         Near(new Vector3(90, 30, 0), HostScene.Find("Jobsite/401").transform.localEulerAngles);
     }
+
+    // V3/V5: a removed Crane-type object (renamed CraneType+ID) frees its ID, so the ID added again can be edited.
+    [Fact]
+    public void ARemovedCraneObjectsIdCanBeUsedAgain()
+    {
+        HostScene.Start();
+        string crane = Obj("Crane", 901, "Jobsite", ",\"CraneType\":\"Crawler\",\"Version\":1,\"URL\":\"https://assets.example/Content/Objects/Crawler.unity3d\"");
+        HostScene.Run(crane, "wait 1", "RemoveObject: {\"Type\":\"Crane\",\"ID\":901}", crane, "wait 1",
+            "EditObject: {\"Type\":\"Crane\",\"ID\":901,\"X\":40,\"CraneType\":\"Crawler\"}");
+        Assert.Equal(12.192f, HostScene.Find("Jobsite/Crawler901").transform.position.x, 3);
+    }
 }
