@@ -309,7 +309,7 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
         float closestValue = float.PositiveInfinity;
         int closestIndex = 0;
         Vector3 euler = mCamLogic.transform.localRotation.eulerAngles;
-        float currentAngle = Mathf.Round(aIsAngle ? euler.y : euler.x).Modulo(360);
+        float currentAngle = aIsAngle ? euler.y : euler.x;
 
         for (int i = 0; i < (aIsAngle ? ANGLES.Count : HEIGHT_COUNT); i++) {
             float temp = (aIsAngle ? ANGLES[i] : GetHeightRotation(i)).Modulo(360);
@@ -321,7 +321,7 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
                 }
             }
         }
-        if ((closestValue <= 1 && aDirection < 0) || (closestValue >= -1 && aDirection > 0)) {
+        if ((closestValue >= -1 && aDirection < 0) || (closestValue <= 1 && aDirection > 0)) {
             return closestIndex + aDirection;
         }
         return closestIndex;

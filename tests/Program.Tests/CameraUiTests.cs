@@ -404,13 +404,18 @@ public class CameraUiTests
         Assert.True(Engine.QuitRequested);
     }
 
-    // U2: next height goes one level from where the camera stands, also when its pitch is a hair above level.
+    // U2: next height goes one level from where the camera stands: from a pitch a hair above level, and from the spin
+    // view's pitch between levels.
     [Fact]
-    public void NextHeightFromANearlyLevelViewGoesOneLevel()
+    public void NextHeightGoesOneLevelFromWhereTheCameraStands()
     {
         HostScene.Start();
         HostScene.Run("SetCabViewpoint: {\"vPosition\":{\"X\":0,\"Y\":10,\"Z\":-100},\"vRotation\":{\"X\":0.00001,\"Y\":0,\"Z\":0}}",
             "send ViewManager SetCameraAtViewPosition Cab", "wait 0.5", "send ViewManager NextHeight", "wait 1");
+        Assert.Equal(45f, Camera().localEulerAngles.x, 1);
+        HostScene.Run("send ViewManager SetCameraAtViewPosition Spin", "wait 1.5");
+        Assert.Equal(30f, Camera().localEulerAngles.x, 1);
+        HostScene.Run("send ViewManager NextHeight", "wait 1");
         Assert.Equal(45f, Camera().localEulerAngles.x, 1);
     }
 }
