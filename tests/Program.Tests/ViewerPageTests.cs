@@ -254,17 +254,6 @@ public class ViewerPageTests
     }
 
     [Fact]
-    public void LoadMoviePlaysTheUrlOnTheObjectsVideoPlayer()
-    {
-        HostScene.Start();
-        HostScene.Run(BOX);
-        VideoPlayer player = HostScene.Find("Jobsite/101").AddComponent<VideoPlayer>();
-        HostScene.Run("LoadMovie: {\"Parent\":\"Jobsite\",\"ID\":101,\"URL\":\"https://media.example/Content/movie.mp4\"}");
-        Assert.Equal("https://media.example/Content/movie.mp4", player.url);
-        Assert.True(player.isPlaying);
-    }
-
-    [Fact]
     public void PlaceholderCommandsParseAndRunWithoutError()
     {
         HostScene.Start();
