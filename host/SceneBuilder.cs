@@ -218,6 +218,8 @@ public static class SceneBuilder
     {
         Obj("EntranceSpawn");
         Obj("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+        // The conference's main camera is the humanoid's first-person one (the viewer's went with its scene).
+        Object.FindObjectOfType<IXTELIXHumanoidManger>().firstPersonCamera.tag = "MainCamera";
         AddJobsite();
         return Obj(aLoaderName).AddComponent<T>();
     }
