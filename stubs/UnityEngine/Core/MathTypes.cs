@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Mathf, Color, Color32, Bounds, Rect, Ray, Plane and LayerMask (Unity engine): real math value types.
+// Stand-in for UnityEngine.Mathf, Color, Color32, Bounds, Rect, Ray, Plane and LayerMask (Unity engine): real math value types; layer names are the built-in ones and the project's.
 using System;
 
 namespace UnityEngine
@@ -349,7 +349,9 @@ namespace UnityEngine
     [Serializable]
     public struct LayerMask
     {
-        private static readonly string[] sNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        // The built-in layers and the project's own (its tag manager's layers 9 and 28-30, as HumanoidBehaviours.LookAtLayers numbers them).
+        private static readonly string[] sNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "", "Magnify",
+            "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "LOOK_AT_UI", "LOOK_AT_3D", "LOOK_AT_3D_CARDBOARD" };
 
         private int mMask;
 
