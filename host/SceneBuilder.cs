@@ -47,6 +47,7 @@ public static class SceneBuilder
                 break;
             case "PRACTICE_ROOM":
                 BuildRoom<PracticeRoomLoader>("PracticeRoomLoader");
+                BuildGazeUi();
                 break;
             default:
                 Debug.Log("host: scene " + aScene + " has no objects");
@@ -162,6 +163,9 @@ public static class SceneBuilder
                 aPrefab.AddComponent<Button>();
                 aPrefab.AddComponent<LoginButtonClick>();
                 Ui<TextMeshProUGUI>("Text", aPrefab);
+                // Its finger zones; the button is a centimetre a pixel, as on the world-space sign-in panel.
+                AddHandZones(loginHand);
+                aPrefab.transform.localScale = Vector3.one * 0.01f;
                 break;
         }
     }
@@ -323,6 +327,7 @@ public static class SceneBuilder
         }
         BuildAvatarOptions();
         BuildSignIn();
+        BuildOculusCheck();
     }
 
     // The viewer's canvas: view dropdown, camera buttons, settings panel with its tabs, section, slider and tool tip.
@@ -472,6 +477,7 @@ public static class SceneBuilder
         logInOnPC.photonVoiceNetwork = (PhotonVoiceNetwork)voice.voiceConnection;
 
         BuildHumanoid(root);
+        BuildHeadLook();
         BuildMobileHUD(root);
     }
 
@@ -630,6 +636,7 @@ public static class SceneBuilder
         hostLogin.loginButtonPrefab = loginButton;
         hostLogin.loginButtonContainer = Obj("HostLoginButtons", hostLogin.gameObject).transform;
         hostLogin.toggleKeyboard = Obj("HostLoginKeyboard", hostLogin.gameObject);
+        BuildLookAtKeyboard(hostLogin);
         // The name fields: a name typed and left is added to the saved accounts.
         SignInField(hostLogin.gameObject, "HostLoginNameField", hostLogin.gameObject, "AddAccountName", "");
         CompanyID companyID = Obj("CompanyID").AddComponent<CompanyID>();
@@ -652,6 +659,203 @@ public static class SceneBuilder
         messenger.functionName = aFunction;
         messenger.inputFieldPrefKey = aPrefKey;
         return field;
+    }
+
+    // The humanoid's head look, played each frame on its first-person camera; the right index finger's tip that presses hand buttons.
+    private static void BuildHeadLook()
+    {
+        IXTELIXHumanoidManger manager = Object.FindObjectsOfType<IXTELIXHumanoidManger>(true)[0];
+        manager.firstPersonCamera.gameObject.AddComponent<HeadLook>();
+        GameObject finger = Obj("Default_simple|Finger-2-3_R", manager.rightHandTarget.gameObject);
+        Obj("FingerTip", finger).AddComponent<SphereCollider>().radius = 0.01f;
+    }
+
+    // A hand button's image and finger zones (HandButtonUI sizes both to its rect): it acts when the finger enters the action
+    // zone and sends when the finger leaves the proximity zone.
+    private static void AddHandZones(HandButtonUI aButton)
+    {
+        typeof(HandButtonUI).GetField("_image", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(aButton, aButton.gameObject.AddComponent<Image>());
+        aButton._proximityZone = HandZone(aButton, "Proximity", HandButtonTriggerZone.TriggerZone.PROXIMITY, 10);
+        aButton._actionZone = HandZone(aButton, "Action", HandButtonTriggerZone.TriggerZone.ACTION, 2);
+    }
+
+    private static GameObject HandZone(HandButtonUI aButton, string aName, HandButtonTriggerZone.TriggerZone aZone, float aDepth)
+    {
+        GameObject zone = Obj(aName, aButton.gameObject);
+        zone.transform.localPosition = new Vector3(0, 0, -aDepth / 2);
+        BoxCollider box = zone.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(1, 1, aDepth);
+        zone.AddComponent<HandButtonTriggerZone>().triggerZone = aZone;
+        return zone;
+    }
+
+    // A world-space UI part of the gaze UI: sized rect and image, on the layer its look check casts at.
+    private static T LookAtUi<T>(string aName, GameObject aParent, Vector2 aSize, string aLayer = "LOOK_AT_UI") where T : Component
+    {
+        T part = Ui<T>(aName, aParent);
+        part.GetComponent<RectTransform>().sizeDelta = aSize;
+        part.gameObject.AddComponent<Image>();
+        part.gameObject.layer = LayerMask.NameToLayer(aLayer);
+        return part;
+    }
+
+    // The sign-in's look-at keyboard. Its toggle (HostLogin.toggleKeyboard) is a look-at button that shows the keyboard and is
+    // off while it shows; HostLogin's ToggleActive after an added name hides it and turns the button on again. The keys type by
+    // gaze or finger into the field; the add button sends the typed name to HostLogin.
+    private static void BuildLookAtKeyboard(HostLogin aLogin)
+    {
+        GameObject toggle = aLogin.toggleKeyboard;
+        toggle.AddComponent<RectTransform>().sizeDelta = new Vector2(160, 30);
+        toggle.AddComponent<Image>();
+        toggle.layer = LayerMask.NameToLayer("LOOK_AT_UI");
+        toggle.transform.localPosition = new Vector3(-1.5f, 1.4f, 2);
+        toggle.transform.localScale = Vector3.one * 0.01f;
+        CHWorldLookAtButton toggleButton = toggle.AddComponent<CHWorldLookAtButton>();
+        toggleButton.functionName = "ToggleActive";
+        toggleButton.fillRate = 0.5f;
+        toggleButton.activeColor = Color.white;
+        toggleButton.inactiveColor = Color.gray;
+        IXTELIXSetActiveInactive show = toggle.AddComponent<IXTELIXSetActiveInactive>();
+        show.objToToggle = Obj("Keyboard", aLogin.gameObject, false);
+        show.objToToggle.transform.localPosition = new Vector3(0, 0.9f, 2);
+        show.objToToggle.transform.localScale = Vector3.one * 0.01f;
+        KeyboardManager keyboard = show.objToToggle.AddComponent<KeyboardManager>();
+        keyboard.ifTextBox = Ui<InputField>("KeyboardField", show.objToToggle);
+        keyboard.ifTextBox.transform.localPosition = new Vector3(0, 45, 0);
+        keyboard.addAccountButton = Ui<HandButtonUI>("AddAccountButton", show.objToToggle);
+        keyboard.addAccountButton.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 40);
+        keyboard.addAccountButton.transform.localPosition = new Vector3(250, 45, 0);
+        keyboard.addAccountButton.target = aLogin.gameObject;
+        keyboard.addAccountButton.functionName = "AddAccountName";
+        keyboard.addAccountButton.bSendString = true;
+        AddHandZones(keyboard.addAccountButton);
+        string[] keys = "A B C D E F G H I J K L M N O P Q R S T U V W X Y Z Space BackSpace Clear".Split(' ');
+        for (int i = 0; i < keys.Length; i++)
+        {
+            AddKey(keyboard.gameObject, keys[i], keys[i].Length == 1 ? "AddCharacter" : keys[i], i);
+        }
+    }
+
+    // A key sends its name by gaze (LookAtKeyboard) and its label by finger (HandKeyboardButton).
+    private static void AddKey(GameObject aKeyboard, string aName, string aFunction, int aIndex)
+    {
+        GameObject key = Obj(aName, aKeyboard);
+        key.AddComponent<RectTransform>().sizeDelta = new Vector2(40, 40);
+        key.transform.localPosition = new Vector3(aIndex % 10 * 45 - 200, -(aIndex / 10) * 45, 0);
+        LookAtKeyboard gaze = key.AddComponent<LookAtKeyboard>();
+        gaze.target = aKeyboard;
+        gaze.functionName = aFunction;
+        gaze.bSendSingleMessage = true;
+        gaze.resetFill = true;
+        HandKeyboardButton finger = key.AddComponent<HandKeyboardButton>();
+        finger.target = aKeyboard;
+        finger.functionName = aFunction;
+        finger.keyboardCharacter = Ui<TextMeshProUGUI>("Label", key);
+        finger.keyboardCharacter.text = aName;
+        AddHandZones(finger);
+    }
+
+    // The headset's loading box: its centre check watches Camera.main (in this start the viewer's camera), prompts while it is
+    // off centre and moves on to the company login once it is centred.
+    private static void BuildOculusCheck()
+    {
+        GameObject box = Obj("LoadingBox");
+        OculusCenteredCheck check = Obj("CenterCheck", box).AddComponent<OculusCenteredCheck>();
+        check.parentContainer = box.transform;
+        check.warningText = Ui<Text>("Warning", check.gameObject);
+    }
+
+    // The practice room's gaze parts around the spawn point (the head looks along +z from (0, 1.7, 0)): a floating screen to the
+    // right of the aisle, a magnifier poster 45 degrees left and a walk point to the left.
+    private static void BuildGazeUi()
+    {
+        // The 3D buttons' highlight, kept under a hidden holder as a prefab is: its copies show.
+        GameObject highlight = Obj("GazeHighlight", Obj("GazeHighlightPrefab", null, false));
+        highlight.AddComponent<MeshRenderer>().material = NewMaterial("GazeHighlight");
+
+        GameObject poster = Obj("MagnifierPoster");
+        poster.transform.position = new Vector3(-2.5f, 1.7f, 2.5f);
+        poster.tag = "Magnify";
+        poster.layer = LayerMask.NameToLayer("Magnify");
+        poster.AddComponent<BoxCollider>().size = new Vector3(2, 2, 0.1f);
+        Magnifier magnifier = poster.AddComponent<Magnifier>();
+        magnifier.magnifyingContainer = Obj("MagnifyingContainer", poster, false);
+        Obj("RenderQuad", magnifier.magnifyingContainer).AddComponent<MeshRenderer>().material = NewMaterial("RenderQuad");
+
+        // A walk point: looked at, it sends itself to the humanoid, which walks up to it.
+        GameObject walkPoint = Obj("WalkPoint");
+        walkPoint.transform.position = new Vector3(-4, 1, 1.5f);
+        walkPoint.layer = LayerMask.NameToLayer("LOOK_AT_3D");
+        walkPoint.AddComponent<MeshRenderer>().material = NewMaterial("WalkPoint");
+        walkPoint.AddComponent<BoxCollider>().size = new Vector3(0.4f, 2, 0.4f);
+        walkPoint.AddComponent<WalkTowardPoint>();
+        CHWorldLookAtButton3D walkButton = walkPoint.AddComponent<CHWorldLookAtButton3D>();
+        walkButton.targetName = "Humanoid";
+        walkButton.functionName = "StartAutomatedWalking";
+        walkButton.bSendThis = true;
+        walkButton.growSize = 1.2f;
+        walkButton.fillRate = 0.2f;
+        walkButton.highlightObjPrefab = highlight;
+
+        BuildFloatingScreen(highlight);
+    }
+
+    // The floating screen facing the aisle: its look-at toggle (within 3 m), 3D delete button above and the screen that shows
+    // the floating menu's launcher while the gaze pointer is on it; the launcher opens the FloatingMenuManager's look-at buttons.
+    private static void BuildFloatingScreen(GameObject aHighlight)
+    {
+        GameObject screenObject = Obj("FloatingScreen");
+        screenObject.transform.position = new Vector3(2.2f, 1.7f, 1.5f);
+        screenObject.transform.eulerAngles = new Vector3(0, 90, 0);
+        FloatingScreenActions actions = screenObject.AddComponent<FloatingScreenActions>();
+        actions.toggleScreenObj = Obj("ScreenContent", screenObject, false);
+        CHWorldLookAtButton toggle = LookAtUi<CHWorldLookAtButton>("ToggleScreenButton", screenObject, new Vector2(40, 20));
+        toggle.transform.localScale = Vector3.one * 0.025f;
+        toggle.target = screenObject;
+        toggle.functionName = "ToggleScreen";
+        toggle.fillRate = 0.5f;
+        toggle.maxActivationDistance = 3;
+        GameObject delete = Obj("DeleteButton3D", screenObject);
+        delete.transform.localPosition = new Vector3(0, 1, 0);
+        delete.layer = LayerMask.NameToLayer("LOOK_AT_3D");
+        delete.AddComponent<MeshRenderer>().material = NewMaterial("DeleteButton3D");
+        delete.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.1f);
+        CHWorldLookAtButton3D deleteButton = delete.AddComponent<CHWorldLookAtButton3D>();
+        deleteButton.target = screenObject;
+        deleteButton.functionName = "DeleteFloatingMenu";
+        deleteButton.growSize = 1.2f;
+        deleteButton.fillRate = 0.2f;
+        deleteButton.highlightObjPrefab = aHighlight;
+
+        ConnectFloatingMenu connect = LookAtUi<ConnectFloatingMenu>("Screen", screenObject, new Vector2(1.6f, 0.9f), "UI");
+        connect.transform.localPosition = new Vector3(0, 0, 0.05f);
+        connect.targetScreenToRotate = screenObject.transform;
+        connect.floatingMenuAnchorPoint = Obj("MenuAnchor", screenObject).transform;
+        connect.floatingMenuAnchorPoint.localPosition = new Vector3(0, -0.6f, -0.3f);
+        connect.floatingMenuLauncher = FloatingMenuButton(screenObject, "MenuLauncher", "LaunchFloatingMenu").gameObject;
+        connect.floatingMenuLauncher.GetComponent<LookAtButton>().targetName = "FloatingMenuManager";
+        connect.floatingMenuLauncher.SetActive(false);
+
+        GameObject manager = Obj("FloatingMenuManager");
+        manager.transform.eulerAngles = new Vector3(0, 90, 0);
+        GameObject container = Obj("FloatingMenuContainer", manager, false);
+        string[] functions = { "ZoomIn", "ZoomOut", "RotateScreenLeft", "RotateScreenRight", "CloseFloatingMenu" };
+        for (int i = 0; i < functions.Length; i++)
+        {
+            FloatingMenuButton(container, functions[i] + "Button", functions[i]).transform.localPosition = new Vector3(i * 0.3f - 0.6f, 0, 0);
+        }
+        manager.AddComponent<FloatingMenuManager>();
+    }
+
+    // A look-at button of the floating menu: a gaze that fills sends once (the menu points its buttons at itself when it opens).
+    private static LookAtButton FloatingMenuButton(GameObject aParent, string aName, string aFunction)
+    {
+        LookAtButton button = LookAtUi<LookAtButton>(aName, aParent, new Vector2(0.25f, 0.25f), "UI");
+        button.functionName = aFunction;
+        button.bSendSingleMessage = true;
+        button.resetFill = true;
+        return button;
     }
 
     // The entrance's avatar options: each panel, image, mesh and default sprite named after its field; the option
@@ -793,5 +997,18 @@ public class LoginButtonClick : MonoBehaviour
     {
         HandButtonUI hand = GetComponent<HandButtonUI>();
         GetComponent<Button>().onClick.AddListener(() => GameObject.Find(hand.targetName).SendMessage(hand.functionName, hand.stringValue));
+    }
+}
+
+// Plays the humanoid's head look each frame, as the scene's head does: the look-at button, 3D button and magnifier checks
+// that HumanoidBehaviours casts from the first-person camera.
+public class HeadLook : MonoBehaviour
+{
+    private void Update()
+    {
+        HumanoidBehaviours behaviours = IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.humanoidBehaviours;
+        behaviours.CheckForLookAtUIButtons();
+        behaviours.CheckForLookAt3DButtons();
+        behaviours.CheckForMagnifier();
     }
 }
