@@ -375,22 +375,16 @@ public class ConferenceAvatarTests
     public void FloatingMenuOpensAtItsAnchorRotatesTheScreenAndCloses()
     {
         Start();
-        GameObject managerObject = new GameObject("FloatingMenuManager");
-        managerObject.SetActive(false);
-        GameObject container = Child(managerObject, "FloatingMenuContainer");
-        container.SetActive(false);
-        FloatingMenuManager manager = managerObject.AddComponent<FloatingMenuManager>();
-        managerObject.SetActive(true);
-        manager.targetScreen = Child(null, "Screen").transform;
-        manager.targetScreenToRotate = Child(null, "ScreenPivot").transform;
-        manager.floatingMenuAnchorPoint = Child(null, "Anchor", new Vector3(1, 2, 3)).transform;
+        // In the practice room the gaze pointer on the floating screen shows its menu launcher, which opens the menu at the
+        // screen's anchor; the menu's look-at buttons turn the screen and close the menu.
+        HostScene.Run("send LogInOnPC AutoSignIn", "wait 3", "send PRACTICE_ROOM_Door EnterRoom", "wait 3", "send FloatingScreen/Screen OnPointerEnter",
+            "send FloatingScreen/MenuLauncher OnPointerEnter", "wait 1.5", "send RotateScreenRightButton OnPointerEnter");
+        Transform manager = HostScene.Find("FloatingMenuManager").transform;
+        Assert.True(manager.GetChild(0).gameObject.activeSelf);
+        Assert.Equal(HostScene.Find("FloatingScreen/MenuAnchor").transform.position, manager.position);
+        Assert.Equal(90.5f, HostScene.Find("FloatingScreen").transform.eulerAngles.y, 2);
 
-        HostScene.Run("send FloatingMenuManager LaunchFloatingMenu", "send FloatingMenuManager RotateScreenRight");
-        Assert.True(container.activeSelf);
-        Assert.Equal(new Vector3(1, 2, 3), managerObject.transform.position);
-        Assert.Equal(0.5f, manager.targetScreenToRotate.eulerAngles.y, 2);
-
-        HostScene.Run("send FloatingMenuManager CloseFloatingMenu");
-        Assert.False(container.activeSelf);
+        HostScene.Run("send CloseFloatingMenuButton OnPointerEnter");
+        Assert.False(manager.GetChild(0).gameObject.activeSelf);
     }
 }

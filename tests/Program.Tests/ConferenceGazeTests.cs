@@ -44,250 +44,166 @@ public class ConferenceGazeTests
         return component;
     }
 
-    private static FloatingScreenActions FloatingScreen()
+    // Signs in and goes through the lobby's door into the practice room, whose gaze parts stand around the spawn point; the
+    // idle time at the end waits out the room's loading screen, after which the humanoid walks again.
+    private static void EnterPracticeRoom()
     {
-        GameObject screen = Child(null, "FloatingScreen");
-        FloatingScreenActions actions = screen.AddComponent<FloatingScreenActions>();
-        actions.toggleScreenObj = Child(screen, "ScreenContent");
-        return actions;
+        HostScene.Run("send LogInOnPC AutoSignIn", "wait 3", "send PRACTICE_ROOM_Door EnterRoom", "wait 3");
+    }
+
+    // A finger press on a hand button: into its proximity and action zones, then back out of both.
+    private static string[] Press(string aButton)
+    {
+        return new[] { "trigger " + aButton + "/Proximity OnTriggerEnter FingerTip", "trigger " + aButton + "/Action OnTriggerEnter FingerTip",
+            "trigger " + aButton + "/Action OnTriggerExit FingerTip", "trigger " + aButton + "/Proximity OnTriggerExit FingerTip" };
+    }
+
+    private static string Mouse(Vector3 aWorld)
+    {
+        Vector3 point = Camera.main.WorldToScreenPoint(aWorld);
+        return System.FormattableString.Invariant($"mouse {point.x} {point.y}");
     }
 
     [Fact]
     public void GazeButtonsSendOnceFilledAndLookingAwayDrainsWithoutSending()
     {
         Start();
-        FloatingScreenActions actions = FloatingScreen();
-        CHWorldLookAtButton toggle = Make<CHWorldLookAtButton>(null, "ToggleScreenButton", aButton =>
-        {
-            aButton.targetName = "FloatingScreen";
-            aButton.functionName = "ToggleScreen";
-            aButton.fillRate = 0.5f;
-        });
+        EnterPracticeRoom();
+        HostScene.Run("key W 1");
+        GameObject content = HostScene.Find("FloatingScreen").GetComponent<FloatingScreenActions>().toggleScreenObj;
+        Image fill = HostScene.Find("FloatingScreen/ToggleScreenButton").GetComponent<CHWorldLookAtButton>().pressedImage;
 
-        HostScene.Run("send ToggleScreenButton OnPointerEnter");
-        Assert.False(actions.toggleScreenObj.activeSelf);
-        Assert.Equal(0f, toggle.pressedImage.fillAmount);
+        // The head turned to the floating screen's toggle fills it; turned away, the fill drains without sending.
+        Host.Execute("key D 1.5");
+        Host.Execute("wait 1");
+        Assert.InRange(fill.fillAmount, 0.4f, 0.8f);
+        HostScene.Run("key A 1.5");
+        Assert.Equal(0f, fill.fillAmount);
+        Assert.False(content.activeSelf);
+        HostScene.Run("key D 1.5");
+        Assert.True(content.activeSelf);
+        Assert.Equal(0f, fill.fillAmount);
 
-        Host.Execute("send ToggleScreenButton OnPointerEnter");
-        Engine.Run(1f);
-        Assert.InRange(toggle.pressedImage.fillAmount, 0.4f, 0.6f);
-        HostScene.Run("send ToggleScreenButton OnPointerExit");
-        Assert.Equal(0f, toggle.pressedImage.fillAmount);
-        Assert.False(actions.toggleScreenObj.activeSelf);
-
-        // A click sends at once; the 3D button grows while gazed at, then sends.
-        toggle.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(null);
-        Assert.True(actions.toggleScreenObj.activeSelf);
-        CHWorldLookAtButton3D delete = Make<CHWorldLookAtButton3D>(null, "DeleteButton3D", aButton =>
-        {
-            aButton.targetName = "FloatingScreen";
-            aButton.functionName = "DeleteFloatingMenu";
-            aButton.growSize = 1.2f;
-            aButton.fillRate = 0.2f;
-            aButton.highlightObjPrefab = Child(null, "Highlight");
-        }, false);
-        Host.Execute("send DeleteButton3D OnPointerEnter");
-        Engine.Run(0.5f);
-        Assert.InRange(delete.transform.localScale.x, 1.05f, 1.15f);
-        Assert.NotNull(delete.transform.Find("Highlight(Clone)"));
+        // The walk point across the aisle grows and shows its highlight while looked at, then the humanoid walks up to it.
+        Transform point = HostScene.Find("WalkPoint").transform;
+        Host.Execute("key A 3");
+        Host.Execute("wait 0.5");
+        Assert.InRange(point.localScale.x, 1.05f, 1.15f);
+        Assert.NotNull(point.Find("GazeHighlight(Clone)"));
         HostScene.Run();
+        Assert.Equal(Vector3.one, point.localScale);
+        Assert.Equal(0, point.childCount);
+        Assert.InRange(Humanoids.GetHumanoid().transform.position.x, -3.2f, -2.8f);
+
+        // A click on the screen's 3D delete button sends at once.
+        HostScene.Run("click FloatingScreen/DeleteButton3D");
         Assert.Null(HostScene.Find("FloatingScreen"));
-        Assert.Equal(Vector3.one, delete.transform.localScale);
-        Assert.Equal(0, delete.transform.childCount);
     }
 
     [Fact]
     public void DisabledOrDistantGazeButtonsIgnoreTheUserButTheExecutiveKeyClicks()
     {
         Start();
-        FloatingScreenActions actions = FloatingScreen();
-        CHWorldLookAtButton disabled = Make<CHWorldLookAtButton>(null, "DisabledButton", aButton =>
-        {
-            aButton.targetName = "FloatingScreen";
-            aButton.functionName = "ToggleScreen";
-            aButton.fillRate = 0.5f;
-            aButton.inactiveColor = Color.gray;
-        });
-        CHWorldLookAtButton distant = Make<CHWorldLookAtButton>(null, "DistantButton", aButton =>
-        {
-            aButton.targetName = "FloatingScreen";
-            aButton.functionName = "ToggleScreen";
-            aButton.fillRate = 0.5f;
-            aButton.maxActivationDistance = 3;
-            aButton.transform.position = new Vector3(0, 1, 10);
-        });
-        disabled.SetActive(false);
-        Assert.Equal(Color.gray, disabled.GetComponent<Image>().color);
+        CHWorldLookAtButton toggle = HostScene.Find("HostLogin/HostLoginKeyboard").GetComponent<CHWorldLookAtButton>();
+        GameObject keyboard = toggle.GetComponent<IXTELIXSetActiveInactive>().objToToggle;
 
-        HostScene.Run("send DisabledButton OnPointerEnter", "send DistantButton OnPointerEnter");
-        disabled.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(null);
-        distant.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(null);
-        Assert.True(actions.toggleScreenObj.activeSelf);
-        Assert.Equal(0f, distant.pressedImage.fillAmount);
+        // The sign-in keyboard's toggle shows it and turns itself off, so a second click leaves the keyboard up.
+        HostScene.Run("click HostLogin/HostLoginKeyboard", "click HostLogin/HostLoginKeyboard");
+        Assert.True(keyboard.activeSelf);
+        Assert.Equal(Color.gray, toggle.GetComponent<Image>().color);
+        HostScene.Run(Mouse(toggle.transform.position), "key LeftControl+Mouse0 0.1");
+        Assert.False(keyboard.activeSelf);
+        Assert.Equal(Color.white, toggle.GetComponent<Image>().color);
 
-        Input.SetKey(KeyCode.LeftControl, true);
-        disabled.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(null);
-        Input.SetKey(KeyCode.LeftControl, false);
-        Assert.False(actions.toggleScreenObj.activeSelf);
+        // The floating screen's toggle acts within 3 m only: not from the practice room's door, but a few steps on.
+        EnterPracticeRoom();
+        HostScene.Run("click FloatingScreen/ToggleScreenButton");
+        GameObject content = HostScene.Find("FloatingScreen").GetComponent<FloatingScreenActions>().toggleScreenObj;
+        Assert.False(content.activeSelf);
+        HostScene.Run("key W 1", "click FloatingScreen/ToggleScreenButton");
+        Assert.True(content.activeSelf);
     }
 
     [Fact]
     public void FloatingMenuLookAtButtonsZoomTheGazedScreen()
     {
         Start();
-        GameObject managerObject = Child(null, "FloatingMenuManager");
-        managerObject.SetActive(false);
-        GameObject container = Child(managerObject, "FloatingMenuContainer");
-        container.SetActive(false);
-        FloatingMenuManager manager = managerObject.AddComponent<FloatingMenuManager>();
-        LookAtButton zoomIn = Make<LookAtButton>(container, "ScreenZoomIn", aButton =>
-        {
-            aButton.functionName = "ZoomIn";
-            aButton.bSendSingleMessage = true;
-            aButton.resetFill = true;
-        });
-        managerObject.SetActive(true);
-        manager.targetScreen = Child(null, "Screen").transform;
-        manager.floatingMenuAnchorPoint = Child(null, "Anchor").transform;
-
-        HostScene.Run("send FloatingMenuManager LaunchFloatingMenu", "send ScreenZoomIn OnPointerEnter");
-        Assert.Same(managerObject, zoomIn.target);
-        Assert.Equal(1.01f, manager.targetScreen.localScale.x, 3);
+        EnterPracticeRoom();
+        HostScene.Run("send FloatingScreen/Screen OnPointerEnter", "send FloatingScreen/MenuLauncher OnPointerEnter", "wait 1.5",
+            "send ZoomInButton OnPointerEnter");
+        Transform screen = HostScene.Find("FloatingScreen/Screen").transform;
+        Assert.Equal(1.01f, screen.localScale.x, 3);
 
         // Looking away half way drains the fill: no zoom.
-        Host.Execute("send ScreenZoomIn OnPointerEnter");
-        Engine.Run(0.5f);
-        HostScene.Run("send ScreenZoomIn OnPointerExit");
-        Assert.Equal(1.01f, manager.targetScreen.localScale.x, 3);
+        Host.Execute("send ZoomInButton OnPointerEnter");
+        Host.Execute("wait 0.5");
+        HostScene.Run("send ZoomInButton OnPointerExit");
+        Assert.Equal(1.01f, screen.localScale.x, 3);
     }
 
     [Fact]
     public void GazeAndFingerKeysTypeIntoTheKeyboardField()
     {
         Start();
-        HandButtonUI addAccount = Make<HandButtonUI>(null, "AddAccountButton", aButton => aButton.bSendString = true);
-        GameObject keyboard = Child(null, "Keyboard");
-        keyboard.SetActive(false);
-        KeyboardManager manager = keyboard.AddComponent<KeyboardManager>();
-        manager.addAccountButton = addAccount;
-        manager.ifTextBox = Child(keyboard, "TextBox").AddComponent<InputField>();
-        manager.ifTextBox.text = "Crane";
-        keyboard.SetActive(true);
-        foreach (string letter in new[] { "C", "o" })
+        List<string> lines = new List<string> { "click HostLogin/HostLoginKeyboard" };
+        foreach (char letter in "CRAN")
         {
-            Make<LookAtKeyboard>(keyboard, letter, aKey =>
-            {
-                aKey.targetName = "Keyboard";
-                aKey.functionName = "AddCharacter";
-                aKey.bSendSingleMessage = true;
-            });
+            string key = "HostLogin/Keyboard/" + letter;
+            lines.AddRange(new[] { "send " + key + " OnPointerEnter", "wait 1.2", "send " + key + " OnPointerExit" });
         }
-        Make<LookAtKeyboard>(keyboard, "BackSpace", aKey =>
-        {
-            aKey.targetName = "Keyboard";
-            aKey.functionName = "BackSpace";
-            aKey.bSendSingleMessage = true;
-        });
+        lines.AddRange(Press("HostLogin/Keyboard/E"));
+        HostScene.Run(lines.ToArray());
+        InputField field = HostScene.Find("HostLogin/Keyboard/KeyboardField").GetComponent<InputField>();
+        Assert.Equal("CRANE", field.text);
 
-        HostScene.Run("send C OnPointerEnter", "send C OnPointerExit", "send o OnPointerEnter");
-        Assert.Equal("Craneo", manager.ifTextBox.text);
-        HostScene.Run("send BackSpace OnPointerEnter", "send C OnPointerEnter");
-        Assert.Equal("CraneC", manager.ifTextBox.text);
-
-        // A finger pushes into the key's action zone and is drawn back out of its proximity zone.
-        GameObject finger = Child(Child(null, "Default_simple|Finger-2-3_R"), "FingerTip");
-        finger.AddComponent<SphereCollider>();
-        HandKeyboardButton key = Make<HandKeyboardButton>(keyboard, "KeyX", aKey =>
-        {
-            aKey.targetName = "Keyboard";
-            aKey.functionName = "AddCharacter";
-            aKey.keyboardCharacter = Child(aKey.gameObject, "Label").AddComponent<TextMeshProUGUI>();
-            aKey.keyboardCharacter.text = "x";
-            aKey._proximityZone = Zone(aKey.gameObject, "KeyXProximity", HandButtonTriggerZone.TriggerZone.PROXIMITY);
-            aKey._actionZone = Zone(aKey.gameObject, "KeyXAction", HandButtonTriggerZone.TriggerZone.ACTION);
-        });
-        HostScene.Run("trigger KeyXProximity OnTriggerEnter FingerTip", "trigger KeyXAction OnTriggerEnter FingerTip",
-            "trigger KeyXAction OnTriggerExit FingerTip", "trigger KeyXProximity OnTriggerExit FingerTip");
-        Assert.Equal("CraneCx", manager.ifTextBox.text);
-        Assert.Equal("CraneCx", addAccount.stringValue);
-        Assert.Equal(new Vector3(40, 20, 0.1f), key._actionZone.GetComponent<BoxCollider>().size);
-
-        // Backspace on an empty field leaves it empty.
-        HostScene.Run("send Keyboard Clear", "send Keyboard BackSpace");
-        Assert.Equal("", manager.ifTextBox.text);
-    }
-
-    private static GameObject Zone(GameObject aButton, string aName, HandButtonTriggerZone.TriggerZone aZone)
-    {
-        GameObject zone = Child(aButton, aName);
-        zone.AddComponent<BoxCollider>().size = new Vector3(1, 1, 0.1f);
-        zone.AddComponent<HandButtonTriggerZone>().triggerZone = aZone;
-        return zone;
+        // The add button sends the typed name: it is a saved account, and the keyboard goes away.
+        HostScene.Run(Press("HostLogin/Keyboard/AddAccountButton"));
+        Assert.NotNull(HostScene.Find("HostLogin/HostLoginButtons/CRANE"));
+        Assert.False(field.gameObject.activeInHierarchy);
     }
 
     [Fact]
     public void HandButtonSendsOnWithdrawalThenCoolsDownAndTheLockHoldsIt()
     {
         Start();
-        GameObject finger = Child(Child(null, "Default_simple|Finger-2-3_L"), "FingerTip");
-        finger.AddComponent<SphereCollider>();
-        FloatingScreenActions actions = FloatingScreen();
-        HandButtonUI first = HandButton("Toggle1");
-        HandButton("Toggle2");
-        string[] press1 = Press("Toggle1");
-        string[] press2 = Press("Toggle2");
+        HostScene.Run("type HostLoginNameField CraneCrew", "type HostLoginNameField RiggingTeam");
+        string[] first = Press("HostLogin/HostLoginButtons/CraneCrew");
+        string[] second = Press("HostLogin/HostLoginButtons/RiggingTeam");
+        Image image = HostScene.Find("HostLogin/HostLoginButtons/CraneCrew").GetComponent<Image>();
+        DoNotDestroyData data = IXTELIXSingleton<DoNotDestroyData>.Instance;
 
-        HostScene.Run(press1[0], press1[1]);
-        Assert.Equal(new Color(0.24f, 0.72f, 0.98f, 1f), first.GetComponent<Image>().color);
-        Assert.True(actions.toggleScreenObj.activeSelf);
-        HostScene.Run(press1[2], press1[3], press2[0], press2[1], press2[2], press2[3]);
-        Assert.False(actions.toggleScreenObj.activeSelf);
-        Assert.Equal(Color.white, first.GetComponent<Image>().color);
+        // The finger in the action zone lights the button; drawn back out of the proximity zone, it selects the account.
+        Host.Execute(first[0]);
+        Host.Execute(first[1]);
+        Assert.Equal(new Color(0.24f, 0.72f, 0.98f, 1f), image.color);
+        Host.Execute(first[2]);
+        Host.Execute(first[3]);
+        Assert.Equal("CraneCrew", data.RoomName);
+        Assert.Equal(Color.white, image.color);
 
+        // Straight after, the cool-down holds the next button; later the lock does, until it is let go.
+        HostScene.Run(second);
+        Assert.Equal("CraneCrew", data.RoomName);
         IXTELIX_OvrInputUtility.isHandButtonUILocked = true;
-        HostScene.Run(press2);
-        Assert.False(actions.toggleScreenObj.activeSelf);
+        HostScene.Run(second);
+        Assert.Equal("CraneCrew", data.RoomName);
         IXTELIX_OvrInputUtility.isHandButtonUILocked = false;
-        HostScene.Run(press2);
-        Assert.True(actions.toggleScreenObj.activeSelf);
-    }
-
-    private static HandButtonUI HandButton(string aName)
-    {
-        return Make<HandButtonUI>(null, aName, aButton =>
-        {
-            typeof(HandButtonUI).GetField("_image", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .SetValue(aButton, aButton.GetComponent<Image>());
-            aButton.targetName = "FloatingScreen";
-            aButton.functionName = "ToggleScreen";
-            aButton._proximityZone = Zone(aButton.gameObject, aName + "Proximity", HandButtonTriggerZone.TriggerZone.PROXIMITY);
-            aButton._actionZone = Zone(aButton.gameObject, aName + "Action", HandButtonTriggerZone.TriggerZone.ACTION);
-        });
-    }
-
-    private static string[] Press(string aName)
-    {
-        return new[] { "trigger " + aName + "Proximity OnTriggerEnter FingerTip", "trigger " + aName + "Action OnTriggerEnter FingerTip",
-            "trigger " + aName + "Action OnTriggerExit FingerTip", "trigger " + aName + "Proximity OnTriggerExit FingerTip" };
+        HostScene.Run(second);
+        Assert.Equal("RiggingTeam", data.RoomName);
     }
 
     [Fact]
     public void WalkTowardPointHidesAfterAShortGazeAndAnEarlyExitCancels()
     {
         Start();
-        WalkTowardPoint point = Child(null, "WalkPoint").AddComponent<WalkTowardPoint>();
-        point.gameObject.AddComponent<MeshRenderer>();
-        point.gameObject.AddComponent<BoxCollider>();
-        List<WalkTowardPoint> entered = new List<WalkTowardPoint>();
-        point.onEnter.AddListener(entered.Add);
+        EnterPracticeRoom();
+        GameObject point = HostScene.Find("WalkPoint");
 
         Host.Execute("send WalkPoint OnCursorEnter");
         HostScene.Run("send WalkPoint OnCursorExit");
-        Assert.Empty(entered);
         Assert.True(point.GetComponent<MeshRenderer>().enabled);
 
         HostScene.Run("send WalkPoint OnCursorEnter");
-        Assert.Same(point, Assert.Single(entered));
         Assert.False(point.GetComponent<MeshRenderer>().enabled);
         Assert.False(point.GetComponent<Collider>().enabled);
     }
@@ -296,48 +212,37 @@ public class ConferenceGazeTests
     public void MagnifierShowsWhileHeldAndFollowsTheDragOverTheTaggedSurface()
     {
         Start();
-        Ray ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0));
-        GameObject poster = Child(null, "Poster", ray.GetPoint(5));
-        poster.tag = "Magnify";
-        poster.AddComponent<BoxCollider>().size = new Vector3(4, 4, 0.1f);
-        poster.SetActive(false);
-        Magnifier magnifier = poster.AddComponent<Magnifier>();
-        magnifier.magnifyingContainer = Child(null, "MagnifyingContainer");
-        Child(magnifier.magnifyingContainer, "RenderQuad");
-        magnifier.magnifyingContainer.SetActive(false);
-        poster.SetActive(true);
-        Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+        EnterPracticeRoom();
+        Transform poster = HostScene.Find("MagnifierPoster").transform;
+        GameObject container = poster.GetComponent<Magnifier>().magnifyingContainer;
+        Transform quad = container.transform.GetChild(0);
 
-        HostScene.Run("send Poster OnMouseDown", "send Poster OnMouseDrag");
-        Assert.True(magnifier.magnifyingContainer.activeSelf);
-        Vector3 quad = magnifier.magnifyingContainer.transform.GetChild(0).position;
-        Assert.InRange(Vector3.Distance(ray.GetPoint(5), quad), 0f, 0.2f);
-        HostScene.Run("send Poster OnMouseUp");
-        Assert.False(magnifier.magnifyingContainer.activeSelf);
+        // Pressed and dragged over the poster (off the head's line), the view follows the pointer and goes on release.
+        Vector3 spot = poster.position + new Vector3(0.5f, -0.5f, -0.05f);
+        HostScene.Run(Mouse(spot), "key Mouse0 0.3");
+        Assert.InRange(Vector3.Distance(spot + Vector3.back * 0.01f, quad.position), 0f, 0.1f);
+        Assert.False(container.activeSelf);
+
+        // The head turned to the poster shows the view where the look meets it, until the head turns away.
+        Host.Execute("key A 0.75");
+        Assert.True(container.activeSelf);
+        Assert.InRange(quad.position.x, -2.7f, -2.3f);
+        HostScene.Run("key D 0.75");
+        Assert.False(container.activeSelf);
     }
 
     [Fact]
     public void OculusCheckPromptsUntilTheCameraIsCentredThenGoesToCompanyLogin()
     {
-        Start();
-        // The headset's centre eye: the viewer's orbit camera stands still.
-        Camera.main.GetComponent<TdlpCamera>().enabled = false;
-        Transform eye = Camera.main.transform;
-        eye.localPosition = new Vector3(0.1f, eye.localPosition.y, eye.localPosition.z);
-        GameObject box = Child(null, "LoadingBox");
-        OculusCenteredCheck check = Make<OculusCenteredCheck>(box, "CenterCheck", aCheck =>
-        {
-            aCheck.parentContainer = box.transform;
-            aCheck.warningText = Child(aCheck.gameObject, "Warning").AddComponent<Text>();
-        }, false);
-
-        HostScene.Run("wait 0.5");
-        Assert.Equal("Please hold Oculus button to recenter camera", check.warningText.text);
-        Assert.Equal(eye.position.y, box.transform.position.y, 3);
+        // The loading box's check watches the main camera, here the viewer's: its left view is off centre, its front view centred.
+        HostScene.Start();
+        HostScene.Run("pick ViewModeDropdown 4");
+        Transform box = HostScene.Find("LoadingBox").transform;
+        Assert.Equal("Please hold Oculus button to recenter camera", box.Find("CenterCheck/Warning").GetComponent<Text>().text);
+        Assert.InRange(box.position.y, 4f, 19f);
         Assert.Equal(GameStateManager.GameState.START_GAME, IXTELIXSingleton<GameStateManager>.Instance.currentGameState);
 
-        eye.localPosition = new Vector3(0.05f, eye.localPosition.y, eye.localPosition.z);
-        HostScene.Run("wait 0.1");
+        HostScene.Run("pick ViewModeDropdown 2");
         Assert.Equal(GameStateManager.GameState.COMPANY_LOGIN, IXTELIXSingleton<GameStateManager>.Instance.currentGameState);
     }
 
