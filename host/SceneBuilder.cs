@@ -13,6 +13,8 @@ public static class SceneBuilder
 {
     public const string MAIN_SCENE = "VirtualLiftPlan";
     public const string PERSISTENT_ROOT = "IXTELIX";
+    // The expo hall's aisle nodes per row, and the map's booth buttons per row.
+    private const int EXPO_ROW_NODES = 3;
 
     private static List<GameObject> mRoots = new List<GameObject>();
 
@@ -52,6 +54,7 @@ public static class SceneBuilder
                 Debug.Log("host: scene " + aScene + " has no objects");
                 break;
         }
+        BuildConferenceRoomParts(aScene);
         foreach (GameObject root in mRoots)
         {
             root.SetActive(true);
@@ -177,6 +180,8 @@ public static class SceneBuilder
             case "Meeting_Room":
                 AddParts(aPrefab, "Meeting_Chair001", "Meeting_Chair002", "Meeting_Chair003", "Meeting_Podium", "Wall_Long1", "Wall_Short1",
                     "Stage_Platform", "Sponsor_ImageL1", "Sponsor_ImageR1", "Meeting_Ceiling");
+                // The podium at the front, before the seats (seated users face it).
+                aPrefab.transform.Find("Meeting_Podium").localPosition = new Vector3(-10, 0, 3);
                 // The rest of the front row pair (15 seats left, 15 right) that MeetingRoomLoader.FindAChairToSitIn walks.
                 for (int i = 4; i <= 30; i++)
                 {
@@ -471,6 +476,7 @@ public static class SceneBuilder
 
         BuildHumanoid(root);
         BuildMobileHUD(root);
+        BuildHumanoidParts(root);
     }
 
     private static void BuildMenus(GameObject aRoot)
@@ -543,10 +549,7 @@ public static class SceneBuilder
         HandTarget hand = aTarget.AddComponent<HandTarget>();
         foreach (string pose in System.Enum.GetNames(typeof(HumanoidGestures.Pose)))
         {
-            MixedPose mixedPose = new MixedPose();
-            mixedPose.pose = ScriptableObject.CreateInstance<Pose>();
-            mixedPose.pose.name = pose;
-            hand.poseMixer.mixedPoses.Add(mixedPose);
+            hand.poseMixer.mixedPoses.Add(NewMixedPose(pose));
         }
     }
 
@@ -599,6 +602,190 @@ public static class SceneBuilder
         // The HUD's icon buttons whose handlers take a bool: the scene's onClick passes false.
         hud.gestureIconIMG.gameObject.AddComponent<Button>().onClick.AddListener(() => hud.ToggleGestures(false));
         hud.cameraIMG.gameObject.AddComponent<Button>().onClick.AddListener(() => hud.ToggleThirdPersonCamera(false));
+    }
+
+    // C7-C11: the parts the conference rooms hold for the humanoid. The humanoid's first-person camera is the main camera
+    // in the conference rooms; in the main scene the viewer's camera is.
+    private static void BuildConferenceRoomParts(string aScene)
+    {
+        IXTELIXHumanoidManger manager = Object.FindObjectsOfType<IXTELIXHumanoidManger>(true)[0];
+        manager.firstPersonCamera.tag = aScene == MAIN_SCENE ? "Untagged" : "MainCamera";
+        switch (aScene)
+        {
+            case "LOBBY":
+                BuildHumanoidGender(manager);
+                // The sitting area: the local player's crossing moves it between the lobby's and the sitting area's Photon rooms.
+                GameObject sitting = Obj("LobbySittingZone");
+                sitting.transform.position = new Vector3(-3, 0, -3);
+                sitting.tag = "HumanoidCollidable";
+                BoxCollider sittingArea = sitting.AddComponent<BoxCollider>();
+                sittingArea.isTrigger = true;
+                sittingArea.size = new Vector3(10, 3, 1);
+                RoomZone zone = sitting.AddComponent<RoomZone>();
+                zone.enterRoom = RoomLoader.ROOMS.LOBBY_SITTING;
+                zone.exitRoom = RoomLoader.ROOMS.LOBBY;
+                break;
+            case "EXPO_HALL":
+                BuildExpoHallPathing();
+                break;
+            case "MEETING_ROOM":
+                // The room's start event seats the arriving user in the first free aisle chair.
+                Obj("MeetingRoomStart").AddComponent<RoomStartEvent>().onStart.AddListener(Object.FindObjectsOfType<MeetingRoomLoader>(true)[0].FindAChairToSitIn);
+                break;
+            case "PRACTICE_ROOM":
+                // A debug label: shows the pressed controller button; clicked, it seats the humanoid at its target.
+                GameObject label = Obj("DebugLabel");
+                label.transform.position = new Vector3(0, 1.5f, 6);
+                label.AddComponent<TextMeshProUGUI>();
+                label.AddComponent<BoxCollider>();
+                label.AddComponent<DebuggerScript>();
+                GameObject seat = Obj("Target", label);
+                seat.transform.localPosition = new Vector3(0, -1.5f, -1);
+                seat.AddComponent<TeleportTarget>();
+                break;
+        }
+    }
+
+    // C8: the lobby's HumanoidGender and the avatar models it puts on the humanoid (prefab assets, kept in an inactive holder).
+    private static void BuildHumanoidGender(IXTELIXHumanoidManger aManager)
+    {
+        GameObject genderObject = Obj("HumanoidGender");
+        HumanoidGender gender = genderObject.AddComponent<HumanoidGender>();
+        GameObject models = Obj("AvatarModels", genderObject, false);
+        gender.maleModel = AvatarModel(models, "Avatar_MakeHuman_medium_TP", "MakeHuman_simpleTshirt_longsleeves_gameMesh", "MakeHuman_simpleJeans_GameMesh",
+            "MakeHuman_simpleascottkMesh", "MakeHuman_simpleClassicShoes_gameMesh");
+        gender.femaleModels = new List<GameObject>
+        {
+            AvatarModel(models, "female001", "low-polyMesh", "braid01Mesh", "female01Mesh", "elvs_basic_flatshoe2aMesh", "female_elegantsuit01Mesh"),
+            AvatarModel(models, "female002", "low-polyMesh", "braid01Mesh", "female01Mesh", "elvs_basic_flatshoe2aMesh", "female_casualsuit01Mesh"),
+            AvatarModel(models, "female003", "low-polyMesh", "cornrowsofelv5Mesh", "female003Mesh", "elvs_basic_flatshoe2aMesh", "female_elegantsuit01Mesh"),
+            AvatarModel(models, "female004", "low-polyMesh", "afro01Mesh", "female004Mesh", "elvs_basic_flatshoe2aMesh", "female_casualsuit01Mesh")
+        };
+        gender.colliders = aManager.humanoidControl.transform.Find("Colliders");
+    }
+
+    private static GameObject AvatarModel(GameObject aHolder, string aName, params string[] aMeshes)
+    {
+        GameObject model = Obj(aName, aHolder);
+        foreach (string mesh in aMeshes)
+        {
+            Obj(mesh, model).AddComponent<SkinnedMeshRenderer>().material = NewMaterial(mesh);
+        }
+        return model;
+    }
+
+    // C9: the expo hall's aisle nodes, Row1 to Row4 across the hall, that the map's booth buttons walk the humanoid to.
+    private static void BuildExpoHallPathing()
+    {
+        ExpoHallPathing pathing = Obj("ExpoHallPathing").AddComponent<ExpoHallPathing>();
+        List<GameObject>[] rows = { pathing.row1, pathing.row2, pathing.row3, pathing.row4 };
+        for (int row = 1; row <= rows.Length; row++)
+        {
+            GameObject rowObject = Obj("Row" + row, pathing.gameObject);
+            for (int i = 1; i <= EXPO_ROW_NODES; i++)
+            {
+                GameObject node = Obj("Node" + i, rowObject);
+                node.transform.localPosition = new Vector3((i - 1) * 24, 0, row * 10 - 5);
+                rows[row - 1].Add(node);
+            }
+        }
+    }
+
+    // C7/C9/C11: the humanoid's body collider and its four direction triggers (HumanoidGender moves their holder), the
+    // hands' pose watchers, the cardboard walking buttons, the HUD's look label and map button, and the expo hall's map.
+    private static void BuildHumanoidParts(GameObject aRoot)
+    {
+        IXTELIXHumanoidManger manager = aRoot.transform.Find("IXTELIXHumanoidManger").GetComponent<IXTELIXHumanoidManger>();
+        GameObject humanoid = manager.humanoidControl.gameObject;
+        CapsuleCollider body = humanoid.AddComponent<CapsuleCollider>();
+        body.center = new Vector3(0, 0.8f, 0);
+        body.height = 1.6f;
+        body.radius = 0.3f;
+        GameObject colliders = Obj("Colliders", humanoid);
+        colliders.transform.localPosition = new Vector3(0, 0.7f, 0);
+        DirectionCollider(colliders, "FrontCollider", HumanoidCollider.ColliderDirection.FRONT, new Vector3(0, 0, 0.4f));
+        DirectionCollider(colliders, "BackCollider", HumanoidCollider.ColliderDirection.BACK, new Vector3(0, 0, -0.4f));
+        DirectionCollider(colliders, "LeftCollider", HumanoidCollider.ColliderDirection.LEFT, new Vector3(-0.4f, 0, 0));
+        DirectionCollider(colliders, "RightCollider", HumanoidCollider.ColliderDirection.RIGHT, new Vector3(0.4f, 0, 0));
+
+        AddHandGestures(manager.leftHandTarget);
+        AddHandGestures(manager.rightHandTarget);
+
+        GameObject cardboard = manager.humanoidMovement.walkingHUDCardboard;
+        AddCardboardButton(cardboard, "CardboardForward", CardboardInputButton.Movement.FORWARD);
+        AddCardboardButton(cardboard, "CardboardBack", CardboardInputButton.Movement.BACK);
+
+        MobileHUD hud = aRoot.transform.Find("MobileHUD").GetComponent<MobileHUD>();
+        Ui<TextMeshProUGUI>("Text", hud.lookJoystickIMG.gameObject).text = "Phone Look On";
+        hud.ToggleMapButton.AddComponent<Button>().onClick.AddListener(hud.ToggleMap);
+        hud.mapNodes = BuildExpoMap(aRoot);
+    }
+
+    private static void DirectionCollider(GameObject aParent, string aName, HumanoidCollider.ColliderDirection aDirection, Vector3 aPosition)
+    {
+        GameObject go = Obj(aName, aParent);
+        go.transform.localPosition = aPosition;
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(0.3f, 0.5f, 0.3f);
+        go.AddComponent<HumanoidCollider>().colliderDirection = aDirection;
+    }
+
+    // The hand's closed, open and pointing poses are in its mixer; the gun and thumbs-up poses are assets it does not hold.
+    private static void AddHandGestures(Transform aHand)
+    {
+        List<MixedPose> poses = aHand.GetComponent<HandTarget>().poseMixer.mixedPoses;
+        IXTELIXHumanoidGestures gestures = aHand.gameObject.AddComponent<IXTELIXHumanoidGestures>();
+        gestures.mixedHandClosed = poses[(int)HumanoidGestures.Pose.HAND_CLOSED];
+        gestures.mixedHandOpen = poses[(int)HumanoidGestures.Pose.HAND_OPEN];
+        gestures.mixedPointerPose = poses[(int)HumanoidGestures.Pose.HAND_POINTING];
+        gestures.mixedGunPose = NewMixedPose("HANDGUN");
+        gestures.mixedThumbsUpPose = NewMixedPose("THUMBSUP");
+    }
+
+    private static MixedPose NewMixedPose(string aName)
+    {
+        MixedPose mixedPose = new MixedPose();
+        mixedPose.pose = ScriptableObject.CreateInstance<Pose>();
+        mixedPose.pose.name = aName;
+        return mixedPose;
+    }
+
+    // A hold-to-walk button: pressing it walks, letting go stops.
+    private static void AddCardboardButton(GameObject aHud, string aName, CardboardInputButton.Movement aMovement)
+    {
+        GameObject go = Ui<Image>(aName, aHud).gameObject;
+        CardboardInputButton button = go.AddComponent<CardboardInputButton>();
+        button.onPressMovement = aMovement;
+        UnityEngine.EventSystems.EventTrigger trigger = go.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+        trigger.AddListener(UnityEngine.EventSystems.EventTriggerType.PointerDown, aData => button.ButtonPress());
+        trigger.AddListener(UnityEngine.EventSystems.EventTriggerType.PointerUp, aData => button.ButtonRelease());
+    }
+
+    // The expo hall's map (HumanoidBehaviours.SetMapActive finds it by name): a booth button per aisle node, row by row,
+    // each sending itself to the hall's ExpoHallPathing.
+    private static CHWorldLookAtButton[] BuildExpoMap(GameObject aRoot)
+    {
+        GameObject hudObject = Obj("ExpoRoomHud", aRoot);
+        HudPositionManager hud = hudObject.AddComponent<HudPositionManager>();
+        hud.container = Obj("ExpoRoomHudContainer", hudObject, false);
+        GameObject map = Obj("Map", hud.container);
+        List<CHWorldLookAtButton> nodes = new List<CHWorldLookAtButton>();
+        for (int row = 1; row <= 4; row++)
+        {
+            GameObject mapRow = Obj("Row" + row, map);
+            for (int i = 1; i <= EXPO_ROW_NODES; i++)
+            {
+                Image booth = Ui<Image>("Booth" + row + i, mapRow);
+                booth.GetComponent<RectTransform>().sizeDelta = new Vector2(40, 20);
+                CHWorldLookAtButton button = booth.gameObject.AddComponent<CHWorldLookAtButton>();
+                button.targetName = "ExpoHallPathing";
+                button.functionName = "StartWalking";
+                button.bSendThis = true;
+                nodes.Add(button);
+            }
+        }
+        return nodes.ToArray();
     }
 
     // The entrance's sign-in panel (the name and company fields tell the kept DoNotDestroyData) and its saved-account lists.
@@ -772,6 +959,17 @@ public static class SceneBuilder
             go.SetActive(aActive);
         }
         return go;
+    }
+}
+
+// A room scene's start event, as its inspector joins it.
+public class RoomStartEvent : MonoBehaviour
+{
+    public UnityEngine.Events.UnityEvent onStart = new UnityEngine.Events.UnityEvent();
+
+    private void Start()
+    {
+        onStart.Invoke();
     }
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Rigidbody, joints, Collision, ContactPoint, RaycastHit and Physics (Unity engine): values kept as set; no physics engine; a ray meets the enabled colliders' world bounds on the layers of its mask (Raycast: the nearest).
+// Stand-in for UnityEngine.Rigidbody, joints, Collision, ContactPoint, RaycastHit and Physics (Unity engine): values kept as set; no physics engine; a ray meets the enabled colliders' world bounds on the layers of its mask, but not one the ray starts inside (Raycast: the nearest).
 using System;
 using System.Collections.Generic;
 
@@ -139,7 +139,8 @@ namespace UnityEngine
                 lFar = Mathf.Min(lFar, Mathf.Max(lFirst, lSecond));
             }
             aDistance = lNear;
-            return lNear <= lFar;
+            // As in the engine, a collider the ray starts inside is not met.
+            return lNear <= lFar && !aBounds.Contains(aRay.origin);
         }
 
         public static void IgnoreCollision(Collider aFirst, Collider aSecond, bool aIgnore = true)
