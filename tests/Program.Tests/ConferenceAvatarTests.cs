@@ -12,6 +12,9 @@ public class ConferenceAvatarTests
 
     private static Transform Humanoid { get { return Humanoids.GetHumanoid().transform; } }
 
+    private const string SIGN_IN = "send LogInOnPC AutoSignIn";
+    private const string LOBBY = "Jobsite/Lobby(Clone)/";
+
     private static void Start()
     {
         HostScene.Start();
@@ -98,33 +101,20 @@ public class ConferenceAvatarTests
     public void HumanoidGenderWearsTheChosenFemaleModel()
     {
         Start();
-        IXTELIXSingleton<DoNotDestroyData>.Instance.Gender = 2;
-        List<GameObject> models = new List<GameObject>();
-        for (int i = 1; i <= 4; i++)
-        {
-            GameObject model = Child(null, "female00" + i);
-            foreach (string mesh in new[] { "low-polyMesh", "braid01Mesh", "female01Mesh", "elvs_basic_flatshoe2aMesh", "female_casualsuit01Mesh" })
-            {
-                Child(model, mesh).AddComponent<SkinnedMeshRenderer>().material = new Material(Shader.Find("Standard"));
-            }
-            models.Add(model);
-        }
-        GameObject player = new GameObject("GenderedPlayer");
-        player.SetActive(false);
-        HumanoidGender gender = player.AddComponent<HumanoidGender>();
-        gender.femaleModels = models;
-        gender.colliders = Child(player, "Colliders").transform;
-        player.SetActive(true);
+        HostScene.Run("send AvatarOptions SwitchToFemale2", SIGN_IN, "wait 3", "key W 1");
 
-        Assert.Same(models[1], Humanoids.humanoidControl.remoteAvatar);
+        HumanoidGender gender = Object.FindObjectOfType<HumanoidGender>();
+        Assert.Same(gender.femaleModels[1], Humanoids.humanoidControl.remoteAvatar);
         Assert.Equal("female002(Clone)", Humanoids.avatar.name);
         Assert.Same(Humanoid, Humanoids.avatar.parent);
+        Assert.Equal(1.5f, Humanoids.avatar.position.z, 1);
     }
 
     [Fact]
     public void KeysWalkTurnAndSidestepTheHumanoid()
     {
         Start();
+        HostScene.Run(SIGN_IN, "wait 3");
         Vector3 start = Humanoid.position;
         HostScene.Run("key W 2");
         Assert.Equal(start.z + 3f, Humanoid.position.z, 1);
@@ -138,42 +128,32 @@ public class ConferenceAvatarTests
     public void ColliderAheadStopsWalkingForwardUntilLeft()
     {
         Start();
-        Child(Humanoid.gameObject, "FrontCollider").AddComponent<HumanoidCollider>().gameObject.AddComponent<BoxCollider>();
-        GameObject wall = Child(null, "Wall");
-        wall.AddComponent<BoxCollider>();
-        wall.tag = "HumanoidCollidable";
+        HostScene.Run(SIGN_IN, "wait 3");
         float z = Humanoid.position.z;
 
-        HostScene.Run("trigger FrontCollider OnTriggerEnter Wall", "key W 1");
+        HostScene.Run("trigger FrontCollider OnTriggerEnter Jobsite/Lobby(Clone)/Lobby_Wall_North", "key W 1");
         Assert.Equal(z, Humanoid.position.z, 2);
-        HostScene.Run("trigger FrontCollider OnTriggerExit Wall", "key W 1");
+        HostScene.Run("trigger FrontCollider OnTriggerExit Jobsite/Lobby(Clone)/Lobby_Wall_North", "key W 1");
         Assert.Equal(z + 1.5f, Humanoid.position.z, 1);
     }
 
+    // C9/C11: the map button opens the expo hall's map; a booth button walks the humanoid along the aisle nodes to its
+    // row (walking closes the map), then to another row.
     [Fact]
     public void ExpoHallPathingWalksToABoothInRowFour()
     {
         Start();
-        GameObject pathing = new GameObject("ExpoHallPathing");
-        ExpoHallPathing expo = pathing.AddComponent<ExpoHallPathing>();
-        List<GameObject>[] rows = { expo.row1, expo.row2, expo.row3, expo.row4 };
-        for (int row = 0; row < 4; row++)
-        {
-            GameObject parent = Child(pathing, "Row" + (row + 1));
-            for (int i = 0; i < 2; i++)
-            {
-                rows[row].Add(Child(parent, "Node" + i, new Vector3(0, 0, 4 + 4 * row + 16 * i)));
-            }
-        }
-        GameObject map = Child(null, "Map");
-        GameObject mapRow4 = Child(map, "Row4");
-        Child(mapRow4, "Booth41");
-        GameObject booth42 = Child(mapRow4, "Booth42");
+        HostScene.Run(SIGN_IN, "wait 3", "send EXPO_HALL_Door EnterRoom", "wait 3");
 
-        pathing.SendMessage("StartWalking", booth42);
-        HostScene.Run("wait 25");
+        HostScene.Run("click ToggleMapButton");
+        Assert.NotNull(HostScene.Find("ExpoRoomHud/ExpoRoomHudContainer/Map"));
+        HostScene.Run("click Row2/Booth21", "wait 15");
+        Assert.InRange(Humanoid.position.z, 13.5f, 14.5f);
+        Assert.Null(HostScene.Find("ExpoRoomHud/ExpoRoomHudContainer"));
 
-        Assert.InRange(Humanoid.position.z, 30.5f, 31.5f);
+        // The map button's first tap clears its on state, the second opens the map again.
+        HostScene.Run("click ToggleMapButton", "click ToggleMapButton", "click Row4/Booth41", "wait 25");
+        Assert.InRange(Humanoid.position.z, 33.5f, 34.5f);
         Assert.False(IXTELIX_OvrInputUtility.isAutomatedWalking);
     }
 
@@ -181,16 +161,16 @@ public class ConferenceAvatarTests
     public void ChairClickSeatsTheHumanoidNearbyAndWalkingGetsUp()
     {
         Start();
-        HostScene.Run("send LogInOnPC AutoSignIn");
-        IXTELIXSitInChair near = MakeSeat<IXTELIXSitInChair>("NearChair", new Vector3(2, 0, 2));
-        IXTELIXSitInChair far = MakeSeat<IXTELIXSitInChair>("FarChair", new Vector3(20, 0, 20));
+        HostScene.Run(SIGN_IN, "wait 3", "key S 2");
+        IXTELIXSitInChair far = HostScene.Find(LOBBY + "Lobby_Chair01/Anchor").GetComponent<IXTELIXSitInChair>();
+        IXTELIXSitInChair near = HostScene.Find(LOBBY + "Lobby_Chair02/Anchor").GetComponent<IXTELIXSitInChair>();
         HumanoidBehaviours behaviours = Humanoids.humanoidBehaviours;
 
-        HostScene.Run("send FarChairSeat OnMouseDown");
+        HostScene.Run("click " + LOBBY + "Lobby_Chair01/Anchor");
         Assert.False(far.isOccupied);
         Assert.False(behaviours.isInSeat);
 
-        HostScene.Run("send NearChairSeat OnMouseDown");
+        HostScene.Run("click " + LOBBY + "Lobby_Chair02/Anchor");
         Assert.True(near.isOccupied);
         Assert.True(behaviours.isInSeat);
         Assert.Equal(near.transform.GetChild(0).position, Humanoid.position);
@@ -200,34 +180,24 @@ public class ConferenceAvatarTests
         Assert.False(behaviours.isInSeat);
     }
 
+    // C10: seated in the meeting room, a click on the podium under the pointer (the first-person camera is the main
+    // camera) does nothing; a Ctrl-click takes the humanoid to it.
     [Fact]
     public void PodiumNeedsTheExecutiveKey()
     {
         Start();
-        HostScene.Run("send LogInOnPC AutoSignIn");
-        IXTELIXStandAtPodium podium = MakeSeat<IXTELIXStandAtPodium>("Podium", new Vector3(3, 0, 8));
+        HostScene.Run(SIGN_IN, "wait 3", "send MEETING_ROOM_Door EnterRoom", "wait 8");
+        Assert.Same(Humanoids.firstPersonCamera, Camera.main.transform);
+        GameObject podium = HostScene.Find("Jobsite/Meeting_Room(Clone)/Meeting_Podium/Anchor");
+        Vector3 point = Camera.main.WorldToScreenPoint(podium.GetComponent<Collider>().bounds.center);
         Vector3 start = Humanoid.position;
 
-        HostScene.Run("send PodiumSeat OnMouseDown");
+        HostScene.Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "mouse {0} {1}", point.x, point.y), "key Mouse0 0.1");
         Assert.Equal(start, Humanoid.position);
 
-        Input.SetKey(KeyCode.LeftControl, true);
-        HostScene.Run("send PodiumSeat OnMouseDown");
-        Input.SetKey(KeyCode.LeftControl, false);
+        HostScene.Run("key LeftControl+Mouse0 0.1");
         Assert.Equal(podium.transform.GetChild(0).position, Humanoid.position);
         Assert.True(Humanoids.humanoidBehaviours.isInSeat);
-    }
-
-    // A seat as the room commands make it: the seat object under its chair, its teleport target first.
-    private static T MakeSeat<T>(string aName, Vector3 aPosition) where T : MonoBehaviour
-    {
-        GameObject chair = Child(null, aName, aPosition);
-        GameObject seat = Child(chair, aName + "Seat");
-        seat.SetActive(false);
-        Child(seat, "Target", new Vector3(0, 0, -0.5f)).AddComponent<TeleportTarget>();
-        T component = seat.AddComponent<T>();
-        seat.SetActive(true);
-        return component;
     }
 
     [Fact]

@@ -346,44 +346,39 @@ public class ConferenceGazeTests
     {
         Start();
         GameObject hand = HostScene.Find("RightHandTarget");
-        List<MixedPose> poses = hand.GetComponent<HandTarget>().poseMixer.mixedPoses;
-        IXTELIXHumanoidGestures gestures = hand.AddComponent<IXTELIXHumanoidGestures>();
-        gestures.mixedHandClosed = poses[0];
-        gestures.mixedHandOpen = poses[1];
-        gestures.mixedPointerPose = poses[2];
-        gestures.mixedGunPose = poses[3];
-        gestures.mixedThumbsUpPose = poses[4];
+        IXTELIXHumanoidGestures gestures = hand.GetComponent<IXTELIXHumanoidGestures>();
+        PoseMixer mixer = hand.GetComponent<HandTarget>().poseMixer;
+        List<MixedPose> poses = new List<MixedPose>(mixer.mixedPoses);
 
-        hand.GetComponent<HandTarget>().poseMixer.SetPoseValue(2, 1f);
-        string output = HostScene.Run("wait 0.1");
+        string output = HostScene.Run("send MobileHUD Point");
         Assert.Equal(IXTELIXHumanoidGestures.HandState.POINTING, gestures.currentHandState);
         Assert.Contains("Current Pose = POINTING", output);
-        hand.GetComponent<HandTarget>().poseMixer.SetPoseValue(0, 1f);
-        HostScene.Run("wait 0.1");
+        HostScene.Run("send MobileHUD FistBump");
         Assert.Equal(IXTELIXHumanoidGestures.HandState.HAND_CLOSED, gestures.currentHandState);
 
         HostScene.Run("send RightHandTarget SetRightHandJoystickActive");
-        Assert.Equal(new[] { poses[0], poses[1] }, hand.GetComponent<HandTarget>().poseMixer.mixedPoses);
+        Assert.Equal(new[] { poses[0], poses[1] }, mixer.mixedPoses);
         HostScene.Run("send RightHandTarget SetRightHandJoystickActive");
-        Assert.Equal(new[] { poses[0], poses[1], poses[2] }, hand.GetComponent<HandTarget>().poseMixer.mixedPoses);
+        Assert.Equal(new[] { poses[0], poses[1], poses[2] }, mixer.mixedPoses);
     }
 
+    // C9: in the practice room, the cardboard HUD's forward button walks while held; the debug label turns and walks the
+    // humanoid by controller, shows the pressed button and, clicked, seats the humanoid at its target.
     [Fact]
     public void CardboardButtonsAndTheDebuggerWalkTurnAndSeatTheHumanoid()
     {
         Start();
+        HostScene.Run("send LogInOnPC AutoSignIn", "wait 3", "send PRACTICE_ROOM_Door EnterRoom", "wait 3");
+        HostScene.Run("send MobileHUD ToggleCardboardView");
         Transform humanoid = Humanoids.GetHumanoid().transform;
-        Make<CardboardInputButton>(null, "CardboardForward", aButton => aButton.onPressMovement = CardboardInputButton.Movement.FORWARD);
+        float z = humanoid.position.z;
         Host.Execute("send CardboardForward ButtonPress");
         HostScene.Run("wait 2", "send CardboardForward ButtonRelease", "wait 1");
-        Assert.InRange(humanoid.position.z, 3f, 3.2f);
+        Assert.InRange(humanoid.position.z - z, 3f, 3.2f);
 
-        DebuggerScript debugger = Make<DebuggerScript>(null, "DebugLabel", aDebugger => aDebugger.gameObject.AddComponent<TextMeshProUGUI>(), false);
-        Input.SetAxis("Horizontal", 1f);
-        Engine.Run(0.5f);
-        Input.SetAxis("Horizontal", 0f);
-        Engine.Step(0.02f);
-        Assert.InRange(humanoid.eulerAngles.y, 29f, 31f);
+        // 60 degrees a second while the axis is held: the half second and the frames each line runs.
+        HostScene.Run("axis Horizontal 1", "wait 0.5", "axis Horizontal 0");
+        Assert.InRange(humanoid.eulerAngles.y, 33f, 35f);
         Vector3 start = humanoid.position;
         Input.SetButton("A", true);
         Engine.Run(1f);
@@ -393,11 +388,10 @@ public class ConferenceGazeTests
         Input.SetButton("B", false);
         HostScene.Run("wait 1", "key Joystick1Button3 0.1");
         Assert.InRange(Vector3.Distance(start, humanoid.position), 1.45f, 1.6f);
-        Assert.Equal("joystick 1 button 3", debugger.GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("joystick 1 button 3", HostScene.Find("DebugLabel").GetComponent<TextMeshProUGUI>().text);
 
-        Child(debugger.gameObject, "Target", new Vector3(2, 0, 5)).AddComponent<Passer.TeleportTarget>();
-        HostScene.Run("send DebugLabel OnMouseDown");
-        Assert.Equal(new Vector3(2, 0, 5), humanoid.position);
+        HostScene.Run("click DebugLabel");
+        Assert.Equal(HostScene.Find("DebugLabel/Target").transform.position, humanoid.position);
         Assert.True(Humanoids.humanoidBehaviours.isInSeat);
     }
 
@@ -479,12 +473,16 @@ public class ConferenceGazeTests
     public void MeetingRoomSeatsTheArrivingUserInTheFirstFreeAisleChair()
     {
         Start();
-        HostScene.Run("send LogInOnPC AutoSignIn", "wait 3", "send MEETING_ROOM_Door EnterRoom", "wait 3");
+        foreach (string line in new[] { "send LogInOnPC AutoSignIn", "wait 3", "send MEETING_ROOM_Door EnterRoom", "wait 2" })
+        {
+            Host.Execute(line);
+        }
         MeetingRoomLoader loader = Object.FindObjectOfType<MeetingRoomLoader>();
         Assert.Equal(30, loader.chairs.Count);
-        loader.chairs[14].isOccupied = true;
 
-        HostScene.Run("send MeetingRoomLoader FindAChairToSitIn");
+        // A player already sits in the first aisle chair when the room's start seats the arriving user.
+        HostScene.Run("trigger Jobsite/Meeting_Room(Clone)/Meeting_Chair015/Anchor OnTriggerEnter IXTELIXPlayerCenterCollider", "wait 6");
+        Assert.True(loader.chairs[14].isOccupied);
         Assert.True(loader.chairs[13].isOccupied);
         Assert.Equal(loader.chairs[13].transform.GetChild(0).position, Humanoids.GetHumanoid().transform.position);
         Assert.True(Humanoids.humanoidBehaviours.isInMeetingRoomSeat);

@@ -251,23 +251,28 @@ public class ConferenceRoomTests
         Assert.NotNull(Find("ClientLogin/ClientLoginButtons/LOBBY"));
     }
 
-    // C7: a door's trigger loads its room only for the humanoid; the meeting-room door shows the meeting room HUD instead.
+    // C7: a door's trigger acts only for the humanoid: the meeting-room door shows the meeting room HUD, the expo-hall
+    // door loads the hall; the lobby's sitting zone moves the local player into the sitting area's room and back.
     [Fact]
     public void DoorTriggersReactToTheHumanoidOnly()
     {
-        Conference();
-        GameObject stranger = new GameObject("Stranger");
-        Trigger("Jobsite/Lobby(Clone)/PRACTICE_ROOM_Door", "OnTriggerEnter", stranger);
+        Conference("trigger Jobsite/Lobby(Clone)/EXPO_HALL_Door OnTriggerEnter IXTELIXPlayerCenterCollider", "wait 1");
         Assert.Equal(RoomLoader.ROOMS.LOBBY, RoomLoader.Instance.currentRoom);
 
-        GameObject head = Find("HumanoidContainer/Humanoid/HeadTarget");
-        Trigger("Jobsite/Lobby(Clone)/MEETING_ROOM_Door", "OnTriggerEnter", head);
+        HostScene.Run("trigger Jobsite/Lobby(Clone)/MEETING_ROOM_Door OnTriggerEnter Humanoid");
         Assert.NotNull(Find("MeetingRoomHud/MeetingRoomHudContainer"));
         Assert.Equal(RoomLoader.ROOMS.LOBBY, RoomLoader.Instance.currentRoom);
 
-        Trigger("Jobsite/Lobby(Clone)/PRACTICE_ROOM_Door", "OnTriggerEnter", head);
-        Assert.Equal(RoomLoader.ROOMS.PRACTICE_ROOM, RoomLoader.Instance.currentRoom);
+        HostScene.Run("trigger LobbySittingZone OnTriggerExit IXTELIXPlayerCenterCollider", "wait 1");
+        Assert.Equal(RoomLoader.ROOMS.LOBBY_SITTING, RoomLoader.Instance.currentRoom);
+        Assert.Equal("LOBBY_SITTING", PhotonNetwork.CurrentRoom.Name);
+        HostScene.Run("trigger LobbySittingZone OnTriggerExit IXTELIXPlayerCenterCollider", "wait 1");
+        Assert.Equal(RoomLoader.ROOMS.LOBBY, RoomLoader.Instance.currentRoom);
+
+        HostScene.Run("trigger Jobsite/Lobby(Clone)/EXPO_HALL_Door OnTriggerEnter FrontCollider", "wait 1");
+        Assert.Equal(RoomLoader.ROOMS.EXPO_HALL, RoomLoader.Instance.currentRoom);
         Assert.Equal(RoomLoader.ROOMS.LOBBY, RoomLoader.Instance.previousRoom);
+        Assert.NotNull(Find("Jobsite/Expo_Hall(Clone)"));
     }
 
     // C7: the expo hall's aisle zone moves the local player's center collider into the area's Photon room; others are ignored.
@@ -284,26 +289,15 @@ public class ConferenceRoomTests
         Assert.NotNull(Find("Booth1"));
     }
 
-    // C7: a female avatar's HumanoidGender finds the lobby's meeting room HUD (named MeetingRoomHud) and moves it to her height.
+    // C7/C8: the lobby's HumanoidGender, for a female avatar chosen in the entrance, finds the lobby's meeting room HUD
+    // (named MeetingRoomHud) and moves it to her height.
     [Fact]
     public void FemaleAvatarSetsUpTheLobbysMeetingRoomHud()
     {
-        Conference();
-        DoNotDestroyData.Instance.Gender = 1;
-        GameObject model = new GameObject("female001");
-        foreach (string mesh in new[] { "low-polyMesh", "braid01Mesh", "female01Mesh", "elvs_basic_flatshoe2aMesh", "female_elegantsuit01Mesh" })
-        {
-            GameObject part = new GameObject(mesh);
-            part.transform.SetParent(model.transform);
-            part.AddComponent<SkinnedMeshRenderer>();
-        }
-        GameObject avatar = new GameObject("Avatar");
-        avatar.SetActive(false);
-        HumanoidGender gender = avatar.AddComponent<HumanoidGender>();
-        gender.femaleModels = new System.Collections.Generic.List<GameObject> { model };
-        gender.colliders = new GameObject("Colliders").transform;
-        avatar.SetActive(true);
+        HostScene.Start();
+        HostScene.Run("send AvatarOptions SwitchToFemale1", SIGN_IN, "wait 1");
 
+        HumanoidGender gender = Object.FindObjectOfType<HumanoidGender>();
         Assert.Same(Find("Jobsite/Lobby(Clone)/MeetingRoomHud"), gender.meetingHUD);
         Assert.Equal(new Vector3(-0.501f, 1.626f, 0.504f), gender.meetingHUD.GetComponent<HudPositionManager>().StartPos);
     }
