@@ -463,7 +463,8 @@ public static class SceneBuilder
         WorldGizmoSettingsHandler gizmo = holders.AddComponent<WorldGizmoSettingsHandler>();
         gizmo.worldGizmo = Obj("WorldGizmo", overlay);
         BuildViewerControls(camera);
-        Obj("SceneStart").AddComponent<SceneStart>();
+        // The main scene's start event: the viewer runs in the START_GAME state.
+        Obj("SceneStart").AddComponent<SceneStart>().onStart.AddListener(() => IXTELIXSingleton<GameStateManager>.Instance.StartGame());
         // U8: the converter's Awake reads commands.txt from the working folder; it is held when there is one to convert.
         if (System.IO.File.Exists("Assets/IXTELIX/Resources/commands.txt"))
         {
@@ -778,7 +779,7 @@ public static class SceneBuilder
                 break;
             case "MEETING_ROOM":
                 // The room's start event seats the arriving user in the first free aisle chair.
-                Obj("MeetingRoomStart").AddComponent<RoomStartEvent>().onStart.AddListener(Object.FindObjectsOfType<MeetingRoomLoader>(true)[0].FindAChairToSitIn);
+                Obj("MeetingRoomStart").AddComponent<SceneStart>().onStart.AddListener(Object.FindObjectsOfType<MeetingRoomLoader>(true)[0].FindAChairToSitIn);
                 break;
             case "PRACTICE_ROOM":
                 // A debug label: shows the pressed controller button; clicked, it seats the humanoid at its target.
@@ -1216,6 +1217,15 @@ public static class SceneBuilder
                 field.SetValue(handler, NewSprite(index < 0 ? field.Name : defaults[index + 1]));
             }
         }
+        // The gender and female model buttons, joined as the inspector joins them.
+        handler.MaleButton.onClick.AddListener(handler.ChangeGenderToMale);
+        handler.FemaleButton.onClick.AddListener(handler.ChangeGenderToFemale);
+        Image[] models = { handler.Female1ButtonImage, handler.Female2ButtonImage, handler.Female3ButtonImage, handler.Female4ButtonImage };
+        UnityEngine.Events.UnityAction[] switches = { handler.SwitchToFemale1, handler.SwitchToFemale2, handler.SwitchToFemale3, handler.SwitchToFemale4 };
+        for (int i = 0; i < models.Length; i++)
+        {
+            models[i].gameObject.AddComponent<Button>().onClick.AddListener(switches[i]);
+        }
         handler.MalePanels = new[] { Obj("MaleOptionsPanel", panel) };
         handler.FemalePanels = new[] { Obj("FemaleOptionsPanel", panel) };
         handler.femaleEyeMessangers = AvatarMessengers(panel, handler.currentEyes, "SetEyeColor", "blue_eye", "green_eye", "brown_eye");
@@ -1308,23 +1318,14 @@ public static class SceneBuilder
     }
 }
 
-// A room scene's start event, as its inspector joins it.
-public class RoomStartEvent : MonoBehaviour
+// A scene's start event, as its inspector joins it.
+public class SceneStart : MonoBehaviour
 {
     public UnityEngine.Events.UnityEvent onStart = new UnityEngine.Events.UnityEvent();
 
     private void Start()
     {
         onStart.Invoke();
-    }
-}
-
-// Plays the main scene's start event: the viewer runs in the START_GAME state.
-public class SceneStart : MonoBehaviour
-{
-    private void Start()
-    {
-        IXTELIXSingleton<GameStateManager>.Instance.StartGame();
     }
 }
 

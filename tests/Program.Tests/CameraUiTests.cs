@@ -67,7 +67,7 @@ public class CameraUiTests
         Assert.Equal(Tdlp().minDistance, Tdlp().DesiredDistance, 3);
         for (int i = 0; i < 22; i++)
         {
-            HostScene.Run("send ZoomOutButton OnButtonDown");
+            Host.Execute("send ZoomOutButton OnButtonDown");
         }
         Assert.Equal(Tdlp().maxDistance, Tdlp().DesiredDistance, 3);
 
@@ -77,7 +77,7 @@ public class CameraUiTests
         Assert.Equal(size - 5, Tdlp().DesiredOrthoDistance, 2);
         for (int i = 0; i < 8; i++)
         {
-            HostScene.Run("send ZoomOutButton OnButtonDown");
+            Host.Execute("send ZoomOutButton OnButtonDown");
         }
         Assert.Equal(Tdlp().maxOrthoSize, Tdlp().DesiredOrthoDistance, 3);
         HostScene.Run("wait 1");
@@ -182,30 +182,30 @@ public class CameraUiTests
         ChooseView("Front");
         ViewManager views = ViewManager.Instance;
         views.NextAngle();
-        HostScene.Run("wait 1");
+        Host.Execute("wait 1");
         Assert.Equal(315f, Camera().localEulerAngles.y, 1);
         views.NextAngle();
-        HostScene.Run("wait 1");
+        Host.Execute("wait 1");
         Assert.Equal(270f, Camera().localEulerAngles.y, 1);
         views.PreviousAngle();
-        HostScene.Run("wait 1");
+        Host.Execute("wait 1");
         views.PreviousAngle();
-        HostScene.Run("wait 1");
+        Host.Execute("wait 1");
         Assert.Equal(0f, Camera().localEulerAngles.y, 1);
         views.PreviousAngle();
-        HostScene.Run("wait 1");
+        Host.Execute("wait 1");
         Assert.Equal(45f, Camera().localEulerAngles.y, 1);
 
         for (int i = 0; i < 3; i++)
         {
             views.NextHeight();
-            HostScene.Run("wait 1");
+            Host.Execute("wait 1");
         }
         Assert.Equal(90f, Camera().localEulerAngles.x, 1);
         for (int i = 0; i < 3; i++)
         {
             views.PreviousHeight();
-            HostScene.Run("wait 1");
+            Host.Execute("wait 1");
         }
         Assert.Equal(0f, Camera().localEulerAngles.x, 1);
     }

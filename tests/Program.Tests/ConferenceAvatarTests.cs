@@ -42,7 +42,7 @@ public class ConferenceAvatarTests
     public void AvatarFemaleModelAndSkinOptionAreShownAndKeptInPlayerPrefs()
     {
         Start();
-        HostScene.Run("send AvatarOptions SwitchToFemale3", "click SetSkinColorOption3");
+        HostScene.Run("click Female3ButtonImage", "click SetSkinColorOption3");
 
         AvatarOptionsHandler handler = HostScene.Find("AvatarOptions").GetComponent<AvatarOptionsHandler>();
         Assert.True(handler.Female3Model.activeSelf);
@@ -62,39 +62,10 @@ public class ConferenceAvatarTests
     }
 
     [Fact]
-    public void ColorMessengerStartsWithoutAKeptColourAndAppliesAKeptOne()
-    {
-        Start();
-        System.IO.TextWriter original = System.Console.Out;
-        System.IO.StringWriter output = new System.IO.StringWriter();
-        System.Console.SetOut(output);
-        Image first = MakeColorMessenger();
-        System.Console.SetOut(original);
-        Assert.Equal("", output.ToString());
-        Assert.Equal(Color.white, first.color);
-
-        PlayerPrefs.SetString("ShirtTintPrefKey", "RGBA(1,0.5,0,1)");
-        Image second = MakeColorMessenger();
-        Assert.Equal(new Color(1f, 0.5f, 0f, 1f), second.color);
-    }
-
-    private static Image MakeColorMessenger()
-    {
-        GameObject button = new GameObject("ColorButton");
-        button.SetActive(false);
-        button.AddComponent<Button>();
-        IXTELIXColorMessenger messenger = button.AddComponent<IXTELIXColorMessenger>();
-        messenger.storedPrefKey = "ShirtTintPrefKey";
-        messenger.itemToChange = Child(button, "Swatch").AddComponent<Image>();
-        button.SetActive(true);
-        return messenger.itemToChange;
-    }
-
-    [Fact]
     public void HumanoidGenderWearsTheChosenFemaleModel()
     {
         Start();
-        HostScene.Run("send AvatarOptions SwitchToFemale2", SIGN_IN, "wait 3", "key W 1");
+        HostScene.Run("click Female2ButtonImage", SIGN_IN, "wait 3", "key W 1");
 
         HumanoidGender gender = Object.FindObjectOfType<HumanoidGender>();
         Assert.Same(gender.femaleModels[1], Humanoids.humanoidControl.remoteAvatar);

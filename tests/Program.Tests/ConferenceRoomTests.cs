@@ -295,7 +295,7 @@ public class ConferenceRoomTests
     public void FemaleAvatarSetsUpTheLobbysMeetingRoomHud()
     {
         HostScene.Start();
-        HostScene.Run("send AvatarOptions SwitchToFemale1", SIGN_IN, "wait 1");
+        HostScene.Run("click Female1ButtonImage", SIGN_IN, "wait 1");
 
         HumanoidGender gender = Object.FindObjectOfType<HumanoidGender>();
         Assert.Same(Find("Jobsite/Lobby(Clone)/MeetingRoomHud"), gender.meetingHUD);
