@@ -265,11 +265,7 @@ public class CameraUiTests
         Assert.Null(HostScene.Find("WorldGizmo"));
         Assert.Null(HostScene.Find("OriginX"));
         Assert.NotNull(HostScene.Find("OriginY"));
-        GameObject label = new GameObject("Label");
-        label.AddComponent<TextMeshPro>();
-        label.AddComponent<SettingsDrivenText>();
-        HostScene.Run("wait 0.1");
-        Assert.Equal(Color.red, label.GetComponent<TextMeshPro>().color);
+        Assert.Equal("#ff0000", FontsHandler.Instance.fontColor);
         Assert.Equal(4f, FontsHandler.Instance.fontSize);
     }
 

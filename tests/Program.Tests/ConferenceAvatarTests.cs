@@ -22,14 +22,6 @@ public class ConferenceAvatarTests
         IXTELIX_OvrInputUtility.hasKeyboardInputWalking = false;
     }
 
-    private static GameObject Child(GameObject aParent, string aName, Vector3 aPosition = default(Vector3))
-    {
-        GameObject go = new GameObject(aName);
-        go.transform.SetParent(aParent == null ? null : aParent.transform, false);
-        go.transform.localPosition = aPosition;
-        return go;
-    }
-
     // Signs in and walks through the lobby's door into the expo hall, then runs the lines there.
     private static string ExpoHall(params string[] aLines)
     {

@@ -20,30 +20,6 @@ public class ConferenceGazeTests
         HostScene.Run();
     }
 
-    private static GameObject Child(GameObject aParent, string aName, Vector3 aPosition = default(Vector3))
-    {
-        GameObject go = new GameObject(aName);
-        go.transform.SetParent(aParent == null ? null : aParent.transform, false);
-        go.transform.localPosition = aPosition;
-        return go;
-    }
-
-    // A component added while its object is inactive, so Awake sees the fields set (as after a scene load); UI ones get a sized rect and image.
-    private static T Make<T>(GameObject aParent, string aName, System.Action<T> aSetUp, bool aUi = true) where T : MonoBehaviour
-    {
-        GameObject go = Child(aParent, aName);
-        go.SetActive(false);
-        if (aUi)
-        {
-            go.AddComponent<RectTransform>().sizeDelta = new Vector2(40, 20);
-            go.AddComponent<Image>();
-        }
-        T component = go.AddComponent<T>();
-        aSetUp(component);
-        go.SetActive(true);
-        return component;
-    }
-
     // Signs in and goes through the lobby's door into the practice room, whose gaze parts stand around the spawn point; the
     // idle time at the end waits out the room's loading screen, after which the humanoid walks again.
     private static void EnterPracticeRoom()

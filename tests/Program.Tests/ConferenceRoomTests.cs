@@ -22,12 +22,6 @@ public class ConferenceRoomTests
         return HostScene.Find(aPath);
     }
 
-    private static void Trigger(string aObject, string aMessage, GameObject aOther)
-    {
-        Find(aObject).SendMessage(aMessage, aOther.GetComponent<Collider>() ?? aOther.AddComponent<BoxCollider>());
-        HostScene.Run("wait 1");
-    }
-
     // C1: the lobby prefab placed in the Jobsite, doors tagged with their DoorMessenger, seats given their
     // teleport targets, walls given colliders while floor pieces stay walkable.
     [Fact]
@@ -280,10 +274,11 @@ public class ConferenceRoomTests
     public void PunRoomZoneTransitionsTheLocalPlayerToTheAreaRoom()
     {
         Conference("send EXPO_HALL_Door EnterRoom", "wait 6");
-        Trigger("Zones/EXPO_HALL_AREA1_Zone", "OnTriggerEnter", new GameObject("IXTELIXPlayerCenterCollider"));
+        PhotonNetwork.InstantiateAsOtherClient("IXTELIXPlayer", new Vector3(0, 1.7f, 4), Quaternion.identity);
+        HostScene.Run("trigger Zones/EXPO_HALL_AREA1_Zone OnTriggerEnter IXTELIXPlayer (Remote)/IXTELIXPlayerCenterCollider", "wait 1");
         Assert.Equal(RoomLoader.ROOMS.EXPO_HALL, RoomLoader.Instance.currentRoom);
 
-        Trigger("Zones/EXPO_HALL_AREA1_Zone", "OnTriggerEnter", Find("IXTELIXPlayer (Local)/IXTELIXPlayerCenterCollider"));
+        HostScene.Run("trigger Zones/EXPO_HALL_AREA1_Zone OnTriggerEnter IXTELIXPlayer (Local)/IXTELIXPlayerCenterCollider", "wait 1");
         Assert.Equal(RoomLoader.ROOMS.EXPO_HALL_AREA1, RoomLoader.Instance.currentRoom);
         Assert.Equal("EXPO_HALL_AREA1", PhotonNetwork.CurrentRoom.Name);
         Assert.NotNull(Find("Booth1"));
