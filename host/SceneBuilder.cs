@@ -482,17 +482,17 @@ public static class SceneBuilder
         Dropdown views = Ui<Dropdown>("ViewModeDropdown", controls);
         views.AddOptions(new List<string> { "Spin", "Top", "Front", "Back", "Left", "Right", "Ground", "Cab", "Origin", "2D Top", "2D Ground" });
         views.gameObject.AddComponent<IXTELIXViewModeDropDownController>();
-        Ui<Image>("ZoomInButton", controls).gameObject.AddComponent<IXTELIXZoomButton>().zoomValue = -25;
-        Ui<Image>("ZoomOutButton", controls).gameObject.AddComponent<IXTELIXZoomButton>().zoomValue = 25;
-        IXTELIXLockCamera lockCamera = Ui<Image>("LockCameraButton", controls).gameObject.AddComponent<IXTELIXLockCamera>();
+        CameraButton<IXTELIXZoomButton>("ZoomInButton", controls).zoomValue = -25;
+        CameraButton<IXTELIXZoomButton>("ZoomOutButton", controls).zoomValue = 25;
+        IXTELIXLockCamera lockCamera = CameraButton<IXTELIXLockCamera>("LockCameraButton", controls);
         lockCamera.mCamera = aCamera.GetComponent<TdlpCamera>();
         lockCamera.locked = NewSprite("Locked");
         lockCamera.unlocked = NewSprite("Unlocked");
-        IXTELIXViewMode viewMode = Ui<Image>("ViewModeButton", controls).gameObject.AddComponent<IXTELIXViewMode>();
+        IXTELIXViewMode viewMode = CameraButton<IXTELIXViewMode>("ViewModeButton", controls);
         viewMode.perspectiveSwitcher = aCamera.GetComponent<PerspectiveSwitcher>();
         viewMode._2dMode = NewSprite("2DMode");
         viewMode._3dMode = NewSprite("3DMode");
-        IXTELIXToggleShadows shadows = Ui<Image>("ToggleShadowsButton", controls).gameObject.AddComponent<IXTELIXToggleShadows>();
+        IXTELIXToggleShadows shadows = CameraButton<IXTELIXToggleShadows>("ToggleShadowsButton", controls);
         shadows.shadowsOn = NewSprite("ShadowsOn");
         shadows.shadowsOff = NewSprite("ShadowsOff");
         Ui<TextMeshProUGUI>("MouseCoordinates", controls).gameObject.AddComponent<MouseCoordinateTracker>().cam = aCamera.GetComponent<Camera>();
@@ -751,6 +751,27 @@ public static class SceneBuilder
         // The HUD's icon buttons whose handlers take a bool: the scene's onClick passes false.
         hud.gestureIconIMG.gameObject.AddComponent<Button>().onClick.AddListener(() => hud.ToggleGestures(false));
         hud.cameraIMG.gameObject.AddComponent<Button>().onClick.AddListener(() => hud.ToggleThirdPersonCamera(false));
+        // The other icon buttons, joined as the inspector joins them.
+        GameObject[] icons = { hud.waveIMG.gameObject, hud.shakeHandIMG.gameObject, hud.pointIMG.gameObject, hud.fistBumpIMG.gameObject,
+            hud.helpIMG.gameObject, hud.saveIMG.gameObject, hud.crosshairIMG.gameObject, hud.pushToTalkIMG.gameObject, hud.ReturnHomeButton,
+            hud.ToggleCardboardButton, hud.ToggleJoysticksButton, hud.TogglePhoneLookButton };
+        UnityEngine.Events.UnityAction[] calls = { hud.Wave, hud.ShakeHand, hud.Point, hud.FistBump, hud.HelpButton, hud.ExecuteSaveButton,
+            hud.ToggleCrosshair, hud.PushToTalk, hud.TeleportHome, hud.ToggleCardboardView, hud.ToggleJoysticks, hud.ToggleLookJoystick };
+        for (int i = 0; i < icons.Length; i++)
+        {
+            icons[i].AddComponent<Button>().onClick.AddListener(calls[i]);
+        }
+    }
+
+    // A camera button: its click sends OnButtonDown to the button's script (IXTELIXButtonMessenger, as the scene's buttons do).
+    private static T CameraButton<T>(string aName, GameObject aParent) where T : Component
+    {
+        GameObject button = Ui<Image>(aName, aParent).gameObject;
+        button.AddComponent<Button>();
+        IXTELIXButtonMessenger messenger = button.AddComponent<IXTELIXButtonMessenger>();
+        messenger.target = button;
+        messenger.functionName = "OnButtonDown";
+        return button.AddComponent<T>();
     }
 
     // C7-C11: the parts the conference rooms hold for the humanoid. The humanoid's first-person camera is the main camera

@@ -61,23 +61,23 @@ public class CameraUiTests
     {
         HostScene.Start();
         float distance = Tdlp().DesiredDistance;
-        HostScene.Run("send ZoomOutButton OnButtonDown");
+        HostScene.Run("click ZoomOutButton");
         Assert.Equal(distance + 25, Tdlp().DesiredDistance, 2);
-        HostScene.Run("send ZoomInButton OnButtonDown", "send ZoomInButton OnButtonDown", "send ZoomInButton OnButtonDown");
+        HostScene.Run("click ZoomInButton", "click ZoomInButton", "click ZoomInButton");
         Assert.Equal(Tdlp().minDistance, Tdlp().DesiredDistance, 3);
         for (int i = 0; i < 22; i++)
         {
-            Host.Execute("send ZoomOutButton OnButtonDown");
+            Host.Execute("click ZoomOutButton");
         }
         Assert.Equal(Tdlp().maxDistance, Tdlp().DesiredDistance, 3);
 
-        HostScene.Run("send ViewModeButton OnButtonDown");
+        HostScene.Run("click ViewModeButton");
         float size = Tdlp().DesiredOrthoDistance;
-        HostScene.Run("send ZoomInButton OnButtonDown");
+        HostScene.Run("click ZoomInButton");
         Assert.Equal(size - 5, Tdlp().DesiredOrthoDistance, 2);
         for (int i = 0; i < 8; i++)
         {
-            Host.Execute("send ZoomOutButton OnButtonDown");
+            Host.Execute("click ZoomOutButton");
         }
         Assert.Equal(Tdlp().maxOrthoSize, Tdlp().DesiredOrthoDistance, 3);
         HostScene.Run("wait 1");
@@ -98,12 +98,12 @@ public class CameraUiTests
         Assert.Equal(6.096f * 3.1f, Tdlp().DesiredDistance, 1);
         Assert.True(Tdlp().CanMove);
 
-        HostScene.Run("send LockCameraButton OnButtonDown");
+        HostScene.Run("click LockCameraButton");
         Assert.True(Tdlp().locked);
         Assert.Equal("Locked", HostScene.Find("LockCameraButton").GetComponent<Image>().sprite.name);
         HostScene.Run("SetCameraTarget: {\"ID\":\"102\"}", "wait 1.5");
         Assert.Equal(box.transform.position.x, target.position.x, 2);
-        HostScene.Run("send LockCameraButton OnButtonDown");
+        HostScene.Run("click LockCameraButton");
         Assert.Equal("Unlocked", HostScene.Find("LockCameraButton").GetComponent<Image>().sprite.name);
     }
 
@@ -230,11 +230,11 @@ public class CameraUiTests
         HostScene.Start();
         UnityEngine.Camera camera = Camera().GetComponent<UnityEngine.Camera>();
         int sky = SettingsManager.Instance.CurrentSettings.Sky;
-        HostScene.Run("send ViewModeButton OnButtonDown");
+        HostScene.Run("click ViewModeButton");
         Assert.True(camera.orthographic);
         Assert.Equal(0, SettingsManager.Instance.CurrentSettings.Sky);
         Assert.Equal("3DMode", HostScene.Find("ViewModeButton").GetComponent<Image>().sprite.name);
-        HostScene.Run("send ViewModeButton OnButtonDown");
+        HostScene.Run("click ViewModeButton");
         Assert.False(camera.orthographic);
         Assert.Equal(sky, SettingsManager.Instance.CurrentSettings.Sky);
     }
@@ -245,10 +245,10 @@ public class CameraUiTests
     {
         GlobalSettings.showShadows = false;
         HostScene.Start();
-        string output = HostScene.Run("send ToggleShadowsButton OnButtonDown");
+        string output = HostScene.Run("click ToggleShadowsButton");
         Assert.Contains("ExternalCall: SettingEdited(\"{\\\"Shadows\\\":\\\"True\\\"}\")", output);
         Assert.Equal(LightShadows.Hard, HostScene.Find("Sun_LightObject").GetComponent<Light>().shadows);
-        output = HostScene.Run("send ToggleShadowsButton OnButtonDown");
+        output = HostScene.Run("click ToggleShadowsButton");
         Assert.Contains("\\\"False\\\"", output);
         Assert.Equal(LightShadows.None, HostScene.Find("Sun_LightObject").GetComponent<Light>().shadows);
     }

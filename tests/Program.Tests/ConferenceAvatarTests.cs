@@ -161,7 +161,7 @@ public class ConferenceAvatarTests
     {
         Start();
         MobileHUD hud = HostScene.Find("MobileHUD").GetComponent<MobileHUD>();
-        HostScene.Run("send MobileHUD Wave", "click GestureIconIMG", "click CameraIMG", "send MobileHUD PushToTalk");
+        HostScene.Run("click WaveIMG", "click GestureIconIMG", "click CameraIMG", "click PushToTalkIMG");
 
         Assert.Equal(Color.green, hud.waveIMG.color);
         Assert.Equal(HumanoidGestures.ActiveGesture.WAVE, Humanoids.humanoidGestures.activeGesture);
@@ -170,10 +170,10 @@ public class ConferenceAvatarTests
         Assert.True(IXTELIXSingleton<VoiceManager>.Instance.recorder.TransmitEnabled);
 
         // The first tap only warns; a second one within 10 s goes to the practice room.
-        Host.Execute("send MobileHUD HelpButton");
+        Host.Execute("click HelpIMG");
         Assert.StartsWith("Tapping Help again", Humanoids.fpcNotifications.text);
         Assert.Equal(RoomLoader.ROOMS.ENTRANCE, IXTELIXSingleton<RoomLoader>.Instance.currentRoom);
-        HostScene.Run("send MobileHUD HelpButton", "wait 1");
+        HostScene.Run("click HelpIMG", "wait 1");
         Assert.Equal(RoomLoader.ROOMS.PRACTICE_ROOM, IXTELIXSingleton<RoomLoader>.Instance.currentRoom);
         Assert.NotNull(HostScene.Find("PracticeRoomLoader"));
     }

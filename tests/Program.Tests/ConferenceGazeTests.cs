@@ -231,10 +231,10 @@ public class ConferenceGazeTests
         PoseMixer mixer = hand.GetComponent<HandTarget>().poseMixer;
         List<MixedPose> poses = new List<MixedPose>(mixer.mixedPoses);
 
-        string output = HostScene.Run("send MobileHUD Point");
+        string output = HostScene.Run("click PointIMG");
         Assert.Equal(IXTELIXHumanoidGestures.HandState.POINTING, gestures.currentHandState);
         Assert.Contains("Current Pose = POINTING", output);
-        HostScene.Run("send MobileHUD FistBump");
+        HostScene.Run("click FistBumpIMG");
         Assert.Equal(IXTELIXHumanoidGestures.HandState.HAND_CLOSED, gestures.currentHandState);
 
         HostScene.Run("send RightHandTarget SetRightHandJoystickActive");
