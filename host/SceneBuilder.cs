@@ -623,7 +623,6 @@ public static class SceneBuilder
         BuildJoinAudioButton(logInOnPC);
 
         BuildHumanoid(root);
-        BuildHeadLook();
         BuildMobileHUD(root);
         BuildHumanoidParts(root);
     }
@@ -861,11 +860,15 @@ public static class SceneBuilder
         }
     }
 
-    // C7/C9/C11: the humanoid's body collider and its four direction triggers (HumanoidGender moves their holder), the
+    // C7/C9/C11/C14: the humanoid's head look, played each frame on its first-person camera, and the right index finger's
+    // tip that presses hand buttons; its body collider and four direction triggers (HumanoidGender moves their holder), the
     // hands' pose watchers, the cardboard walking buttons, the HUD's look label and map button, and the expo hall's map.
     private static void BuildHumanoidParts(GameObject aRoot)
     {
         IXTELIXHumanoidManger manager = aRoot.transform.Find("IXTELIXHumanoidManger").GetComponent<IXTELIXHumanoidManger>();
+        manager.firstPersonCamera.gameObject.AddComponent<HeadLook>();
+        GameObject finger = Obj("Default_simple|Finger-2-3_R", manager.rightHandTarget.gameObject);
+        Obj("FingerTip", finger).AddComponent<SphereCollider>().radius = 0.01f;
         GameObject humanoid = manager.humanoidControl.gameObject;
         CapsuleCollider body = humanoid.AddComponent<CapsuleCollider>();
         body.center = new Vector3(0, 0.8f, 0);
@@ -1008,15 +1011,6 @@ public static class SceneBuilder
         messenger.functionName = aFunction;
         messenger.inputFieldPrefKey = aPrefKey;
         return field;
-    }
-
-    // The humanoid's head look, played each frame on its first-person camera; the right index finger's tip that presses hand buttons.
-    private static void BuildHeadLook()
-    {
-        IXTELIXHumanoidManger manager = Object.FindObjectsOfType<IXTELIXHumanoidManger>(true)[0];
-        manager.firstPersonCamera.gameObject.AddComponent<HeadLook>();
-        GameObject finger = Obj("Default_simple|Finger-2-3_R", manager.rightHandTarget.gameObject);
-        Obj("FingerTip", finger).AddComponent<SphereCollider>().radius = 0.01f;
     }
 
     // A hand button's image and finger zones (HandButtonUI sizes both to its rect): it acts when the finger enters the action
