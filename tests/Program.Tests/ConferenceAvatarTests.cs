@@ -145,10 +145,9 @@ public class ConferenceAvatarTests
         HostScene.Run(SIGN_IN, "wait 3", "send MEETING_ROOM_Door EnterRoom", "wait 8");
         Assert.Same(Humanoids.firstPersonCamera, Camera.main.transform);
         GameObject podium = HostScene.Find("Jobsite/Meeting_Room(Clone)/Meeting_Podium/Anchor");
-        Vector3 point = Camera.main.WorldToScreenPoint(podium.GetComponent<Collider>().bounds.center);
         Vector3 start = Humanoid.position;
 
-        HostScene.Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "mouse {0} {1}", point.x, point.y), "key Mouse0 0.1");
+        HostScene.Run(HostScene.MouseOver(podium.GetComponent<Collider>().bounds.center), "key Mouse0 0.1");
         Assert.Equal(start, Humanoid.position);
 
         HostScene.Run("key LeftControl+Mouse0 0.1");

@@ -34,12 +34,6 @@ public class ConferenceGazeTests
             "trigger " + aButton + "/Action OnTriggerExit FingerTip", "trigger " + aButton + "/Proximity OnTriggerExit FingerTip" };
     }
 
-    private static string Mouse(Vector3 aWorld)
-    {
-        Vector3 point = Camera.main.WorldToScreenPoint(aWorld);
-        return System.FormattableString.Invariant($"mouse {point.x} {point.y}");
-    }
-
     [Fact]
     public void GazeButtonsSendOnceFilledAndLookingAwayDrainsWithoutSending()
     {
@@ -87,7 +81,7 @@ public class ConferenceGazeTests
         HostScene.Run("click HostLogin/HostLoginKeyboard", "click HostLogin/HostLoginKeyboard");
         Assert.True(keyboard.activeSelf);
         Assert.Equal(Color.gray, toggle.GetComponent<Image>().color);
-        HostScene.Run(Mouse(toggle.transform.position), "key LeftControl+Mouse0 0.1");
+        HostScene.Run(HostScene.MouseOver(toggle.transform.position), "key LeftControl+Mouse0 0.1");
         Assert.False(keyboard.activeSelf);
         Assert.Equal(Color.white, toggle.GetComponent<Image>().color);
 
@@ -195,7 +189,7 @@ public class ConferenceGazeTests
 
         // Pressed and dragged over the poster (off the head's line), the view follows the pointer and goes on release.
         Vector3 spot = poster.position + new Vector3(0.5f, -0.5f, -0.05f);
-        HostScene.Run(Mouse(spot), "key Mouse0 0.3");
+        HostScene.Run(HostScene.MouseOver(spot), "key Mouse0 0.3");
         Assert.InRange(Vector3.Distance(spot + Vector3.back * 0.01f, quad.position), 0f, 0.1f);
         Assert.False(container.activeSelf);
 

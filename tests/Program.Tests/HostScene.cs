@@ -54,6 +54,13 @@ public static class HostScene
         return output.ToString();
     }
 
+    // The start's line that moves the pointer over a world point, as the main camera shows it.
+    public static string MouseOver(Vector3 aWorld)
+    {
+        Vector3 point = Camera.main.WorldToScreenPoint(aWorld);
+        return FormattableString.Invariant($"mouse {point.x} {point.y}");
+    }
+
     public static GameObject Find(string aPath)
     {
         return GameObject.Find(aPath);
