@@ -321,7 +321,9 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
                 }
             }
         }
-        if ((closestValue >= -1 && aDirection < 0) || (closestValue <= 1 && aDirection > 0)) {
+        // ANGLES run downwards and the heights upwards, so an angle's index steps against its value.
+        float step = aIsAngle ? -closestValue : closestValue;
+        if ((step >= -1 && aDirection < 0) || (step <= 1 && aDirection > 0)) {
             return closestIndex + aDirection;
         }
         return closestIndex;

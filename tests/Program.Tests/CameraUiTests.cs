@@ -413,5 +413,13 @@ public class CameraUiTests
         Assert.Equal(30f, Camera().localEulerAngles.x, 1);
         HostScene.Run("send ViewManager NextHeight", "wait 1");
         Assert.Equal(45f, Camera().localEulerAngles.x, 1);
+
+        // Angles run downwards (315 ... 0): from a yaw turned by hand, next and previous angle go to the nearest level.
+        HostScene.Run("SetCabViewpoint: {\"vPosition\":{\"X\":0,\"Y\":10,\"Z\":-100},\"vRotation\":{\"X\":20,\"Y\":10.7,\"Z\":0}}",
+            "send ViewManager SetCameraAtViewPosition Cab", "wait 0.5", "send ViewManager NextAngle", "wait 1");
+        Assert.Equal(0f, Camera().localEulerAngles.y, 1);
+        HostScene.Run("SetCabViewpoint: {\"vPosition\":{\"X\":0,\"Y\":10,\"Z\":-100},\"vRotation\":{\"X\":20,\"Y\":304.3,\"Z\":0}}",
+            "send ViewManager SetCameraAtViewPosition Cab", "wait 0.5", "send ViewManager PreviousAngle", "wait 1");
+        Assert.Equal(315f, Camera().localEulerAngles.y, 1);
     }
 }
