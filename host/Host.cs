@@ -3,8 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Threading;
+using Photon.Pun;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -17,6 +19,7 @@ public static class Host
     private const int PENDING_FRAMES = 600;
 
     private static WebStandIn mWeb;
+    private static GameObject mPointed;
 
     public static WebStandIn Web { get { return mWeb; } }
 
@@ -79,6 +82,30 @@ public static class Host
                 break;
             case "pick":
                 Pick(rest);
+                break;
+            case "point":
+                Point(rest);
+                break;
+            case "button":
+                // The named input button (Input.GetButton) held down for that time.
+                int split = rest.LastIndexOf(' ');
+                string button = split < 0 ? rest : rest.Substring(0, split);
+                Input.SetButton(button, true);
+                Engine.Run(split < 0 ? FRAME : ParseFloat(rest.Substring(split + 1)));
+                Input.SetButton(button, false);
+                break;
+            case "other":
+                // Another client in the current room instantiates the prefab there.
+                string[] other = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (other.Length < 4)
+                {
+                    Console.WriteLine("host: other <prefab> <x> <y> <z>");
+                    return;
+                }
+                PhotonNetwork.InstantiateAsOtherClient(other[0], new Vector3(ParseFloat(other[1]), ParseFloat(other[2]), ParseFloat(other[3])), Quaternion.identity);
+                break;
+            case "get":
+                Console.WriteLine(Get(rest));
                 break;
             case "mouse":
                 string[] position = (rest + " 0").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -176,8 +203,31 @@ public static class Host
         }
         else
         {
-            target.SendMessage(aMethod, aArgument);
+            target.SendMessage(aMethod, Argument(target, aMethod, aArgument));
         }
+    }
+
+    // The argument as the type that the receiving method takes (bool, int, float), as a scene's UnityEvent passes it.
+    private static object Argument(GameObject aTarget, string aMethod, string aText)
+    {
+        foreach (Component component in aTarget.GetComponents<Component>())
+        {
+            foreach (MethodInfo method in component == null ? new MethodInfo[0] : component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                ParameterInfo[] parameters = method.GetParameters();
+                if (method.Name == aMethod && parameters.Length == 1 && parameters[0].ParameterType.IsPrimitive)
+                {
+                    try
+                    {
+                        return Convert.ChangeType(aText, parameters[0].ParameterType, CultureInfo.InvariantCulture);
+                    }
+                    catch (FormatException)
+                    {
+                    }
+                }
+            }
+        }
+        return aText;
     }
 
     private static GameObject FindOrSay(string aObject, string aUsage)
@@ -198,7 +248,12 @@ public static class Host
         string text = space < 0 ? "" : aRest.Substring(space + 1);
         InputField field = target == null ? null : target.GetComponent<InputField>();
         TMPro.TMP_InputField tmpField = target == null ? null : target.GetComponent<TMPro.TMP_InputField>();
-        if (field != null)
+        Selectable selectable = (Selectable)field ?? tmpField;
+        if (selectable != null && !selectable.interactable)
+        {
+            Console.WriteLine("host: " + target.name + " is not interactable");
+        }
+        else if (field != null)
         {
             field.text = text;
             field.onEndEdit.Invoke(text);
@@ -214,16 +269,96 @@ public static class Host
         }
     }
 
-    // click <object>: the left button pressed and let go over the object, as the engine's pointer events deliver it
-    // (Button, Toggle, EventTrigger; OnMouseDown, OnMouseUp and OnMouseUpAsButton when it has a collider).
-    private static void Click(string aObject)
+    // click <object> [seconds]: the left button pressed over the object, held for the seconds given and let go, as the
+    // engine's pointer events deliver it (Button, Toggle, EventTrigger; OnMouseDown, OnMouseUp and OnMouseUpAsButton
+    // when it has a collider).
+    private static void Click(string aRest)
     {
-        GameObject target = FindOrSay(aObject, "click <object>");
+        int space = aRest.LastIndexOf(' ');
+        float seconds = 0f;
+        bool held = space > 0 && GameObject.Find(aRest) == null
+            && float.TryParse(aRest.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds);
+        GameObject target = FindOrSay(held ? aRest.Substring(0, space) : aRest, "click <object> [seconds]");
         if (target != null)
         {
             Engine.PointerDown(target);
+            Engine.Run(seconds);
             Engine.PointerUp(target, true);
         }
+    }
+
+    // point [object]: the pointer moves onto the object, or off the one it rested on: the event system's pointer exit and
+    // enter (IPointerExitHandler, IPointerEnterHandler) on the objects it leaves and enters.
+    private static void Point(string aObject)
+    {
+        GameObject target = aObject.Length == 0 ? null : FindOrSay(aObject, "point [object]");
+        if (aObject.Length == 0 || target != null)
+        {
+            Engine.PointerMove(mPointed, target);
+            mPointed = target;
+        }
+    }
+
+    // get <object> <Component> <member> | get <Type> <member>: one value of a component or a static member (a member
+    // path may go on with dots, as material.color); it changes nothing.
+    private static string Get(string aRest)
+    {
+        string[] parts = aRest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length < 2)
+        {
+            return "host: get <object> <Component> <member> | get <Type> <member>";
+        }
+        object owner = null;
+        Type type = null;
+        if (parts.Length == 2)
+        {
+            foreach (Assembly assembly in new[] { typeof(Object).Assembly, typeof(Commander).Assembly })
+            {
+                type = type ?? Array.Find(assembly.GetTypes(), aType => aType.Name == parts[0]);
+            }
+        }
+        else
+        {
+            GameObject target = GameObject.Find(string.Join(" ", parts, 0, parts.Length - 2));
+            owner = target == null ? null : Array.Find(target.GetComponents<Component>(), aComponent => IsNamed(aComponent, parts[parts.Length - 2]));
+            type = owner == null ? null : owner.GetType();
+        }
+        if (type == null)
+        {
+            return "host: no " + string.Join(" ", parts, 0, parts.Length - 1);
+        }
+        foreach (string name in parts[parts.Length - 1].Split('.'))
+        {
+            BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy | BindingFlags.Static | BindingFlags.Instance;
+            PropertyInfo property = Array.Find(type.GetProperties(flags), aProperty => aProperty.Name == name && aProperty.GetIndexParameters().Length == 0);
+            FieldInfo field = type.GetField(name, flags);
+            if (property == null && field == null)
+            {
+                return "host: no member " + name + " on " + type.Name;
+            }
+            owner = property != null ? property.GetValue(owner) : field.GetValue(owner);
+            if (owner == null)
+            {
+                return "null";
+            }
+            type = owner.GetType();
+        }
+        return owner is Object ? ((Object)owner == null ? "null" : ((Object)owner).name)
+            : owner is Vector3 ? Format((Vector3)owner)
+            : owner is float ? Format((float)owner)
+            : Convert.ToString(owner, CultureInfo.InvariantCulture);
+    }
+
+    private static bool IsNamed(Component aComponent, string aTypeName)
+    {
+        for (Type type = aComponent == null ? null : aComponent.GetType(); type != null; type = type.BaseType)
+        {
+            if (type.Name == aTypeName)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     // pick <object> <index>: the entry a user picks in the object's dropdown (raises onValueChanged when it changes).
@@ -264,7 +399,8 @@ public static class Host
         target.SendMessage(parts[message], other.GetComponent<Collider>());
     }
 
-    // key <KeyCode>[+<KeyCode>...] <seconds>: the keys held down together for that time.
+    // key <KeyCode>[+<KeyCode>...] <seconds> [<x> <y>]: the keys held down together for that time, the pointer moving
+    // evenly from where it is to (x, y) meanwhile.
     private static void HoldKey(string aRest)
     {
         string[] parts = aRest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -285,7 +421,23 @@ public static class Host
             return;
         }
         keys.ForEach(aKey => Input.SetKey(aKey, true));
-        Engine.Run(parts.Length > 1 ? ParseFloat(parts[1]) : FRAME);
+        float seconds = parts.Length > 1 ? ParseFloat(parts[1]) : FRAME;
+        if (parts.Length > 3)
+        {
+            Vector3 from = Input.mousePosition;
+            Vector3 to = new Vector3(ParseFloat(parts[2]), ParseFloat(parts[3]), 0);
+            int frames = Math.Max(1, (int)Math.Round(seconds / FRAME));
+            Engine.Step(FRAME);
+            for (int i = 1; i <= frames; i++)
+            {
+                Input.mousePosition = Vector3.Lerp(from, to, (float)i / frames);
+                Engine.Step(FRAME);
+            }
+        }
+        else
+        {
+            Engine.Run(seconds);
+        }
         keys.ForEach(aKey => Input.SetKey(aKey, false));
     }
 

@@ -538,6 +538,8 @@ public static class SceneBuilder
         help.textObj = Ui<TextMeshProUGUI>("HelpToggleText", help.gameObject);
         help.activeText = help.textObj.text = "Show help";
         help.inActiveText = "Hide help";
+        help.GetComponent<Button>().onClick.AddListener(help.ToggleActive);
+        help.GetComponent<Button>().onClick.AddListener(help.ToggleActiveText);
         GameObject gridButton = Obj("GridButton", controls);
         gridButton.AddComponent<Image>().sprite = NewSprite("GridOn");
         gridButton.AddComponent<Button>();
@@ -949,7 +951,7 @@ public static class SceneBuilder
             GameObject mapRow = Obj("Row" + row, map);
             for (int i = 1; i <= EXPO_ROW_NODES; i++)
             {
-                Image booth = Ui<Image>("Booth" + row + i, mapRow);
+                Image booth = Ui<Image>("MapNode" + row + i, mapRow);
                 booth.GetComponent<RectTransform>().sizeDelta = new Vector2(40, 20);
                 CHWorldLookAtButton button = booth.gameObject.AddComponent<CHWorldLookAtButton>();
                 button.targetName = "ExpoHallPathing";
@@ -1145,7 +1147,8 @@ public static class SceneBuilder
     }
 
     // The floating screen facing the aisle: its look-at toggle (within 3 m), 3D delete button above and the screen that shows
-    // the floating menu's launcher while the gaze pointer is on it; the launcher opens the FloatingMenuManager's look-at buttons.
+    // the floating menu's launcher while the gaze pointer is on it (the launcher lies on the screen, so a pointer on it is still
+    // on the screen); the launcher opens the FloatingMenuManager's look-at buttons.
     private static void BuildFloatingScreen(GameObject aHighlight)
     {
         GameObject screenObject = Obj("FloatingScreen");
@@ -1176,7 +1179,7 @@ public static class SceneBuilder
         connect.targetScreenToRotate = screenObject.transform;
         connect.floatingMenuAnchorPoint = Obj("MenuAnchor", screenObject).transform;
         connect.floatingMenuAnchorPoint.localPosition = new Vector3(0, -0.6f, -0.3f);
-        connect.floatingMenuLauncher = FloatingMenuButton(screenObject, "MenuLauncher", "LaunchFloatingMenu").gameObject;
+        connect.floatingMenuLauncher = FloatingMenuButton(connect.gameObject, "MenuLauncher", "LaunchFloatingMenu").gameObject;
         connect.floatingMenuLauncher.GetComponent<LookAtButton>().targetName = "FloatingMenuManager";
         connect.floatingMenuLauncher.SetActive(false);
 

@@ -1,7 +1,6 @@
 using System.IO;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -314,17 +313,18 @@ public class CameraUiTests
     public void ToolTipsTogglesAndSwappingButtonsAnswerTheirEvents()
     {
         HostScene.Start();
-        EventTrigger trigger = HostScene.Find("HelpButton").GetComponent<EventTrigger>();
-        trigger.OnPointerEnter(new PointerEventData(EventSystem.current));
-        HostScene.Run("wait 0.5");
+        // Leaving before the tip shows cancels it; resting on the button shows one.
+        HostScene.Run("point HelpButton", "point", "wait 0.5");
+        Assert.Equal(0, HostScene.Find("HelpButton").transform.childCount);
+        HostScene.Run("point HelpButton", "wait 0.5");
         Transform tip = HostScene.Find("HelpButton").transform.GetChild(0);
         Assert.Equal("Camera help", tip.GetChild(1).GetComponent<TextMeshProUGUI>().text);
 
-        HostScene.Find("VRButtonToolTip").SendMessage("ToggleCommandList", true);
+        HostScene.Run("send VRButtonToolTip ToggleCommandList true");
         Assert.NotNull(HostScene.Find("VRButtonToolTip/CommandList"));
         Assert.Null(HostScene.Find("VRButtonToolTip/PrimaryButton"));
 
-        HostScene.Run("send HelpToggle ToggleActive", "send HelpToggle ToggleActiveText", "send HelpToggle ToggleButtonInteractableState");
+        HostScene.Run("click HelpToggle", "send HelpToggle ToggleButtonInteractableState");
         Assert.NotNull(HostScene.Find("HelpPanel"));
         Assert.Equal("Hide help", HostScene.Find("HelpToggleText").GetComponent<TextMeshProUGUI>().text);
         Assert.False(HostScene.Find("HelpCloseButton").GetComponent<Button>().interactable);
@@ -357,18 +357,12 @@ public class CameraUiTests
     public void FreeCameraMouseCoordinatesAndCameraFacingParts()
     {
         HostScene.Start();
-        Input.mousePosition = new Vector3(960, 540, 0);
-        HostScene.Run("wait 0.1");
+        HostScene.Run("mouse 960 540", "wait 0.1");
         Assert.Equal("X: 0\nZ: 0", HostScene.Find("MouseCoordinates").GetComponent<TextMeshProUGUI>().text);
         Assert.True(Quaternion.Angle(Camera().rotation, HostScene.Find("CompassLabel").transform.rotation) < 0.1f);
         Assert.True(Quaternion.Angle(Quaternion.identity, HostScene.Find("WorldGizmo").transform.rotation) < 0.1f);
 
-        HostScene.Run("click CameraModeToggle");
-        Input.SetMouseButton(1, true);
-        HostScene.Run("wait 0.1");
-        Input.mousePosition = new Vector3(960, 640, 0);
-        HostScene.Run("wait 0.1");
-        Input.SetMouseButton(1, false);
+        HostScene.Run("click CameraModeToggle", "key Mouse1 0.2 960 640");
         Assert.True(HostScene.Find("FreeCamera").transform.position.y > 0);
     }
 

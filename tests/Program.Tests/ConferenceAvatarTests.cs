@@ -103,12 +103,12 @@ public class ConferenceAvatarTests
 
         HostScene.Run("click ToggleMapButton");
         Assert.NotNull(HostScene.Find("ExpoRoomHud/ExpoRoomHudContainer/Map"));
-        HostScene.Run("click Row2/Booth21", "wait 15");
+        HostScene.Run("click Row2/MapNode21", "wait 15");
         Assert.InRange(Humanoid.position.z, 13.5f, 14.5f);
         Assert.Null(HostScene.Find("ExpoRoomHud/ExpoRoomHudContainer"));
 
         // The map button's first tap clears its on state, the second opens the map again.
-        HostScene.Run("click ToggleMapButton", "click ToggleMapButton", "click Row4/Booth41", "wait 25");
+        HostScene.Run("click ToggleMapButton", "click ToggleMapButton", "click Row4/MapNode41", "wait 25");
         Assert.InRange(Humanoid.position.z, 33.5f, 34.5f);
         Assert.False(IXTELIX_OvrInputUtility.isAutomatedWalking);
     }
@@ -268,14 +268,14 @@ public class ConferenceAvatarTests
         Start();
         // In the practice room the gaze pointer on the floating screen shows its menu launcher, which opens the menu at the
         // screen's anchor; the menu's look-at buttons turn the screen and close the menu.
-        HostScene.Run("send LogInOnPC AutoSignIn", "wait 3", "send PRACTICE_ROOM_Door EnterRoom", "wait 3", "send FloatingScreen/Screen OnPointerEnter",
-            "send FloatingScreen/MenuLauncher OnPointerEnter", "wait 1.5", "send RotateScreenRightButton OnPointerEnter");
+        HostScene.Run("send LogInOnPC AutoSignIn", "wait 3", "send PRACTICE_ROOM_Door EnterRoom", "wait 3", "point FloatingScreen/Screen",
+            "point FloatingScreen/Screen/MenuLauncher", "wait 1.5", "point RotateScreenRightButton");
         Transform manager = HostScene.Find("FloatingMenuManager").transform;
         Assert.True(manager.GetChild(0).gameObject.activeSelf);
         Assert.Equal(HostScene.Find("FloatingScreen/MenuAnchor").transform.position, manager.position);
         Assert.Equal(90.5f, HostScene.Find("FloatingScreen").transform.eulerAngles.y, 2);
 
-        HostScene.Run("send CloseFloatingMenuButton OnPointerEnter");
+        HostScene.Run("point CloseFloatingMenuButton");
         Assert.False(manager.GetChild(0).gameObject.activeSelf);
     }
 }

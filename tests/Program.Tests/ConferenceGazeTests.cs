@@ -99,15 +99,15 @@ public class ConferenceGazeTests
     {
         Start();
         EnterPracticeRoom();
-        HostScene.Run("send FloatingScreen/Screen OnPointerEnter", "send FloatingScreen/MenuLauncher OnPointerEnter", "wait 1.5",
-            "send ZoomInButton OnPointerEnter");
+        HostScene.Run("point FloatingScreen/Screen", "point FloatingScreen/Screen/MenuLauncher", "wait 1.5", "point ZoomInButton");
         Transform screen = HostScene.Find("FloatingScreen/Screen").transform;
         Assert.Equal(1.01f, screen.localScale.x, 3);
 
         // Looking away half way drains the fill: no zoom.
-        Host.Execute("send ZoomInButton OnPointerEnter");
+        Host.Execute("point");
+        Host.Execute("point ZoomInButton");
         Host.Execute("wait 0.5");
-        HostScene.Run("send ZoomInButton OnPointerExit");
+        HostScene.Run("point");
         Assert.Equal(1.01f, screen.localScale.x, 3);
     }
 
@@ -119,7 +119,7 @@ public class ConferenceGazeTests
         foreach (char letter in "CRAN")
         {
             string key = "HostLogin/Keyboard/" + letter;
-            lines.AddRange(new[] { "send " + key + " OnPointerEnter", "wait 1.2", "send " + key + " OnPointerExit" });
+            lines.AddRange(new[] { "point " + key, "wait 1.2", "point" });
         }
         lines.AddRange(Press("HostLogin/Keyboard/E"));
         HostScene.Run(lines.ToArray());
@@ -247,21 +247,14 @@ public class ConferenceGazeTests
         HostScene.Run("send MobileHUD ToggleCardboardView");
         Transform humanoid = Humanoids.GetHumanoid().transform;
         float z = humanoid.position.z;
-        Host.Execute("send CardboardForward ButtonPress");
-        HostScene.Run("wait 2", "send CardboardForward ButtonRelease", "wait 1");
+        HostScene.Run("click CardboardForward 2", "wait 1");
         Assert.InRange(humanoid.position.z - z, 3f, 3.2f);
 
         // 60 degrees a second while the axis is held: the half second and the frames each line runs.
         HostScene.Run("axis Horizontal 1", "wait 0.5", "axis Horizontal 0");
         Assert.InRange(humanoid.eulerAngles.y, 33f, 35f);
         Vector3 start = humanoid.position;
-        Input.SetButton("A", true);
-        Engine.Run(1f);
-        Input.SetButton("A", false);
-        Input.SetButton("B", true);
-        Engine.Step(0.02f);
-        Input.SetButton("B", false);
-        HostScene.Run("wait 1", "key Joystick1Button3 0.1");
+        HostScene.Run("button A 1", "button B", "wait 1", "key Joystick1Button3 0.1");
         Assert.InRange(Vector3.Distance(start, humanoid.position), 1.45f, 1.6f);
         Assert.Equal("joystick 1 button 3", HostScene.Find("DebugLabel").GetComponent<TextMeshProUGUI>().text);
 
@@ -276,9 +269,9 @@ public class ConferenceGazeTests
         Start();
         HostScene.Run("send LogInOnPC AutoSignIn", "wait 3", "send EXPO_HALL_Door EnterRoom", "wait 3");
         // Another attendee's player arrives 4 m ahead (the Photon stand-in plays the other client).
-        PunPlayer remote = PhotonNetwork.InstantiateAsOtherClient("IXTELIXPlayer", new Vector3(0, 1.7f, 4), Quaternion.identity).GetComponent<PunPlayer>();
+        HostScene.Run("other IXTELIXPlayer 0 1.7 4", "wait 1.1", "trigger IXTELIXPlayer (Local) OnTriggerEnter IXTELIXPlayer (Remote)");
+        PunPlayer remote = HostScene.Find("IXTELIXPlayer (Remote)").GetComponent<PunPlayer>();
         PointersController pointers = remote.pointersController;
-        HostScene.Run("wait 1.1", "trigger IXTELIXPlayer (Local) OnTriggerEnter IXTELIXPlayer (Remote)");
         Assert.Equal("IXTELIXPlayer (Remote)", remote.name);
         Assert.False(pointers.muteIcon.activeSelf);
         Assert.False(pointers.boothMuteIcon.activeSelf);

@@ -274,8 +274,7 @@ public class ConferenceRoomTests
     public void PunRoomZoneTransitionsTheLocalPlayerToTheAreaRoom()
     {
         Conference("send EXPO_HALL_Door EnterRoom", "wait 6");
-        PhotonNetwork.InstantiateAsOtherClient("IXTELIXPlayer", new Vector3(0, 1.7f, 4), Quaternion.identity);
-        HostScene.Run("trigger Zones/EXPO_HALL_AREA1_Zone OnTriggerEnter IXTELIXPlayer (Remote)/IXTELIXPlayerCenterCollider", "wait 1");
+        HostScene.Run("other IXTELIXPlayer 0 1.7 4", "trigger Zones/EXPO_HALL_AREA1_Zone OnTriggerEnter IXTELIXPlayer (Remote)/IXTELIXPlayerCenterCollider", "wait 1");
         Assert.Equal(RoomLoader.ROOMS.EXPO_HALL, RoomLoader.Instance.currentRoom);
 
         HostScene.Run("trigger Zones/EXPO_HALL_AREA1_Zone OnTriggerEnter IXTELIXPlayer (Local)/IXTELIXPlayerCenterCollider", "wait 1");

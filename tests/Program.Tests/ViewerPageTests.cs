@@ -270,7 +270,7 @@ public class ViewerPageTests
     public void LoadMoviePlaysOnTheBoothsVideoPlayer()
     {
         HostScene.Start();
-        HostScene.Run("send LogInOnPC AutoSignIn", "wait 1", "send EXPO_HALL_Door EnterRoom", "wait 2",
+        HostScene.Run("send LogInOnPC AutoSignIn", "wait 1", "send EXPO_HALL_Door EnterRoom", "wait 2", "click ToggleMapButton",
             "LoadMovie: {\"Parent\":\"Booth12\",\"ID\":12,\"URL\":\"https://media.example/Content/movie.mp4\"}");
         VideoPlayer player = HostScene.Find("Booth12").GetComponentInChildren<VideoPlayer>();
         Assert.Equal("https://media.example/Content/movie.mp4", player.url);

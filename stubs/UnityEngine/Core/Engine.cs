@@ -268,24 +268,47 @@ namespace UnityEngine
             }
         }
 
+        // The pointer moving from one object onto another (either may be null), as the event system delivers it: the old
+        // object and its parents that do not hold the new one get the pointer-exit handlers, the new one and its parents
+        // up to there the enter ones.
+        public static void PointerMove(GameObject aFrom, GameObject aTo)
+        {
+            PointerEventData lData = new PointerEventData(EventSystem.current);
+            Transform lCommon = aFrom == null ? null : aFrom.transform;
+            for (; lCommon != null && (aTo == null || !aTo.transform.IsChildOf(lCommon)); lCommon = lCommon.parent)
+            {
+                Execute<IPointerExitHandler>(lCommon, aHandler => aHandler.OnPointerExit(lData));
+            }
+            for (Transform lCurrent = aTo == null ? null : aTo.transform; lCurrent != null && lCurrent != lCommon; lCurrent = lCurrent.parent)
+            {
+                Execute<IPointerEnterHandler>(lCurrent, aHandler => aHandler.OnPointerEnter(lData));
+            }
+        }
+
         private static void ExecuteHierarchy<T>(GameObject aTarget, Action<T> aCall)
         {
             for (Transform lCurrent = aTarget == null ? null : aTarget.transform; lCurrent != null; lCurrent = lCurrent.parent)
             {
-                T[] lHandlers = lCurrent.GetComponents<T>();
-                foreach (T lHandler in lHandlers)
-                {
-                    Behaviour lBehaviour = lHandler as Behaviour;
-                    if (lBehaviour == null || lBehaviour.isActiveAndEnabled)
-                    {
-                        aCall(lHandler);
-                    }
-                }
-                if (lHandlers.Length > 0)
+                if (Execute(lCurrent, aCall))
                 {
                     return;
                 }
             }
+        }
+
+        // Calls the object's active handlers; true when it has any.
+        private static bool Execute<T>(Transform aTransform, Action<T> aCall)
+        {
+            T[] lHandlers = aTransform.GetComponents<T>();
+            foreach (T lHandler in lHandlers)
+            {
+                Behaviour lBehaviour = lHandler as Behaviour;
+                if (lBehaviour == null || lBehaviour.isActiveAndEnabled)
+                {
+                    aCall(lHandler);
+                }
+            }
+            return lHandlers.Length > 0;
         }
 
         private static void SendMouseMessage(GameObject aTarget, string aMessage)

@@ -26,7 +26,7 @@ namespace UnityEngine.EventSystems
         Cancel = 16
     }
 
-    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
     {
         [Serializable]
         public class TriggerEvent : UnityEvent<BaseEventData>

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.EventSystems' pointer handler interfaces (Unity engine): what a pointer press, release and click call on a component.
+// Stand-in for UnityEngine.EventSystems' pointer handler interfaces (Unity engine): what a pointer entering, leaving, pressing, releasing and clicking calls on a component.
 namespace UnityEngine.EventSystems
 {
     public interface IPointerDownHandler
@@ -14,5 +14,15 @@ namespace UnityEngine.EventSystems
     public interface IPointerClickHandler
     {
         void OnPointerClick(PointerEventData aEventData);
+    }
+
+    public interface IPointerEnterHandler
+    {
+        void OnPointerEnter(PointerEventData aEventData);
+    }
+
+    public interface IPointerExitHandler
+    {
+        void OnPointerExit(PointerEventData aEventData);
     }
 }
