@@ -53,7 +53,7 @@ public class CommandLineConverter : MonoBehaviour
             line.Contains("EditIncrement") ||
             line.Contains("SetViewMode") ||
             line.Contains("SelectObject") ||
-            line.Contains("AddObject") ||
+            line.Contains("AddObject:") ||
             line.Contains("AddCrane") ||
             line.Contains("AddCraneLevel") ||
             line.Contains("CompleteComplexObject") ||

@@ -376,10 +376,12 @@ public class CameraUiTests
         File.WriteAllLines(Path.Combine(folder, "Assets/IXTELIX/Resources/commands.txt"), new[] {
             "'AddCrane:&apos;{\"ID\":1}&apos;\\n'+",
             "'AddPanel:&apos;{\"ID\":2}&apos;\\n'+",
+            "'AddObjectCatalogue:&apos;{\"ID\":3}&apos;\\n'+",
             "'EditSettings:&apos;{\"Shadows\":true}&apos;\\n'+" });
         HostScene.StartIn(folder);
         Assert.Equal(new[] {
             "mCommandLineIn.AddCrane(\"{\\\"ID\\\":1}\"); ",
+            "",
             "",
             "mCommandLineIn.EditSettings(\"{\\\"Shadows\\\":true}\"); " },
             File.ReadAllLines(Path.Combine(folder, "Assets/IXTELIX/Resources/UnityCommands.txt")));
