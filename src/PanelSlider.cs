@@ -10,6 +10,8 @@ public class PanelSlider : MonoBehaviour
     
     private bool bSlideOut = true;
     private Coroutine co;
+    // How much of its slide time the running (or last) slide has covered.
+    private float mTimer;
 
     void Awake()
     {
@@ -23,6 +25,8 @@ public class PanelSlider : MonoBehaviour
             StopCoroutine(co);
             co = null;
             bSlideOut = !bSlideOut;
+            // The slide the other way covers only what the last one covered.
+            mTimer = slideTime - mTimer;
         }
 
         if (bSlideOut)
@@ -38,17 +42,20 @@ public class PanelSlider : MonoBehaviour
     IEnumerator Slide(bool bSlideOut)
     {
         yield return null;
-        for (float timer = 0; timer < slideTime; timer += 0.01f)
+        while (mTimer < slideTime)
         {
+            // This frame's share of the slide time; slideSpeed is the move per 0.01 s.
+            float step = Mathf.Min(Time.deltaTime, slideTime - mTimer);
+            mTimer += step;
             if (bSlideOut)
             {
-                transform.Translate(Vector3.left * slideSpeed);
+                transform.Translate(Vector3.left * slideSpeed * step / 0.01f);
             }
             else
             {
-                transform.Translate(Vector3.right * slideSpeed);
+                transform.Translate(Vector3.right * slideSpeed * step / 0.01f);
             }
-            yield return new WaitForSeconds(0.01f);
+            yield return null;
         }
         bSlideOut = !bSlideOut;
     }

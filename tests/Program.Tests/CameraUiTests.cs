@@ -296,9 +296,13 @@ public class CameraUiTests
         HostScene.Run("send ViewSection ToggleDisplayState");
         Assert.Equal(120f, HostScene.Find("ViewSection").GetComponent<LayoutElement>().minHeight);
 
+        // The slide takes its slide time (0.1 s); a click in mid-slide sends the panel back only as far as it came.
         Transform panel = HostScene.Find("SlidingPanel").transform;
-        HostScene.Run("click SlideButton", "wait 0.5");
-        Assert.True(panel.localPosition.x < -9f);
+        Host.Execute("click SlideButton");
+        Host.Execute("wait 0.05");
+        Assert.Equal(-10f, panel.localPosition.x, 1);
+        HostScene.Run("click SlideButton", "click SlideButton", "wait 0.5");
+        Assert.Equal(-10f, panel.localPosition.x, 1);
         HostScene.Run("click SlideButton", "wait 0.5");
         Assert.Equal(0f, panel.localPosition.x, 1);
 
