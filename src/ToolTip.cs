@@ -22,7 +22,8 @@ public class ToolTip : MonoBehaviour
 
     void Start()
     {
-        trigger = gameObject.GetComponent<EventTrigger>() ?? gameObject.AddComponent<EventTrigger>();
+        trigger = gameObject.GetComponent<EventTrigger>();
+        if (trigger == null) trigger = gameObject.AddComponent<EventTrigger>();
         trigger.AddListener(EventTriggerType.PointerEnter, OnPointerEnter);
         trigger.AddListener(EventTriggerType.PointerExit, OnPointerExit);
 
@@ -57,5 +58,6 @@ public class ToolTip : MonoBehaviour
     private void OnPointerExit(BaseEventData data)
     {
         StopCoroutine(_co);
+        Destroy(tooltipMenu);
     }
 }

@@ -323,6 +323,8 @@ public class CameraUiTests
         HostScene.Run("point HelpButton", "wait 0.5");
         Transform tip = HostScene.Find("HelpButton").transform.GetChild(0);
         Assert.Equal("Camera help", tip.GetChild(1).GetComponent<TextMeshProUGUI>().text);
+        HostScene.Run("point");
+        Assert.Equal(0, HostScene.Find("HelpButton").transform.childCount);
 
         HostScene.Run("send VRButtonToolTip ToggleCommandList true");
         Assert.NotNull(HostScene.Find("VRButtonToolTip/CommandList"));
