@@ -83,7 +83,7 @@ public static class ExtensionMethods {
     }
 
     public static float HighestValue(this Vector3 aVec, bool aAbs) {
-        return Mathf.Max(Mathf.Abs(aVec.x), Mathf.Abs(aVec.y), Mathf.Abs(aVec.z));
+        return aAbs ? Mathf.Max(Mathf.Abs(aVec.x), Mathf.Abs(aVec.y), Mathf.Abs(aVec.z)) : Mathf.Max(aVec.x, aVec.y, aVec.z);
     }
 
     public static void AddComponentToAll<T>(this GameObject aObject) where T : Component {
@@ -446,7 +446,7 @@ public static class ExtensionMethods {
             catch { }
         }
 
-        return string.Join("", substrings).Replace("&apos;", "\"");
+        return string.Join("", substrings).Replace("&apos;", "'");
     }
 
     public static T[] ToArray<T>(this HashSet<T> hashSet)
@@ -543,7 +543,7 @@ public static class ExtensionMethods {
                 if (action == null)
                 {
                     _event.callback.RemoveAllListeners();
-                    eventTrigger.triggers.Clear();
+                    eventTrigger.triggers.Remove(_event);
                 }
                 else
                 {
@@ -611,7 +611,7 @@ public static class ExtensionMethods {
 
     public static float GetSizeOfWord(this Text text, string word)
     {
-        var font = Font.CreateDynamicFontFromOSFont("" + text.font, text.fontSize);
+        var font = Font.CreateDynamicFontFromOSFont(text.font.name, text.fontSize);
         font.RequestCharactersInTexture(word);
 
         CharacterInfo characterInfo;
