@@ -22,8 +22,8 @@ public class PCBuildManager : MonoBehaviour
     public static void SetPosition(int x, int y ,int resX = 0, int resY = 0)
     {
         // FindWindow matches any window class with that exact title; the size arguments default to
-        // zero.
-        SetWindowPos(FindWindow(null, "3DLP"), -1, x, y, resX, resY, 0x0003);
+        // zero, and the flag SWP_NOSIZE (0x0001) keeps the window's size while it moves to x, y.
+        SetWindowPos(FindWindow(null, "3DLP"), -1, x, y, resX, resY, 0x0001);
     }
 
     void Awake()
