@@ -247,10 +247,13 @@ public class TdlpCamera : MonoBehaviour, IUserModeAffected
 
     private void LateUpdate()
     {
-        // Skipping here also leaves mLastFrameOrbit untouched, so after a lock the next left press
-        // still counts as a new drag.
+        // Skipping here also forgets the left button, so after a lock or a view move the next left
+        // press counts as a new drag and re-reads the orbit angles from the camera.
         if (isInputLocked || ViewManager.Instance.CamMoving)
+        {
+            mLastFrameOrbit = false;
             return;
+        }
 
         UpdatePanning();
 
