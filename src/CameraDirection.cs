@@ -58,7 +58,7 @@ public class CameraDirection : IXTELIXSingleton<CameraDirection> {
 
     public Direction GetUpDownFacing()
     {
-        float cameraX = transform.localEulerAngles.x;
+        float cameraX = Mathf.DeltaAngle(0f, transform.localEulerAngles.x);
 
         if(cameraX > 80 )
         {
