@@ -280,6 +280,10 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
                 IsCabView = true;
             }
             SetCabViewpoint();
+            // The cab view is placed at once, with no tween to call back at its end.
+            if (aCallback != null) {
+                aCallback();
+            }
             return;
         }
         IsGround = false;
