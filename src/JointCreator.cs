@@ -19,7 +19,11 @@ public class JointCreator : MonoBehaviour
         if (connectedObjects.Find(x => x == collision.gameObject) == null && !CheckForActiveJoints(collision.gameObject))
         {
             FixedJoint _fixedJoint = gameObject.AddComponent<FixedJoint>();
-            Rigidbody _rb = collision.gameObject.GetComponent<Rigidbody>() ?? collision.gameObject.AddComponent<Rigidbody>();
+            Rigidbody _rb = collision.gameObject.GetComponent<Rigidbody>();
+            if (_rb == null)
+            {
+                _rb = collision.gameObject.AddComponent<Rigidbody>();
+            }
             _rb.useGravity = false;
             _fixedJoint.connectedBody = collision.gameObject.GetComponent<Rigidbody>();
 
