@@ -74,6 +74,9 @@ public class CameraMovement : MonoBehaviour {
     /// </summary>
     private void RotateCamera()
     {
+        if (Input.GetMouseButtonDown(0)) //storing the left press's mouse location within the buffer.
+            mousePos = Input.mousePosition;
+
         if (Input.GetMouseButton(0)) //extra invidual checker to allow camera rotation.
         {
             float addBuffer = 20;

@@ -168,7 +168,7 @@ public class DragUtil : MonoBehaviour
 
     public float ScreenHeightMultiplier()
     {
-        return Screen.width / 1280f;
+        return Screen.height / 1080f;
     }
 
     /// <summary>
