@@ -32,7 +32,7 @@ public class IXTELIXSitInChair : MonoBehaviour
             //only leave if player presses executive key
             if (IXTELIXSingleton<RoomLoader>.Instance.currentRoom == RoomLoader.ROOMS.MEETING_ROOM)
             {
-                if (!IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.humanoidBehaviours.isInMeetingRoomSeat || IXTELIXSingleton<DoNotDestroyData>.Instance.IsExecutiveKeyDown())
+                if (IXTELIXSingleton<DoNotDestroyData>.Instance.IsExecutiveKeyDown())
                 {
                     target.SendMessage("TeleportToSeat", gameObject, SendMessageOptions.DontRequireReceiver);
                     gameObject.tag = "Untagged";
@@ -41,7 +41,7 @@ public class IXTELIXSitInChair : MonoBehaviour
                     isOccupied = true;
                 }
 
-                else
+                else if (!IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.humanoidBehaviours.isInMeetingRoomSeat)
                 {
                     target.SendMessage("TeleportToSeat", gameObject, SendMessageOptions.DontRequireReceiver);
                     gameObject.tag = "Untagged";

@@ -136,8 +136,8 @@ public class ConferenceAvatarTests
         Assert.False(behaviours.isInSeat);
     }
 
-    // C10: seated in the meeting room, a click on the podium under the pointer (the first-person camera is the main
-    // camera) does nothing; a Ctrl-click takes the humanoid to it.
+    // C10: seated in the meeting room (the first sit holds the humanoid there), a click on another chair or on the podium
+    // under the pointer (the first-person camera is the main camera) does nothing; a Ctrl-click takes the humanoid to it.
     [Fact]
     public void PodiumNeedsTheExecutiveKey()
     {
@@ -146,7 +146,10 @@ public class ConferenceAvatarTests
         Assert.Same(Humanoids.firstPersonCamera, Camera.main.transform);
         GameObject podium = HostScene.Find("Jobsite/Meeting_Room(Clone)/Meeting_Podium/Anchor");
         Vector3 start = Humanoid.position;
+        Assert.False(Humanoids.humanoidMovement.CanWalkForward);
 
+        HostScene.Run("click Jobsite/Meeting_Room(Clone)/Meeting_Chair013/Anchor");
+        Assert.Equal(start, Humanoid.position);
         HostScene.Run(HostScene.MouseOver(podium.GetComponent<Collider>().bounds.center), "key Mouse0 0.1");
         Assert.Equal(start, Humanoid.position);
 
