@@ -231,6 +231,8 @@ public class HumanoidBehaviours : MonoBehaviour
         //layer mask for the collision, in this case can only collide with layer 29
         int layerMask = 1 << (int)LookAtLayers.LOOK_AT_3D;
         RaycastHit _hit;
+        // only a seat looked at now stays the touch target (CheckForSeats)
+        TouchInteractionTarget = null;
 
         //cast a ray from a bit in front of the start position
         if (Physics.Raycast(IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.firstPersonCamera.position, IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.firstPersonCamera.TransformDirection(Vector3.forward), out _hit, 10, layerMask))

@@ -136,6 +136,22 @@ public class ConferenceAvatarTests
         Assert.False(behaviours.isInSeat);
     }
 
+    // C10: a touch (its end sends ActivateTouchInteractiveObject) seats the humanoid in the seat the head looks at now: turned
+    // round and looking down at the lobby's sofa, then turned away, nothing; turned back, the sofa.
+    [Fact]
+    public void TouchSeatsOnlyInTheSeatLookedAt()
+    {
+        Start();
+        HostScene.Run(SIGN_IN, "wait 3", "key S 2", "key D 3", "mouse 960 1080", "key Mouse0 1 960 0", "key A 1");
+        HumanoidBehaviours behaviours = Humanoids.humanoidBehaviours;
+
+        HostScene.Run("send Humanoid ActivateTouchInteractiveObject");
+        Assert.False(behaviours.isInSeat);
+        HostScene.Run("key D 1", "send Humanoid ActivateTouchInteractiveObject");
+        Assert.True(behaviours.isInSeat);
+        Assert.Equal(HostScene.Find(LOBBY + "Lobby_Sofa01/Anchor").transform.GetChild(0).position, Humanoid.position);
+    }
+
     // C10: seated in the meeting room (the first sit holds the humanoid there), a click on another chair or on the podium
     // under the pointer (the first-person camera is the main camera) does nothing; a Ctrl-click takes the humanoid to it.
     [Fact]
