@@ -76,7 +76,8 @@ public class HumanoidBehaviours : MonoBehaviour
         IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.humanoidGestures.DefaultPose();
 
         //trick mobile hud so that it has a pose icon active
-        MobileHUD _mobileHud = GameObject.Find("MobileHUD").GetComponent<MobileHUD>();
+        GameObject _mobileHudObject = GameObject.Find("MobileHUD");
+        MobileHUD _mobileHud = null != _mobileHudObject ? _mobileHudObject.GetComponent<MobileHUD>() : null;
         if (null != _mobileHud)
         {
             _mobileHud.ResetGestureIcons();
