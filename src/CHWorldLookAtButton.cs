@@ -126,7 +126,7 @@ public class CHWorldLookAtButton : MonoBehaviour
     {
         // Waits frame by frame until layout gives the RectTransform a size, because the filler and
         // the collider copy that size.
-        while (gameObject.GetComponent<RectTransform>().sizeDelta == Vector2.zero)
+        while (gameObject.GetComponent<RectTransform>().rect.size == Vector2.zero)
         {
             yield return null;
         }
@@ -136,7 +136,7 @@ public class CHWorldLookAtButton : MonoBehaviour
         newFillerBox.transform.localEulerAngles = Vector3.zero;
         newFillerBox.transform.localScale = Vector3.one;
         newFillerBox.transform.localPosition = Vector3.zero;
-        newFillerBox.GetComponent<RectTransform>().sizeDelta = gameObject.GetComponent<RectTransform>().sizeDelta;
+        newFillerBox.GetComponent<RectTransform>().sizeDelta = gameObject.GetComponent<RectTransform>().rect.size;
         pressedImage = newFillerBox.GetComponent<Image>();
         pressedImage.color = fillColor;
 
@@ -145,7 +145,7 @@ public class CHWorldLookAtButton : MonoBehaviour
         if (gameObject.GetComponent<BoxCollider>() == null)
         {
             BoxCollider tempCollider = gameObject.AddComponent<BoxCollider>();
-            tempCollider.size = new Vector3(gameObject.GetComponent<RectTransform>().sizeDelta.x, gameObject.GetComponent<RectTransform>().sizeDelta.y, .001f);
+            tempCollider.size = new Vector3(gameObject.GetComponent<RectTransform>().rect.size.x, gameObject.GetComponent<RectTransform>().rect.size.y, .001f);
         }
     }
 

@@ -56,7 +56,10 @@ public class LookAtButton : MonoBehaviour
             }
         }
 
-        pressedImage.color = fillColor;
+        if (pressedImage != null)
+        {
+            pressedImage.color = fillColor;
+        }
 
         trigger = gameObject.GetComponent<EventTrigger>() ?? gameObject.AddComponent<EventTrigger>();
         trigger.AddListener(EventTriggerType.PointerEnter, OnPointerEnter);
@@ -65,7 +68,7 @@ public class LookAtButton : MonoBehaviour
 
     IEnumerator CreateFillerBox()
     {
-         while (gameObject.GetComponent<RectTransform>().sizeDelta == Vector2.zero)
+         while (gameObject.GetComponent<RectTransform>().rect.size == Vector2.zero)
         {
             yield return null;
         }
@@ -74,8 +77,9 @@ public class LookAtButton : MonoBehaviour
         go.transform.localEulerAngles = Vector3.zero;
         go.transform.localScale = Vector3.one;
         go.transform.localPosition = Vector3.zero;
-        go.GetComponent<RectTransform>().sizeDelta = gameObject.GetComponent<RectTransform>().sizeDelta;
+        go.GetComponent<RectTransform>().sizeDelta = gameObject.GetComponent<RectTransform>().rect.size;
         pressedImage = go.GetComponent<Image>();
+        pressedImage.color = fillColor;
     }
 
     private void OnPointerEnter(BaseEventData data)
