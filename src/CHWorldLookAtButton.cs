@@ -117,7 +117,11 @@ public class CHWorldLookAtButton : MonoBehaviour
             StartCoroutine(CreateFillerBox());
         }
 
-        trigger = GetComponent<EventTrigger>() ?? gameObject.AddComponent<EventTrigger>();
+        trigger = GetComponent<EventTrigger>();
+        if (trigger == null)
+        {
+            trigger = gameObject.AddComponent<EventTrigger>();
+        }
         // Reuses an existing EventTrigger or adds one, and routes PointerDown to MouseClick.
         trigger.AddListener(EventTriggerType.PointerDown, OnPointerDown);
     }

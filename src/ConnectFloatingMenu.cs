@@ -10,7 +10,11 @@ public class ConnectFloatingMenu : MonoBehaviour
 
     void Awake()
     {
-        trigger = gameObject.GetComponent<EventTrigger>() ?? gameObject.AddComponent<EventTrigger>();
+        trigger = gameObject.GetComponent<EventTrigger>();
+        if (trigger == null)
+        {
+            trigger = gameObject.AddComponent<EventTrigger>();
+        }
         trigger.AddListener(EventTriggerType.PointerEnter, OnPointerEnter);
         trigger.AddListener(EventTriggerType.PointerExit, OnPointerExit);
     }

@@ -61,7 +61,11 @@ public class LookAtButton : MonoBehaviour
             pressedImage.color = fillColor;
         }
 
-        trigger = gameObject.GetComponent<EventTrigger>() ?? gameObject.AddComponent<EventTrigger>();
+        trigger = gameObject.GetComponent<EventTrigger>();
+        if (trigger == null)
+        {
+            trigger = gameObject.AddComponent<EventTrigger>();
+        }
         trigger.AddListener(EventTriggerType.PointerEnter, OnPointerEnter);
         trigger.AddListener(EventTriggerType.PointerExit, OnPointerExit);
     }
