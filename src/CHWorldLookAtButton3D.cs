@@ -142,7 +142,9 @@ public class CHWorldLookAtButton3D : MonoBehaviour
                     {
                         yield return null;
                         float tx = transform.localScale.x - (fillRate * Time.deltaTime);
-                        transform.localScale = new Vector3(tx, tx, tx);
+                        float ty = transform.localScale.y - (fillRate * Time.deltaTime);
+                        float tz = transform.localScale.z - (fillRate * Time.deltaTime);
+                        transform.localScale = new Vector3(tx, ty, tz);
                     }
                 }
             }
