@@ -13,7 +13,7 @@ public class HandButtonTriggerZone : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.transform.parent.gameObject.name == "Default_simple|Finger-2-3_R" || other.gameObject.transform.parent.gameObject.name == "Default_simple|Finger-2-3_L")
+        if (other.gameObject.transform.parent != null && (other.gameObject.transform.parent.gameObject.name == "Default_simple|Finger-2-3_R" || other.gameObject.transform.parent.gameObject.name == "Default_simple|Finger-2-3_L"))
         {
             print("Enter Col Zone: " + triggerZone);
             onEnter.Invoke(this);
@@ -23,7 +23,7 @@ public class HandButtonTriggerZone : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        if (other.gameObject.transform.parent.gameObject.name == "Default_simple|Finger-2-3_R" || other.gameObject.transform.parent.gameObject.name == "Default_simple|Finger-2-3_L")
+        if (other.gameObject.transform.parent != null && (other.gameObject.transform.parent.gameObject.name == "Default_simple|Finger-2-3_R" || other.gameObject.transform.parent.gameObject.name == "Default_simple|Finger-2-3_L"))
         {
             onExit.Invoke(this);
             print("Exit Col Zone: " + triggerZone);
