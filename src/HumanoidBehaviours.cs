@@ -246,6 +246,13 @@ public class HumanoidBehaviours : MonoBehaviour
                 // Check If hit a seat button
                 CheckForSeats(_hit.collider.transform.gameObject);
 
+                // leave the last 3D button looked at
+                if (chWorldLookAtButton3D != null)
+                {
+                    chWorldLookAtButton3D.OnPointerExit();
+                    chWorldLookAtButton3D = null;
+                }
+
                 // early return to be more efficient
                 return;
             }
