@@ -256,7 +256,7 @@ public class HumanoidMovement : MonoBehaviour {
         float currentSidewardSpeed = sidewardSpeed;
         if (angle > 10f && angle < 30f) {
             // walk left 
-            currentSidewardSpeed = sidewardSpeed * ((30f - angle) / 20f);
+            currentSidewardSpeed = sidewardSpeed * ((angle - 10f) / 20f);
             IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.humanoidControl.Move(Vector3.left * currentSidewardSpeed);
             isCardBoardSideStepping = true;
         } else if (angle > 330f && angle < 350f) {
@@ -414,7 +414,7 @@ public class HumanoidMovement : MonoBehaviour {
                 
                 return;
             }
-            maxRate = (Input.mousePosition.x - Screen.width / 2f) / (Screen.width);
+            maxRate = (Input.mousePosition.x - Screen.width / 2f) / (Screen.width / 2f);
             if (limit != 0) {
                 if (IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.GetHumanoid().transform.localEulerAngles.y < limit ||
                     IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.GetHumanoid().transform.localEulerAngles.y > 360f - limit - 10f) {
