@@ -134,6 +134,7 @@ public class ExpoHallPathing : MonoBehaviour
         list.AddRange(row1);
         list.AddRange(row2);
         list.AddRange(row3);
+        list.AddRange(row4);
         list.AddRange(boothNodes);
         for (int x = 0; x < list.Count; x++)
         {
