@@ -76,7 +76,8 @@ public class HumanoidBehaviours : MonoBehaviour
         IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.humanoidGestures.DefaultPose();
 
         //trick mobile hud so that it has a pose icon active
-        MobileHUD _mobileHud = GameObject.Find("MobileHUD").GetComponent<MobileHUD>();
+        GameObject _mobileHudObject = GameObject.Find("MobileHUD");
+        MobileHUD _mobileHud = null != _mobileHudObject ? _mobileHudObject.GetComponent<MobileHUD>() : null;
         if (null != _mobileHud)
         {
             _mobileHud.ResetGestureIcons();
@@ -231,6 +232,8 @@ public class HumanoidBehaviours : MonoBehaviour
         //layer mask for the collision, in this case can only collide with layer 29
         int layerMask = 1 << (int)LookAtLayers.LOOK_AT_3D;
         RaycastHit _hit;
+        // only a seat looked at now stays the touch target (CheckForSeats)
+        TouchInteractionTarget = null;
 
         //cast a ray from a bit in front of the start position
         if (Physics.Raycast(IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.firstPersonCamera.position, IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.firstPersonCamera.TransformDirection(Vector3.forward), out _hit, 10, layerMask))
@@ -242,6 +245,13 @@ public class HumanoidBehaviours : MonoBehaviour
             {
                 // Check If hit a seat button
                 CheckForSeats(_hit.collider.transform.gameObject);
+
+                // leave the last 3D button looked at
+                if (chWorldLookAtButton3D != null)
+                {
+                    chWorldLookAtButton3D.OnPointerExit();
+                    chWorldLookAtButton3D = null;
+                }
 
                 // early return to be more efficient
                 return;
