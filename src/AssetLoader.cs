@@ -146,6 +146,16 @@ public class AssetLoader : MonoBehaviour
 	{
 		while (!mLoadedImages.ContainsKey(aTextureURL))
 		{
+			if (!mLoadingImages.Contains(aTextureURL))
+			{
+				// The load ended without an image (not found): no texture, as its own request gets.
+				aObjectToApplyTo.GetComponent<Renderer>().material.mainTexture = null;
+				if (aTextureAppliedCallback != null)
+				{
+					aTextureAppliedCallback();
+				}
+				yield break;
+			}
 			yield return 0;
 		}
 

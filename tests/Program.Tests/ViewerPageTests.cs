@@ -1,12 +1,14 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Text.Json;
 using UnityEngine;
 using UnityEngine.Video;
 using Xunit;
 
-// Viewer page commands V13-V24: sun, selection, sky, camera target, captures, scene store, command files, lift plan, page calls, movies.
+// Viewer page commands V10, V13-V24: cab viewpoint, sun, selection, sky, camera target, captures, scene store, command files, lift plan, page calls, movies, booth images.
 public class ViewerPageTests
 {
     private const string BOX = "AddObject: {\"Type\":\"Box\",\"Parent\":\"Jobsite\",\"ID\":101,\"X\":10,\"Y\":0,\"Z\":20,\"Length\":20,\"Width\":10,\"Depth\":5}";
@@ -275,5 +277,18 @@ public class ViewerPageTests
         VideoPlayer player = HostScene.Find("Booth12").GetComponentInChildren<VideoPlayer>();
         Assert.Equal("https://media.example/Content/movie.mp4", player.url);
         Assert.True(player.isPlaying);
+    }
+
+    // A second booth part asking for an image that is still loading and then not found is removed like the first.
+    [Fact]
+    public void TwoBoothPartsWithTheSameMissingImageAreBothRemoved()
+    {
+        HostScene.Start();
+        string image = "AddBoothImage: {\"URL\":\"https://expo-content.example/Content/Conference/1/Booth/none.png\",\"BoothID\":\"Booth1\",\"BoothObjectID\":";
+        HostScene.Run("send LogInOnPC AutoSignIn", "wait 1", "send EXPO_HALL_Door EnterRoom", "wait 2");
+        Assert.NotNull(HostScene.Find("Booth1/Booth_Backdrop_Large"));
+        HostScene.Run(image + "\"Booth_Table\"}", image + "\"Booth_Backdrop_Large\"}");
+        Assert.Null(HostScene.Find("Booth1/Booth_Table"));
+        Assert.Null(HostScene.Find("Booth1/Booth_Backdrop_Large"));
     }
 }
