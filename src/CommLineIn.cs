@@ -440,7 +440,7 @@ public class CommLineIn : MonoBehaviour
                 if (!webRequest.isNetworkError)
                 {
                     string result = webRequest.downloadHandler.text;
-                    if (!string.IsNullOrEmpty(result) && result != "\r\n")
+                    if (!webRequest.isHttpError && !string.IsNullOrEmpty(result) && result != "\r\n")
                     {
 
                         LoadFileParameter parameter = new LoadFileParameter();
@@ -467,6 +467,11 @@ public class CommLineIn : MonoBehaviour
                         }
                     }
 
+                }
+                else if (++tries >= 10)
+                {
+                    GameStateManager.Instance.loginErrorCode = GameStateManager.LoginErrorCodes.NETWORK_UNAVAILABLE;
+                    break;
                 }
             }
         }

@@ -246,6 +246,21 @@ public class ViewerPageTests
         Assert.Equal(GameStateManager.LoginErrorCodes.LIFTPLAN_UNAVAILABLE, GameStateManager.Instance.loginErrorCode);
     }
 
+    // An error answer is no lift plan: it is not run, and after ten tries the error code is set, as for an unreachable server.
+    [Fact]
+    public void FailedLiftPlanRequestsAreNotRunAndGiveAnErrorCode()
+    {
+        HostScene.Start();
+        IXTELIXSceneManager.Instance.getURL = Host.Web.Url + "/Content/none.txt";
+        HostScene.Run("ReloadLiftPlan:");
+        Assert.Equal(GameStateManager.LoginErrorCodes.LIFTPLAN_UNAVAILABLE, GameStateManager.Instance.loginErrorCode);
+
+        HostScene.Start();
+        IXTELIXSceneManager.Instance.getURL = "http://unreachable.invalid/liftplan/get";
+        HostScene.Run("ReloadLiftPlan:");
+        Assert.Equal(GameStateManager.LoginErrorCodes.NETWORK_UNAVAILABLE, GameStateManager.Instance.loginErrorCode);
+    }
+
     [Fact]
     public void SendFileDataPostsTheCallTextToPostUrl()
     {
