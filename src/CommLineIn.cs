@@ -364,6 +364,11 @@ public class CommLineIn : MonoBehaviour
     {
         WWW fileLoader = new WWW(aParams.URL);
         yield return fileLoader;
+        if (fileLoader.error != null)
+        {
+            Debug.Log(fileLoader.error);
+            yield break;
+        }
         aParams.fileContent = ConvertFileCommandsToReadableFormat(fileLoader.text);
         LoadFileCommand loadFile = new LoadFileCommand(aParams);
         mCommander.ExecuteCommand(loadFile);

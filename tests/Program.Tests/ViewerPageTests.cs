@@ -180,6 +180,14 @@ public class ViewerPageTests
     }
 
     [Fact]
+    public void GetCommandsFromFileWithAMissingFileRunsNothingAndDoesNotTellThePage()
+    {
+        HostScene.Start();
+        string output = HostScene.Run("GetCommandsFromFile: {\"URL\":\"" + Host.Web.Url + "/Content/none.txt\"}");
+        Assert.DoesNotContain("fileLoaded", output);
+    }
+
+    [Fact]
     public void LoadFromFileRunsDataJsonAndExecuteBatchRunsEncodedLines()
     {
         HostScene.Start();
