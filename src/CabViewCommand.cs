@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class CabViewCommand: AbstractCommand
@@ -13,12 +14,12 @@ public class CabViewCommand: AbstractCommand
     {
         base.Execute();
 
-        string summaryCoordinates = mCabParameter.vPosition.X + ","
-                          + mCabParameter.vPosition.Y + ","
-                          + mCabParameter.vPosition.Z + ","
-                          + mCabParameter.vRotation.X + ","
-                          + mCabParameter.vRotation.Y + ","
-                          + mCabParameter.vRotation.Z;
+        string summaryCoordinates = mCabParameter.vPosition.X.ToString(CultureInfo.InvariantCulture) + ","
+                          + mCabParameter.vPosition.Y.ToString(CultureInfo.InvariantCulture) + ","
+                          + mCabParameter.vPosition.Z.ToString(CultureInfo.InvariantCulture) + ","
+                          + mCabParameter.vRotation.X.ToString(CultureInfo.InvariantCulture) + ","
+                          + mCabParameter.vRotation.Y.ToString(CultureInfo.InvariantCulture) + ","
+                          + mCabParameter.vRotation.Z.ToString(CultureInfo.InvariantCulture);
 
         PlayerPrefs.SetString("CabCoordinates", summaryCoordinates);
     }

@@ -48,6 +48,24 @@ public class ViewerPageTests
         Assert.Equal(243.435f, sun.eulerAngles.y, 2);
     }
 
+    // V10: the cab coordinates are stored with dot decimals under a comma culture too, so they split back into six values.
+    [Fact]
+    public void SetCabViewpointStoresDotDecimalsUnderACommaCulture()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            HostScene.Start();
+            HostScene.Run("SetCabViewpoint: {\"vPosition\":{\"X\":10.5,\"Y\":20,\"Z\":-30},\"vRotation\":{\"X\":10,\"Y\":90.5,\"Z\":0}}");
+            Assert.Equal("10.5,20,-30,10,90.5,0", PlayerPrefs.GetString("CabCoordinates"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
     [Fact]
     public void SetCraneColorsColoursTheCranesPartsAgainAndAgain()
     {
