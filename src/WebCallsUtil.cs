@@ -143,24 +143,18 @@ public static class WebCallsUtil
 
     #region Utils
     /// <summary>
-    /// Escapes quotes so the text can sit inside a JavaScript string literal, then wraps it in
-    /// quotes. If the input contains a brace, only quotes at the four boundaries {", ":", "} and
-    /// "," are escaped; otherwise every quote is escaped. Example: {"ID":"7"} becomes
-    /// "{\"ID\":\"7\"}". An empty input becomes "" and a null input throws on Contains.
+    /// Escapes backslashes, quotes and line terminators so the text can sit inside a JavaScript string
+    /// literal, then wraps it in quotes. Example: {"ID":"7"} becomes "{\"ID\":\"7\"}". An empty
+    /// input becomes "" and a null input throws on Replace.
     /// </summary>
     public static string ToLiteral(string input)
     {
-        if (input.Contains("{"))
-        {
-            input = input.Replace("{\"", "{\\\"");
-            input = input.Replace("\":\"", "\\\":\\\"");
-            input = input.Replace("\"}", "\\\"}");
-            input = input.Replace("\",\"", "\\\",\\\"");
-        }
-        else
-        {
-            input = input.Replace("\"", "\\\"");
-        }
+        input = input.Replace("\\", "\\\\");
+        input = input.Replace("\"", "\\\"");
+        input = input.Replace("\r", "\\r");
+        input = input.Replace("\n", "\\n");
+        input = input.Replace("\u2028", "\\u2028");
+        input = input.Replace("\u2029", "\\u2029");
 
         input = "\"" + input + "\"";
 

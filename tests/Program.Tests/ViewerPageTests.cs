@@ -296,6 +296,19 @@ public class ViewerPageTests
         Assert.Contains(Host.Web.Posts("/liftplan/post"), p => p.Text == call);
     }
 
+    // A quote or backslash in a value stays inside the call text's string literal, which reads back as the argument.
+    [Fact]
+    public void ExternalCallTextKeepsQuotesAndBackslashesInsideItsString()
+    {
+        HostScene.Start();
+        string id = Guid.NewGuid().ToString("N");
+        string model = "HK \"40\" \\ " + id;
+        HostScene.Run("AddCrane: {\"ID\":\"C1\"}", "CollisionDetection: {\"craneName\":\"C1\",\"craneModel\":" + JsonSerializer.Serialize(model) + "}");
+        string call = Host.Web.Posts("/liftplan/post").Select(p => p.Text).Single(t => t.Contains(id));
+        string argument = JsonSerializer.Deserialize<string>(call.Substring("CollisionDetected(".Length, call.Length - "CollisionDetected(".Length - 2));
+        Assert.Contains("\"craneModel\":\"" + model + "\"", argument);
+    }
+
     [Fact]
     public void PlaceholderCommandsParseAndRunWithoutError()
     {
