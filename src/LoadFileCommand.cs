@@ -15,20 +15,15 @@ public class LoadFileCommand : AbstractCommand
 
     public void ExecuteSceneReset() 
     {
-        if (mCommands == null) 
-        {
-            mCommands = ParseCommandListForSceneReset(mParam.fileContent);
-        }
+        List<AbstractCommand> resetCommands = ParseCommandListForSceneReset(mParam.fileContent);
 
-        mCommands.ForEach((command) => 
+        resetCommands.ForEach((command) => 
         {
             if (command != null) 
             {
                 command.Execute();
             }
         });
-
-        mCommands = null;
     }
 
     private List<AbstractCommand> ParseCommandListForSceneReset(string aFileContent)
@@ -376,7 +371,7 @@ public class LoadFileCommand : AbstractCommand
 
     public override void Undo()
     {
-        mCommands.ForEach((command) => { command.Undo(); });
+        mCommands.ForEach((command) => { if (command != null) command.Undo(); });
     }
 
     private AddConferenceHallCommand CreateAddConferenceHallCommand(string aCommandData)
