@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Reflection;
 using System;
+using System.Globalization;
 
 
 public static class Utilities
@@ -308,7 +309,7 @@ public static class Utilities
 
 	// Finds the object with the given description attached, with the given crane id, where all items have the desired description (finds highest level parent
 	//  that has the same description as the current object)
-	//! Errors if a description component does not exist in the crane attached to
+	//! Returns null if a description component does not exist in the crane attached to
 	public static GameObject FindObjectByDescriptionHighestLevel(string description, int craneID)
 	{
 		Description[] descriptions = GameObject.FindObjectsOfType<Description>();
@@ -322,7 +323,7 @@ public static class Utilities
 			}
 		}
 
-		if(Utilities.HasDescription(obj.transform.parent.gameObject, description))
+		if(obj != null && obj.transform.parent != null && Utilities.HasDescription(obj.transform.parent.gameObject, description))
 			obj = obj.transform.parent.gameObject;
 
 		return obj;
@@ -606,10 +607,10 @@ public static class Utilities
 		colorString = colorString.Replace(")", "");
 
 		string[] parts = colorString.Split(',');
-		float red = float.Parse(parts[0]);
-		float green = float.Parse(parts[1]);
-		float blue = float.Parse(parts[2]);
-		float alpha = float.Parse(parts[3]);
+		float red = float.Parse(parts[0], CultureInfo.InvariantCulture);
+		float green = float.Parse(parts[1], CultureInfo.InvariantCulture);
+		float blue = float.Parse(parts[2], CultureInfo.InvariantCulture);
+		float alpha = float.Parse(parts[3], CultureInfo.InvariantCulture);
 		return new Color(red, green, blue, alpha);
 	}
 }
