@@ -70,10 +70,8 @@ public class SettingsManager : MonoBehaviour
         {
             for (int i = 0; i < uiTexts.Length; i++)
             {
-                if (uiTexts[i].text.Contains("m"))
+                if (uiTexts[i].text.Contains("m") && float.TryParse(uiTexts[i].text.Replace("m", ""), out float no))
                 {
-                    uiTexts[i].text = uiTexts[i].text.Replace("m", "");
-                    float no = float.Parse(uiTexts[i].text);
                     no *= unitySpacing;
                     uiTexts[i].text = no.ToString("0.##") + "\'";
                 }
@@ -83,10 +81,8 @@ public class SettingsManager : MonoBehaviour
         {
             for (int i = 0; i < uiTexts.Length; i++)
             {
-                if (uiTexts[i].text.Contains("\'"))
+                if (uiTexts[i].text.Contains("\'") && float.TryParse(uiTexts[i].text.Replace("\'", ""), out float no))
                 {
-                    uiTexts[i].text = uiTexts[i].text.Replace("\'", "");
-                    float no = float.Parse(uiTexts[i].text);
                     no /= unitySpacing;
                     uiTexts[i].text = no.ToString("0.##") + "m";
                 }
