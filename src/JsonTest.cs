@@ -79,6 +79,11 @@ public class SceneSerializer : MonoBehaviour
 
         WWW call = new WWW("http://localhost:8080/liftplantest/sceneload.php", form);
         yield return call;
+        if (call.error != null)
+        {
+            Debug.Log(call.error);
+            yield break;
+        }
         // decode the file
         string jsonData = Encoding.UTF8.GetString(Convert.FromBase64String(call.text));
 
