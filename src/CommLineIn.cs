@@ -364,6 +364,11 @@ public class CommLineIn : MonoBehaviour
     {
         WWW fileLoader = new WWW(aParams.URL);
         yield return fileLoader;
+        if (fileLoader.error != null)
+        {
+            Debug.Log(fileLoader.error);
+            yield break;
+        }
         aParams.fileContent = ConvertFileCommandsToReadableFormat(fileLoader.text);
         LoadFileCommand loadFile = new LoadFileCommand(aParams);
         mCommander.ExecuteCommand(loadFile);
@@ -440,7 +445,7 @@ public class CommLineIn : MonoBehaviour
                 if (!webRequest.isNetworkError)
                 {
                     string result = webRequest.downloadHandler.text;
-                    if (!string.IsNullOrEmpty(result) && result != "\r\n")
+                    if (!webRequest.isHttpError && !string.IsNullOrEmpty(result) && result != "\r\n")
                     {
 
                         LoadFileParameter parameter = new LoadFileParameter();
@@ -467,6 +472,11 @@ public class CommLineIn : MonoBehaviour
                         }
                     }
 
+                }
+                else if (++tries >= 10)
+                {
+                    GameStateManager.Instance.loginErrorCode = GameStateManager.LoginErrorCodes.NETWORK_UNAVAILABLE;
+                    break;
                 }
             }
         }

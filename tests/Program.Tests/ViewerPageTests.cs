@@ -1,12 +1,14 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Text.Json;
 using UnityEngine;
 using UnityEngine.Video;
 using Xunit;
 
-// Viewer page commands V13-V24: sun, selection, sky, camera target, captures, scene store, command files, lift plan, page calls, movies.
+// Viewer page commands V10, V13-V24: cab viewpoint, sun, selection, sky, camera target, captures, scene store, command files, lift plan, page calls, movies, booth images.
 public class ViewerPageTests
 {
     private const string BOX = "AddObject: {\"Type\":\"Box\",\"Parent\":\"Jobsite\",\"ID\":101,\"X\":10,\"Y\":0,\"Z\":20,\"Length\":20,\"Width\":10,\"Depth\":5}";
@@ -44,6 +46,24 @@ public class ViewerPageTests
         Assert.Equal(new Vector3(100, 0, 50), sun.position);
         Assert.Equal(30f, sun.eulerAngles.x, 2);
         Assert.Equal(243.435f, sun.eulerAngles.y, 2);
+    }
+
+    // V10: the cab coordinates are stored with dot decimals under a comma culture too, so they split back into six values.
+    [Fact]
+    public void SetCabViewpointStoresDotDecimalsUnderACommaCulture()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            HostScene.Start();
+            HostScene.Run("SetCabViewpoint: {\"vPosition\":{\"X\":10.5,\"Y\":20,\"Z\":-30},\"vRotation\":{\"X\":10,\"Y\":90.5,\"Z\":0}}");
+            Assert.Equal("10.5,20,-30,10,90.5,0", PlayerPrefs.GetString("CabCoordinates"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
@@ -178,6 +198,14 @@ public class ViewerPageTests
     }
 
     [Fact]
+    public void GetCommandsFromFileWithAMissingFileRunsNothingAndDoesNotTellThePage()
+    {
+        HostScene.Start();
+        string output = HostScene.Run("GetCommandsFromFile: {\"URL\":\"" + Host.Web.Url + "/Content/none.txt\"}");
+        Assert.DoesNotContain("fileLoaded", output);
+    }
+
+    [Fact]
     public void LoadFromFileRunsDataJsonAndExecuteBatchRunsEncodedLines()
     {
         HostScene.Start();
@@ -244,6 +272,21 @@ public class ViewerPageTests
         Assert.Equal(GameStateManager.LoginErrorCodes.LIFTPLAN_UNAVAILABLE, GameStateManager.Instance.loginErrorCode);
     }
 
+    // An error answer is no lift plan: it is not run, and after ten tries the error code is set, as for an unreachable server.
+    [Fact]
+    public void FailedLiftPlanRequestsAreNotRunAndGiveAnErrorCode()
+    {
+        HostScene.Start();
+        IXTELIXSceneManager.Instance.getURL = Host.Web.Url + "/Content/none.txt";
+        HostScene.Run("ReloadLiftPlan:");
+        Assert.Equal(GameStateManager.LoginErrorCodes.LIFTPLAN_UNAVAILABLE, GameStateManager.Instance.loginErrorCode);
+
+        HostScene.Start();
+        IXTELIXSceneManager.Instance.getURL = "http://unreachable.invalid/liftplan/get";
+        HostScene.Run("ReloadLiftPlan:");
+        Assert.Equal(GameStateManager.LoginErrorCodes.NETWORK_UNAVAILABLE, GameStateManager.Instance.loginErrorCode);
+    }
+
     [Fact]
     public void SendFileDataPostsTheCallTextToPostUrl()
     {
@@ -251,6 +294,19 @@ public class ViewerPageTests
         string call = "OnSelection(\"" + Guid.NewGuid().ToString("N") + "\");";
         HostScene.Run("SendFileData: " + call);
         Assert.Contains(Host.Web.Posts("/liftplan/post"), p => p.Text == call);
+    }
+
+    // A quote or backslash in a value stays inside the call text's string literal, which reads back as the argument.
+    [Fact]
+    public void ExternalCallTextKeepsQuotesAndBackslashesInsideItsString()
+    {
+        HostScene.Start();
+        string id = Guid.NewGuid().ToString("N");
+        string model = "HK \"40\" \\ " + id;
+        HostScene.Run("AddCrane: {\"ID\":\"C1\"}", "CollisionDetection: {\"craneName\":\"C1\",\"craneModel\":" + JsonSerializer.Serialize(model) + "}");
+        string call = Host.Web.Posts("/liftplan/post").Select(p => p.Text).Single(t => t.Contains(id));
+        string argument = JsonSerializer.Deserialize<string>(call.Substring("CollisionDetected(".Length, call.Length - "CollisionDetected(".Length - 2));
+        Assert.Contains("\"craneModel\":\"" + model + "\"", argument);
     }
 
     [Fact]
@@ -275,5 +331,18 @@ public class ViewerPageTests
         VideoPlayer player = HostScene.Find("Booth12").GetComponentInChildren<VideoPlayer>();
         Assert.Equal("https://media.example/Content/movie.mp4", player.url);
         Assert.True(player.isPlaying);
+    }
+
+    // A second booth part asking for an image that is still loading and then not found is removed like the first.
+    [Fact]
+    public void TwoBoothPartsWithTheSameMissingImageAreBothRemoved()
+    {
+        HostScene.Start();
+        string image = "AddBoothImage: {\"URL\":\"https://expo-content.example/Content/Conference/1/Booth/none.png\",\"BoothID\":\"Booth1\",\"BoothObjectID\":";
+        HostScene.Run("send LogInOnPC AutoSignIn", "wait 1", "send EXPO_HALL_Door EnterRoom", "wait 2");
+        Assert.NotNull(HostScene.Find("Booth1/Booth_Backdrop_Large"));
+        HostScene.Run(image + "\"Booth_Table\"}", image + "\"Booth_Backdrop_Large\"}");
+        Assert.Null(HostScene.Find("Booth1/Booth_Table"));
+        Assert.Null(HostScene.Find("Booth1/Booth_Backdrop_Large"));
     }
 }
