@@ -45,13 +45,13 @@ public class RemoveObjectCommand : AbstractCommand
         AbstractObjectLogic[] lLogics = mRemovedObject.GetComponentsInChildren<AbstractObjectLogic>();
         foreach (AbstractObjectLogic lLogic in lLogics)
         {
-           lLogic.ObjectDestroyed();
+            if (lLogic.gameObject != mRemovedObject)
+            {
+                lLogic.ObjectDestroyed();
+            }
         }
         mOldParent = mRemovedObject.transform.parent;
         mRemovedObject.transform.SetParent(mMasterRemoved);
- 
-        Object.DestroyImmediate(mRemovedObject);
-
     }
 
     /// <summary>
