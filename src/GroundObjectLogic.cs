@@ -231,9 +231,11 @@ public class GroundObjectLogic : BoxObjectLogic
     {
         GroundSettingsParameter settings = mObjectSettings as GroundSettingsParameter;
 
-        settings.OriginX += mObjectSettings.X;
-        settings.OriginY += mObjectSettings.Y;
-        settings.OriginZ += mObjectSettings.Z;
+        // X, Y, Z lie in the origin's frame, turned by the rotation settings (z flipped as in ApplySettings).
+        Vector3 offset = Quaternion.Euler(settings.RotationX, settings.Rotation, settings.Angle) * new Vector3(mObjectSettings.X, mObjectSettings.Y, -mObjectSettings.Z);
+        settings.OriginX += offset.x;
+        settings.OriginY += offset.y;
+        settings.OriginZ -= offset.z;
         settings.X = 0;
         settings.Y = 0;
         settings.Z = 0;

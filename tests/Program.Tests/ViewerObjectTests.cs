@@ -124,6 +124,18 @@ public class ViewerObjectTests
         Assert.Equal(-12.192f, HostScene.Find("Jobsite/102").transform.position.x, 3);
     }
 
+    // V3/V4: resetting a turned ground object's origin moves the origin to where the object stands, so the object stays there.
+    [Fact]
+    public void ResetOriginKeepsATurnedGroundObjectWhereItStands()
+    {
+        HostScene.Start();
+        HostScene.Run(Obj("Ground", 102, "Jobsite", ",\"X\":10,\"Z\":5,\"Rotation\":90,\"OriginX\":20,\"OriginZ\":30"));
+        Vector3 before = HostScene.Find("Jobsite/New Game Object/102").transform.position;
+
+        HostScene.Run("send 102 ResetOrigin -1");
+        Near(before, HostScene.Find("Jobsite/New Game Object/102").transform.position);
+    }
+
     [Fact]
     public void RemoveObjectAndRemoveCraneTakeTheirChildrenAlong()
     {
