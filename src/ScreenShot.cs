@@ -25,7 +25,7 @@ public class ScreenShot : MonoBehaviour
 	public bool RedirectToPrintPreview;
 	private Vector2 mSnapshotPosition;
 	private Vector2 mSnapshotSize;
-	private int mAntiAliase;
+	private int mAntiAliase = 1;
 	private bool mGrabShot;
 	private string mSSPostURL;
 	private bool mHighRes;
@@ -67,7 +67,7 @@ public class ScreenShot : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.OSXPlayer)
 		{
-			aAliase = 0;
+			aAliase = 1;
 		}
 
 		mSSPostURL = aPostURL;
@@ -135,6 +135,7 @@ public class ScreenShot : MonoBehaviour
 			}
 
 		}
+		Destroy(mScreenShot);
 		mScreenShot = new Texture2D((int)aSize.x, (int)aSize.y, TextureFormat.RGB24, false);
 		// ReadPixels copies from RenderTexture.active, so rt must stay active until this read and
 		// Apply are done.

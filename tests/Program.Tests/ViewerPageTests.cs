@@ -102,8 +102,9 @@ public class ViewerPageTests
     {
         HostScene.Start();
         string url = Host.Web.Url + "/capture/" + Guid.NewGuid().ToString("N");
-        string output = HostScene.Run("TakeSnapshot: {\"PostUrl\":\"" + url + "/snap\"}", "wait 1",
-            "RequestImageCapture: {\"PostUrl\":\"" + url + "/print\",\"IsHighRes\":false,\"AntiAlias\":2}", "wait 1",
+        string output = HostScene.Run("TakeSnapshot: {\"PostUrl\":\"" + url + "/snap\"}", "wait 1");
+        Texture2D snap = ScreenShot.Instance.mScreenShot;
+        output += HostScene.Run("RequestImageCapture: {\"PostUrl\":\"" + url + "/print\",\"IsHighRes\":false,\"AntiAlias\":2}", "wait 1",
             "RequestWindowCapture: {\"PostUrl\":\"" + url + "/window\",\"IsHighRes\":true,\"AntiAlias\":4}", "wait 1");
 
         Assert.DoesNotContain("out of bounds", output);
@@ -112,6 +113,7 @@ public class ViewerPageTests
         Assert.Equal((3840, 2160), PngSize(Host.Web.Posts(new Uri(url).AbsolutePath + "/window").Single().Image));
         Assert.Equal(EUserModes.Print, GlobalSettings.currentUserMode);
         Assert.Contains("ExternalCall: unityImageUploaded()", output);
+        Assert.True(snap == null, "the earlier capture's texture is destroyed");
     }
 
     [Fact]
