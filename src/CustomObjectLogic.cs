@@ -152,10 +152,10 @@ public class CustomObjectLogic : WidthHeightLengthObjectLogic
         rotationAngles.z = 360f - rotationAngles.z;
 
         mDefaultRotation = Quaternion.Euler(GetRotation(rotationAngles.x),
-                                           GetRotation(rotationAngles.y + 180),
+                                           GetRotation(rotationAngles.y + (mIsCrane ? 0 : 180)),
                                            GetRotation(rotationAngles.z));
         transform.localRotation = Quaternion.Euler(rotationAngles.x,
-                                                   rotationAngles.y + 180,
+                                                   rotationAngles.y + (mIsCrane ? 0 : 180),
                                                    rotationAngles.z);
 
         mObjectSettings = lSettings;
@@ -296,6 +296,10 @@ public class CustomObjectLogic : WidthHeightLengthObjectLogic
                     {
                         if (layer == LayerMask.NameToLayer("Default"))
                         { 
+                            if (i == mDefaultColors.Count)
+                            {
+                                mDefaultColors.Add(lMat.color);
+                            }
                             lMat.color = new Color(lMat.color.r * 0.6f,
                                                    lMat.color.g * 0.6f,
                                                    lMat.color.b * 0.6f, 
