@@ -74,10 +74,10 @@ public class SupportLinesLogic : BasicObjectLogic
         {
             CreateSupportLine( 
                 oStart , oEnd , 
-                mSupportParam.ID.ToString () + "_" + iCount.ToString () , true, true );
+                mSupportParam.ID.ToString () + "_" + (iCount++).ToString () , true, true );
             CreateSupportLine( 
                 oStart , oEnd , 
-                mSupportParam.ID.ToString () + "_" + iCount.ToString () , false, true);
+                mSupportParam.ID.ToString () + "_" + (iCount++).ToString () , false, true);
    
         }
         else if( mSupportParam.PartsOfLine == -2 )
@@ -86,14 +86,14 @@ public class SupportLinesLogic : BasicObjectLogic
             oEnd.z -= UnitConversion.FeetToMeters (mSupportParam.Sheave2Width / 2);
             CreateSupportLine(
                 oStart, oEnd,
-                mSupportParam.ID.ToString () + "_" + iCount.ToString () , false, false);
+                mSupportParam.ID.ToString () + "_" + (iCount++).ToString () , false, false);
 
             oStart.z += UnitConversion.FeetToMeters (mSupportParam.Sheave1Width);
             oEnd.z += UnitConversion.FeetToMeters (mSupportParam.Sheave2Width);
 
             CreateSupportLine(
                 oStart, oEnd,
-                mSupportParam.ID.ToString () + "_" + iCount.ToString () , false, false);
+                mSupportParam.ID.ToString () + "_" + (iCount++).ToString () , false, false);
         }
         else if( mSupportParam.PartsOfLine > 2 )
         {
@@ -115,13 +115,13 @@ public class SupportLinesLogic : BasicObjectLogic
 
                 CreateSupportLine(
                     oStartPos, oEndPos, 
-                    mSupportParam.ID.ToString () + "_" + iCount.ToString () , true, true );
+                    mSupportParam.ID.ToString () + "_" + (iCount++).ToString () , true, true );
                 if( ( i + 1 ) * 2 <= mSupportParam.PartsOfLine )
                 {
                     
                     CreateSupportLine(
                         oStartPos, oEndPos,
-                        mSupportParam.ID.ToString () + "_" + iCount.ToString () , false, true ); 
+                        mSupportParam.ID.ToString () + "_" + (iCount++).ToString () , false, true ); 
                 }
 
             }
@@ -196,6 +196,7 @@ public class SupportLinesLogic : BasicObjectLogic
         public void Destroy()
         {
             GameObject.Destroy( mCylinderLine );
+            GameObject.Destroy( mParent );
             mParameters = null;
             mStartParent = null;
             mEndParent = null;
