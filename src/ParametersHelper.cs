@@ -592,8 +592,10 @@ public class CylinderSettingsParameter : BaseObjectSettingsParameter
         this.Description = _settings.Description;
         this.Size = _settings.Size;
         this.Radius = _settings.Radius;
+        this.RotationX = _settings.RotationX;
         this.Angle = _settings.Angle;
         this.Rotation = _settings.Rotation;
+        this.Transparency = _settings.Transparency;
         this.ShowSize = _settings.ShowSize;
         this.ShowDiameter = _settings.ShowDiameter;
         this.ImageURL = _settings.ImageURL;
@@ -611,6 +613,7 @@ public class CylinderSettingsParameter : BaseObjectSettingsParameter
             Mathf.Approximately(this.Z, _settings.Z) &&
             Mathf.Approximately(this.Size, _settings.Size) &&
             Mathf.Approximately(this.Radius, _settings.Radius) &&
+            Mathf.Approximately(this.RotationX, _settings.RotationX) &&
             Mathf.Approximately(this.Angle, _settings.Angle) &&
             Mathf.Approximately(this.Rotation, _settings.Rotation)&&
             this.ImageURL==_settings.ImageURL)
@@ -647,6 +650,8 @@ public class ZCylinderSettingsParameter : BaseObjectSettingsParameter
         this.Size = _settings.Size;
         this.Radius = _settings.Radius;
         this.Rotation = _settings.Rotation;
+        this.Transparency = _settings.Transparency;
+        this.Orientation = _settings.Orientation;
         this.ShowSize = _settings.ShowSize;
         this.ShowDiameter = _settings.ShowDiameter;
         this.ImageURL = _settings.ImageURL;
