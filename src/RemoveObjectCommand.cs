@@ -52,6 +52,9 @@ public class RemoveObjectCommand : AbstractCommand
         }
         mOldParent = mRemovedObject.transform.parent;
         mRemovedObject.transform.SetParent(mMasterRemoved);
+ 
+        Object.DestroyImmediate(mRemovedObject);
+
     }
 
     /// <summary>
