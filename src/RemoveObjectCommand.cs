@@ -45,7 +45,10 @@ public class RemoveObjectCommand : AbstractCommand
         AbstractObjectLogic[] lLogics = mRemovedObject.GetComponentsInChildren<AbstractObjectLogic>();
         foreach (AbstractObjectLogic lLogic in lLogics)
         {
-           lLogic.ObjectDestroyed();
+            if (lLogic.gameObject != mRemovedObject)
+            {
+                lLogic.ObjectDestroyed();
+            }
         }
         mOldParent = mRemovedObject.transform.parent;
         mRemovedObject.transform.SetParent(mMasterRemoved);
