@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary> Controls the view angles and positions of the camera.
@@ -239,9 +240,9 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
                 return;
             }
             string[] split = Cab_Text.Split(',');
-            Vector3 lVec3 = new Vector3(Convert.ToSingle(split[0]), Convert.ToSingle(split[1]),
-            Convert.ToSingle(split[2]));
-            Vector3 loc = new Vector3(Convert.ToSingle(split[3]), Convert.ToSingle(split[4]), Convert.ToSingle(split[5]));
+            Vector3 lVec3 = new Vector3(Convert.ToSingle(split[0], CultureInfo.InvariantCulture), Convert.ToSingle(split[1], CultureInfo.InvariantCulture),
+            Convert.ToSingle(split[2], CultureInfo.InvariantCulture));
+            Vector3 loc = new Vector3(Convert.ToSingle(split[3], CultureInfo.InvariantCulture), Convert.ToSingle(split[4], CultureInfo.InvariantCulture), Convert.ToSingle(split[5], CultureInfo.InvariantCulture));
             lVec3 = lVec3.ToMeters();
             startCamera.transform.position = new Vector3(lVec3.x, lVec3.y, (lVec3.z));
             startCamera.transform.rotation = Quaternion.Euler(loc.x, loc.y + 0, loc.z);

@@ -59,6 +59,9 @@ public class ViewerPageTests
             HostScene.Start();
             HostScene.Run("SetCabViewpoint: {\"vPosition\":{\"X\":10.5,\"Y\":20,\"Z\":-30},\"vRotation\":{\"X\":10,\"Y\":90.5,\"Z\":0}}");
             Assert.Equal("10.5,20,-30,10,90.5,0", PlayerPrefs.GetString("CabCoordinates"));
+            UnityEngine.UI.Dropdown views = HostScene.Find("ViewModeDropdown").GetComponent<UnityEngine.UI.Dropdown>();
+            HostScene.Run("pick ViewModeDropdown " + views.options.FindIndex(o => o.text == "Cab"), "wait 1.5");
+            Assert.Equal(3.2004f, HostScene.Find("MainCamera").transform.position.x, 3);
         }
         finally
         {
