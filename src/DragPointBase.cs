@@ -42,7 +42,11 @@ public class DragPointBase : DragUtil
         mouseDragBuffer = 4f;
         changeVertHorizontalDirectionBuffer = 30f;
 
-        trigger = GetComponent<EventTrigger>() ?? gameObject.AddComponent<EventTrigger>();
+        trigger = GetComponent<EventTrigger>();
+        if (trigger == null)
+        {
+            trigger = gameObject.AddComponent<EventTrigger>();
+        }
     }
 
 

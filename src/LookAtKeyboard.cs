@@ -34,7 +34,11 @@ public class LookAtKeyboard : MonoBehaviour
         normalImage = GetComponent<Image>();
         CreateFillerBox();
         stringValue = gameObject.name;
-        trigger = gameObject.GetComponent<EventTrigger>() ?? gameObject.AddComponent<EventTrigger>();
+        trigger = gameObject.GetComponent<EventTrigger>();
+        if (trigger == null)
+        {
+            trigger = gameObject.AddComponent<EventTrigger>();
+        }
         trigger.AddListener(EventTriggerType.PointerEnter, OnPointerEnter);
         trigger.AddListener(EventTriggerType.PointerExit, OnPointerExit);
     }

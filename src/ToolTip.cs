@@ -23,7 +23,10 @@ public class ToolTip : MonoBehaviour
     void Start()
     {
         trigger = gameObject.GetComponent<EventTrigger>();
-        if (trigger == null) trigger = gameObject.AddComponent<EventTrigger>();
+        if (trigger == null)
+        {
+            trigger = gameObject.AddComponent<EventTrigger>();
+        }
         trigger.AddListener(EventTriggerType.PointerEnter, OnPointerEnter);
         trigger.AddListener(EventTriggerType.PointerExit, OnPointerExit);
 
