@@ -213,7 +213,7 @@ public class CredentialsChecker : MonoBehaviour
                 { 
                     string fileContent = webRequest.downloadHandler.text;
 
-                    if (!String.IsNullOrEmpty(fileContent) && (fileContent != "\r\n"))
+                    if (!webRequest.isHttpError && !String.IsNullOrEmpty(fileContent) && (fileContent != "\r\n"))
                     {
                         LoadFileParameter p = new LoadFileParameter();
                         p.URL = "";

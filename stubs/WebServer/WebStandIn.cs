@@ -159,6 +159,13 @@ public class WebStandIn : IDisposable
             {
                 answer = Encoding.UTF8.GetBytes(FindAttendee(path.Substring("/api/attendeeinfo/".Length)));
                 type = "application/json; charset=utf-8";
+                // Anyone not in attendees.json gets an error status and an error page.
+                if (answer.Length == 0)
+                {
+                    status = 404;
+                    answer = Encoding.UTF8.GetBytes("Not found: " + path);
+                    type = "text/plain; charset=utf-8";
+                }
             }
             else if (lower == "/api/booths/conference/1")
             {

@@ -164,7 +164,8 @@ public class ConferenceRoomTests
         Assert.NotNull(Find("SignIn/EmailCheck"));
     }
 
-    // C4: a wrong code shows the X marks; a blank field is refused before any lookup.
+    // C4: a wrong code (the sign-in stand-in answers an error status and page) shows the X marks; a blank field is refused
+    // before any lookup.
     [Fact]
     public void SignInRefusesABlankFieldAndMarksUnknownCredentials()
     {
