@@ -114,7 +114,13 @@ public class CredentialsChecker : MonoBehaviour
 
         string inputEmail = emailInputField.text.ToLower();
         string inputCode = keyInputField.text.ToLower();
-        CheckUserCredentials(inputEmail, int.Parse(inputCode));
+        int code;
+        if (!int.TryParse(inputCode, out code))
+        {
+            InvalidCredentials();
+            return;
+        }
+        CheckUserCredentials(inputEmail, code);
     }
 
     private void InvalidCredentials()
