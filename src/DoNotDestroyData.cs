@@ -78,6 +78,8 @@ public class DoNotDestroyData : IXTELIXSingleton<DoNotDestroyData>
             PantsColor = PlayerPrefs.GetString(PantsColorPrefKey);
         if (PlayerPrefs.HasKey(ShoesColorPrefKey))
             ShoesColor = PlayerPrefs.GetString(ShoesColorPrefKey);
+        if (PlayerPrefs.HasKey(HairColorPrefKey))
+            HairColor = PlayerPrefs.GetString(HairColorPrefKey);
 
         if (PlayerPrefs.HasKey(FemaleEyeColorPrefKey))
             FemaleEyeColor = PlayerPrefs.GetString(FemaleEyeColorPrefKey);

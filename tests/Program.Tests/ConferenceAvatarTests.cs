@@ -34,7 +34,8 @@ public class ConferenceAvatarTests
     public void AvatarFemaleModelAndSkinOptionAreShownAndKeptInPlayerPrefs()
     {
         Start();
-        HostScene.Run("click Female3ButtonImage", "click SetSkinColorOption3");
+        // A hair colour set while the avatar is still male is kept under the male hair key.
+        HostScene.Run("send IXTELIX SetHairColor Hair_Brown", "click Female3ButtonImage", "click SetSkinColorOption3");
 
         AvatarOptionsHandler handler = HostScene.Find("AvatarOptions").GetComponent<AvatarOptionsHandler>();
         Assert.True(handler.Female3Model.activeSelf);
@@ -46,11 +47,12 @@ public class ConferenceAvatarTests
         Assert.Equal("female003_skin_type3", PlayerPrefs.GetString("FemaleSkinColorPrefKey"));
         Assert.Equal("female003_skin_type3", IXTELIXSingleton<DoNotDestroyData>.Instance.FemaleSkinColor);
 
-        // The next start (same persistentDataPath) reads the kept gender back.
+        // The next start (same persistentDataPath) reads the kept gender and hair colour back.
         Engine.Reset();
         Host.Start();
         Assert.True(HostScene.Find("AvatarOptions/Female3Model").activeSelf);
         Assert.Equal(3, IXTELIXSingleton<DoNotDestroyData>.Instance.Gender);
+        Assert.Equal("Hair_Brown", IXTELIXSingleton<DoNotDestroyData>.Instance.HairColor);
     }
 
     [Fact]
