@@ -85,7 +85,8 @@ public class IXTELIXSceneManager : IXTELIXSingleton<IXTELIXSceneManager>
         loadingScreen.SetActive(true);
         IXTELIXSingleton<GlobalInputController>.Instance.IsLoading = true;
 
-        MobileHUD hud = GameObject.Find("MobileHUD").GetComponent<MobileHUD>();
+        GameObject hudObject = GameObject.Find("MobileHUD");
+        MobileHUD hud = (null != hudObject) ? hudObject.GetComponent<MobileHUD>() : null;
         if (null != hud)
         {
             hud.ToggleThirdPersonCamera(true);
@@ -151,7 +152,8 @@ public class IXTELIXSceneManager : IXTELIXSingleton<IXTELIXSceneManager>
         IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.humanoidMovement.EnableAllWakingDirections();
 
         IXTELIXSingleton<GlobalInputController>.Instance.IsLoading = false;
-        MobileHUD hud = GameObject.Find("MobileHUD").GetComponent<MobileHUD>();
+        GameObject hudObject = GameObject.Find("MobileHUD");
+        MobileHUD hud = (null != hudObject) ? hudObject.GetComponent<MobileHUD>() : null;
         if (null != hud)
         {
             hud.ToggleMobileGUI(false);
