@@ -25,7 +25,7 @@ public class IXTELIXInputFieldMessenger : MonoBehaviour
             myField.text = currentPlayerName;
             fieldValue = currentPlayerName;
 
-            target.SendMessage(functionName, fieldValue, SendMessageOptions.DontRequireReceiver);
+            SendMessage();
         }
 
         myField.onEndEdit.AddListener(SetPlayerName);
@@ -55,6 +55,11 @@ public class IXTELIXInputFieldMessenger : MonoBehaviour
 
     void SendMessage()
     {
+        if (target == null)
+        {
+            target = GameObject.Find(targetName);
+        }
+
         target.SendMessage(functionName, fieldValue, SendMessageOptions.DontRequireReceiver);
     }
 }
