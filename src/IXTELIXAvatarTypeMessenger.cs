@@ -53,7 +53,7 @@ public class IXTELIXAvatarTypeMessenger : MonoBehaviour
                 image.sprite = this.transform.gameObject.GetComponent<Image>().sprite;
             }
 
-            string sprite = image.sprite.name;
+            string sprite = this.transform.gameObject.GetComponent<Image>().sprite.name;
 
             meshRenderer.material.mainTexture = Resources.Load(sprite) as Texture;
 
@@ -66,7 +66,7 @@ public class IXTELIXAvatarTypeMessenger : MonoBehaviour
             {
                 image.sprite = this.transform.gameObject.GetComponent<Image>().sprite;
             }
-            string sprite = image.sprite.name;
+            string sprite = this.transform.gameObject.GetComponent<Image>().sprite.name;
 
             meshRenderer.material.mainTexture = Resources.Load(sprite) as Texture;
 
