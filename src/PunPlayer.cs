@@ -40,7 +40,7 @@ public class PunPlayer : MonoBehaviourPunCallbacks
             if (IXTELIXSingleton<RoomLoader>.Instance.currentRoom == RoomLoader.ROOMS.MEETING_ROOM)
             {
                 string ID = photonView.ViewID.ToString();
-                ID = ID.Remove(1, 3);
+                ID = ID.Remove(ID.Length - 3, 3);
                 IXTELIXSingleton<VoiceManager>.Instance.JoinInterestGroup(byte.Parse(ID), isInBooth);
             }
             else
