@@ -83,7 +83,7 @@ public class RoomLoader : IXTELIXSingleton<RoomLoader>
         SetHumanoidPosition();
         LogInOnPC.Instance.ChangeRoom();
 
-        if (currentRoom == ROOMS.LOBBY)
+        if (currentRoom == ROOMS.LOBBY || currentRoom == ROOMS.LOBBY_DOORS)
         {
             CreateLocalDoorAssignments();
         }
