@@ -1,8 +1,8 @@
 /*
  * Plays a room video so that its position matches the current US Eastern time. Without a schedule,
- * Awake seeks once. With a schedule, Update compares the RoomLoader's meeting schedule item
- * against Eastern time each frame, starts playback when the scheduled moment is reached, and then
- * seeks. The bCanPlay and bStartTimeSet flags make each step happen once, and in scheduled mode
+ * Awake allows playback and seeks. With a schedule, Update compares the RoomLoader's meeting
+ * schedule item against Eastern time each frame, starts playback when the scheduled moment is
+ * reached, and then seeks. The bCanPlay and bStartTimeSet flags make each step happen once, and
  * the seek is retried each frame until it succeeds.
  */
 using System;
@@ -27,6 +27,7 @@ public class VideoManager : MonoBehaviour
         //If the isntance should not use the schedule then use the time set in the inspector
         if (!followSchedule)
         {
+            bCanPlay = true;
             SetVideoStartTime();
         }
     }
