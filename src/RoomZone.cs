@@ -46,7 +46,7 @@ public class RoomZone : MonoBehaviour
         {
            
 
-            if(other.gameObject.transform.SearchUp(IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.GetLocalPlayer().name) != null)
+            if(IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.GetLocalPlayer() != null && other.gameObject.transform.SearchUp(IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.GetLocalPlayer().name) != null)
             {
                 gameObject.tag = "HumanoidCollidable";
                 TransitionRoom();
