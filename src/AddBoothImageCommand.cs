@@ -80,6 +80,7 @@ public class AddBoothImageCommand : AbstractCommand
                     {
                         Color c = boothObject.GetComponent<Renderer>().material.color;
                         c.a = 1f;
+                        boothObject.GetComponent<Renderer>().material.color = c;
                         UpdateImageShader();
                     }
                     
