@@ -30,10 +30,10 @@ public class HumanoidGender : MonoBehaviour
         if (null == meetingHUD)
         {
             meetingHUD = GameObject.Find("MeetingRoomHud");
-            if (null != meetingHUD)
-            {
-                meetingHUD.GetComponent<HudPositionManager>().FemaleSetup(new Vector3(-0.501f, 1.626f, 0.504f));
-            }
+        }
+        if (null != meetingHUD)
+        {
+            meetingHUD.GetComponent<HudPositionManager>().FemaleSetup(new Vector3(-0.501f, 1.626f, 0.504f));
         }
         colliders.transform.position = new Vector3(0.004f, 0.699f, 0.156f);
         ApplyFemaleCustomization();
