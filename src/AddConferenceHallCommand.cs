@@ -47,6 +47,7 @@ public class AddConferenceHallCommand : AbstractCommand
             IXTELIXSingleton<IXTELIXSceneManager>.Instance.StartLoadScene();
         }
 
+        mAddedObject = confHall;
         confHall.transform.parent = GameObject.Find("Jobsite").transform;
         confHall.transform.localPosition = Vector3.zero;
         confHall.transform.localEulerAngles = Vector3.zero;

@@ -19,6 +19,7 @@ public class AddMeetingRoomCommand : AbstractCommand
     private void LoadLocalMeetingRoom()
     {
         GameObject meetingRoom = Instantiate(Resources.Load("Meeting_Room")) as GameObject;
+        mAddedObject = meetingRoom;
         meetingRoom.transform.parent = GameObject.Find("Jobsite").transform;
         meetingRoom.transform.localPosition = Vector3.zero;
         meetingRoom.transform.localEulerAngles = Vector3.zero;
