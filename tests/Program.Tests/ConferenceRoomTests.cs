@@ -297,7 +297,8 @@ public class ConferenceRoomTests
         Assert.Equal(new Vector3(-0.501f, 1.626f, 0.504f), gender.meetingHUD.GetComponent<HudPositionManager>().StartPos);
     }
 
-    // C6: after ResetLiftPlan (RESET_GAME reloads the main scene) signing in again loads the lobby again.
+    // C6: after ResetLiftPlan (RESET_GAME reloads the main scene and disconnects) signing in again loads the lobby again
+    // and joins its Photon room again.
     [Fact]
     public void SignInAfterAResetLoadsTheLobbyAgain()
     {
@@ -305,5 +306,6 @@ public class ConferenceRoomTests
 
         Assert.Equal(RoomLoader.ROOMS.LOBBY, RoomLoader.Instance.currentRoom);
         Assert.NotNull(Find("Jobsite/Lobby(Clone)"));
+        Assert.Equal("LOBBY", PhotonNetwork.CurrentRoom?.Name);
     }
 }
