@@ -114,7 +114,13 @@ public class CredentialsChecker : MonoBehaviour
 
         string inputEmail = emailInputField.text.ToLower();
         string inputCode = keyInputField.text.ToLower();
-        CheckUserCredentials(inputEmail, int.Parse(inputCode));
+        int code;
+        if (!int.TryParse(inputCode, out code))
+        {
+            InvalidCredentials();
+            return;
+        }
+        CheckUserCredentials(inputEmail, code);
     }
 
     private void InvalidCredentials()
@@ -213,7 +219,7 @@ public class CredentialsChecker : MonoBehaviour
                 { 
                     string fileContent = webRequest.downloadHandler.text;
 
-                    if (!String.IsNullOrEmpty(fileContent) && (fileContent != "\r\n"))
+                    if (!webRequest.isHttpError && !String.IsNullOrEmpty(fileContent) && (fileContent != "\r\n"))
                     {
                         LoadFileParameter p = new LoadFileParameter();
                         p.URL = "";
