@@ -21,6 +21,7 @@ public class AddLobbyCommand : AbstractCommand
     private void LoadLocalLobby()
     {
         GameObject lobbyObject = Instantiate(Resources.Load("Lobby")) as GameObject;
+        mAddedObject = lobbyObject;
         lobbyObject.transform.parent = GameObject.Find("Jobsite").transform;
         IXTELIXSingleton<RoomLoader>.Instance.CreateDoorAssignments(lobbyObject.transform);
         BuildChairs(lobbyObject.transform);
