@@ -127,8 +127,9 @@ public class ViewerPageTests
         string url = Host.Web.Url + "/capture/" + Guid.NewGuid().ToString("N");
         string output = HostScene.Run("TakeSnapshot: {\"PostUrl\":\"" + url + "/snap\"}", "wait 1");
         Texture2D snap = ScreenShot.Instance.mScreenShot;
-        output += HostScene.Run("RequestImageCapture: {\"PostUrl\":\"" + url + "/print\",\"IsHighRes\":false,\"AntiAlias\":2}", "wait 1",
-            "RequestWindowCapture: {\"PostUrl\":\"" + url + "/window\",\"IsHighRes\":true,\"AntiAlias\":4}", "wait 1");
+        // Each run waits for its upload, so the print's answer comes before the window capture leaves print preview.
+        output += HostScene.Run("RequestImageCapture: {\"PostUrl\":\"" + url + "/print\",\"IsHighRes\":false,\"AntiAlias\":2}", "wait 1");
+        output += HostScene.Run("RequestWindowCapture: {\"PostUrl\":\"" + url + "/window\",\"IsHighRes\":true,\"AntiAlias\":4}", "wait 1");
 
         Assert.DoesNotContain("out of bounds", output);
         Assert.Equal((3840, 2160), PngSize(Host.Web.Posts(new Uri(url).AbsolutePath + "/snap").Single().Image));
