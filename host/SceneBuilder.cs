@@ -211,7 +211,7 @@ public static class SceneBuilder
         }
     }
 
-    // C12: the player's mute icons over a remote avatar, its voice speaker's audio source, and the body a Shift-click
+    // The player's mute icons over a remote avatar, its voice speaker's audio source, and the body a Shift-click
     // (PunPlayerInteraction) lands on; its collider is switched on a second after the spawn.
     private static void AddPlayerPointers(GameObject aPrefab, PunPlayer aPunPlayer)
     {
@@ -229,7 +229,7 @@ public static class SceneBuilder
         body.enabled = false;
     }
 
-    // C13: the booth's pamphlet rack opens its booklet when clicked or gazed at.
+    // The booth's pamphlet rack opens its booklet when clicked or gazed at.
     private static void BuildPamphletRack(GameObject aPrefab)
     {
         aPrefab.GetComponent<PamphletRack>().pamphletBookletPrefab = Resources.Load<GameObject>("Viewers/PamphletBooklet");
@@ -239,7 +239,7 @@ public static class SceneBuilder
         open.functionName = "ShowPamhplet";
     }
 
-    // C13: the booklet the rack opens: its two pages (named as PamphletRack textures them) and the page-turning buttons.
+    // The booklet the rack opens: its two pages (named as PamphletRack textures them) and the page-turning buttons.
     private static void BuildPamphletBooklet(GameObject aPrefab)
     {
         PamphletBooklet booklet = aPrefab.AddComponent<PamphletBooklet>();
@@ -261,7 +261,7 @@ public static class SceneBuilder
         }
     }
 
-    // C13: the meeting room's video follows the session's schedule; the sponsor images open their sponsor's page.
+    // The meeting room's video follows the session's schedule; the sponsor images open their sponsor's page.
     private static void BuildMeetingRoomMedia(UnityEngine.Video.VideoPlayer aVideo)
     {
         aVideo.gameObject.AddComponent<VideoManager>().followSchedule = true;
@@ -282,7 +282,7 @@ public static class SceneBuilder
         }
     }
 
-    // C13: the lobby's meeting schedule by the meeting-room door: each session is a button that enters the meeting room
+    // The lobby's meeting schedule by the meeting-room door: each session is a button that enters the meeting room
     // (DoorMessenger) with its schedule (ScheduleItem); ScheduleManager enables the sessions that have started.
     // The door itself carries its session's schedule too.
     private static void BuildMeetingSchedule(GameObject aLobby, DoorMessenger aDoor)
@@ -319,7 +319,7 @@ public static class SceneBuilder
         }
     }
 
-    // C13: the cocktail lounge's two songs, which AudioLibrary plays in turn.
+    // The cocktail lounge's two songs, which AudioLibrary plays in turn.
     private static void BuildLoungeMusic()
     {
         AudioLibrary library = Obj("AudioLibrary").AddComponent<AudioLibrary>();
@@ -336,7 +336,7 @@ public static class SceneBuilder
         return song;
     }
 
-    // C6: the Join Audio button: the voice joins the Photon room's audio once the player is in a room.
+    // The Join Audio button: the voice joins the Photon room's audio once the player is in a room.
     private static void BuildJoinAudioButton(LogInOnPC aLogIn)
     {
         Button join = Ui<Button>("JoinAudioButton", aLogIn.gameObject);
@@ -465,7 +465,7 @@ public static class SceneBuilder
         BuildViewerControls(camera);
         // The main scene's start event: the viewer runs in the START_GAME state.
         Obj("SceneStart").AddComponent<SceneStart>().onStart.AddListener(() => IXTELIXSingleton<GameStateManager>.Instance.StartGame());
-        // U8: the converter's Awake reads commands.txt from the working folder; it is held when there is one to convert.
+        // The converter's Awake reads commands.txt from the working folder; it is held when there is one to convert.
         if (System.IO.File.Exists("Assets/IXTELIX/Resources/commands.txt"))
         {
             Obj("CommandLineConverter").AddComponent<CommandLineConverter>();
@@ -775,7 +775,7 @@ public static class SceneBuilder
         return button.AddComponent<T>();
     }
 
-    // C7-C11: the parts the conference rooms hold for the humanoid. The humanoid's first-person camera is the main camera
+    // The parts the conference rooms hold for the humanoid. The humanoid's first-person camera is the main camera
     // in the conference rooms; in the main scene the viewer's camera is.
     private static void BuildConferenceRoomParts(string aScene)
     {
@@ -817,7 +817,7 @@ public static class SceneBuilder
         }
     }
 
-    // C8: the lobby's HumanoidGender and the avatar models it puts on the humanoid (prefab assets, kept in an inactive holder).
+    // The lobby's HumanoidGender and the avatar models it puts on the humanoid (prefab assets, kept in an inactive holder).
     private static void BuildHumanoidGender(IXTELIXHumanoidManger aManager)
     {
         GameObject genderObject = Obj("HumanoidGender");
@@ -845,7 +845,7 @@ public static class SceneBuilder
         return model;
     }
 
-    // C9: the expo hall's aisle nodes, Row1 to Row4 across the hall, that the map's booth buttons walk the humanoid to.
+    // The expo hall's aisle nodes, Row1 to Row4 across the hall, that the map's booth buttons walk the humanoid to.
     private static void BuildExpoHallPathing()
     {
         ExpoHallPathing pathing = Obj("ExpoHallPathing").AddComponent<ExpoHallPathing>();
@@ -862,7 +862,7 @@ public static class SceneBuilder
         }
     }
 
-    // C7/C9/C11/C14: the humanoid's head look, played each frame on its first-person camera, and the right index finger's
+    // The humanoid's head look, played each frame on its first-person camera, and the right index finger's
     // tip that presses hand buttons; its body collider and four direction triggers (HumanoidGender moves their holder), the
     // hands' pose watchers, the cardboard walking buttons, the HUD's look label and map button, and the expo hall's map.
     private static void BuildHumanoidParts(GameObject aRoot)
