@@ -69,10 +69,9 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    FieldInfo lCaptured = lField;
                     JsonPropertyInfo lProperty = aInfo.CreateJsonPropertyInfo(lField.FieldType, lField.Name);
-                    lProperty.Get = aTarget => lCaptured.GetValue(aTarget);
-                    lProperty.Set = (aTarget, aValue) => lCaptured.SetValue(aTarget, aValue);
+                    lProperty.Get = aTarget => lField.GetValue(aTarget);
+                    lProperty.Set = (aTarget, aValue) => lField.SetValue(aTarget, aValue);
                     aInfo.Properties.Add(lProperty);
                 }
             }
