@@ -200,7 +200,7 @@ namespace Photon.Pun
                 prefabView = prefab.AddComponent<PhotonView>();
             }
             prefabView.ViewID = aActorNumber * 1000 + (++sLastViewNumber);
-            GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab, aPosition, aRotation);
+            GameObject go = UnityEngine.Object.Instantiate(prefab, aPosition, aRotation);
             prefabView.ViewID = 0;
             sInstantiated.Add(go);
             return go;
