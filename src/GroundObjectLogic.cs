@@ -10,8 +10,8 @@ public class GroundObjectLogic : BoxObjectLogic
 
         GroundSettingsParameter settings = (GroundSettingsParameter)this.Settings;
 
-        Shader guiLinePPLightAlpha = SettingsManager.Instance.diffuse;
-        Shader particleMobileDistortion = SettingsManager.Instance.transDiffuse;
+        Shader diffuse = SettingsManager.Instance.diffuse;
+        Shader transDiffuse = SettingsManager.Instance.transDiffuse;
 
         if (origin == null)
             origin = new GameObject().transform;
@@ -32,7 +32,7 @@ public class GroundObjectLogic : BoxObjectLogic
 
         if (myRenderer != null)
         {
-            myRenderer.material.shader = mObjectSettings.Transparent ? particleMobileDistortion : guiLinePPLightAlpha;
+            myRenderer.material.shader = mObjectSettings.Transparent ? transDiffuse : diffuse;
             Color myColor = myRenderer.material.color;
             myColor.a = 0.6f;
             myRenderer.material.color = myColor;
