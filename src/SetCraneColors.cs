@@ -19,10 +19,10 @@ public class SetCraneColors : AbstractCommand
         Type lColorsParamType = typeof(CraneColorsParameters);
         foreach (var cranePart in (Enum.GetValues(typeof(CraneParts)) as CraneParts[]))
         {
-            var lPartProperty = lColorsParamType.GetField(cranePart.ToString());
-            if (lPartProperty != null)
+            var lPartField = lColorsParamType.GetField(cranePart.ToString());
+            if (lPartField != null)
             {
-                var lColor = lPartProperty.GetValue(mColorsParam) as string;
+                var lColor = lPartField.GetValue(mColorsParam) as string;
                 lCrane.SetPartColor(cranePart, ColorUtil.ColorFromHex(lColor) );
             }
         }
