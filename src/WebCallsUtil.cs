@@ -368,9 +368,9 @@ public static class WebCallsUtil
     /// </summary>
     public static void SwagBag(int clientID, int boothID)
     {
-        string test = ("https://www.events.example/api/swagbag/1/" + boothID.ToString() + "/" + clientID.ToString()).ToString();
-        Debug.Log(test);
-        ExternalCallToConflux("AddToSwagBag", test, new[] { "" });
+        string url = "https://www.events.example/api/swagbag/1/" + boothID.ToString() + "/" + clientID.ToString();
+        Debug.Log(url);
+        ExternalCallToConflux("AddToSwagBag", url, new[] { "" });
     }
 
     /// <summary>
@@ -379,9 +379,9 @@ public static class WebCallsUtil
     /// </summary>
     public static void BoothVisit(int clientID, int boothID)
     {
-        string test = ("https://www.events.example/api/boothvisit/1/" + boothID.ToString() + "/" + clientID.ToString()).ToString();
-        Debug.Log(test);
-        ExternalCallToConflux("BoothVisit", test, new[] { "" });
+        string url = "https://www.events.example/api/boothvisit/1/" + boothID.ToString() + "/" + clientID.ToString();
+        Debug.Log(url);
+        ExternalCallToConflux("BoothVisit", url, new[] { "" });
     }
 
     #endregion
