@@ -24,7 +24,7 @@ public class SupportLinesManager : IXTELIXSingleton<SupportLinesManager>
 
         for (int j = 0; j < supportLines.Length; j++)
         {
-            if (supportLines[j].GetLevel() >= 16)
+            if (supportLines[j].GetLevel() >= (int)CranePartLogic.CraneCouplingType.Load)
             {
                 for (int i = 0; i < supportLines[j].Lines.Count; i++)
                 {
