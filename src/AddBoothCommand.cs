@@ -173,14 +173,14 @@ public class AddBoothCommand : AbstractCommand
             GameObject viewer = null;
 
             if (mSettings.BoothType == 2)
-                viewer = Instantiate(Resources.Load("Viewers/BoothMonitorViewer 2") as GameObject) as GameObject;
+                viewer = Instantiate(Resources.Load("Viewers/BoothMonitorViewer 2") as GameObject);
             else
-                viewer = Instantiate(Resources.Load("Viewers/BoothMonitorViewer") as GameObject) as GameObject;
+                viewer = Instantiate(Resources.Load("Viewers/BoothMonitorViewer") as GameObject);
 
 
             Utilities.SetObjectTransform(viewer, Vector3.zero, Vector3.zero, Vector3.one, view.transform.GetChild(0), false);
 
-            GameObject Trigger = Instantiate(Resources.Load("Viewers/BoothTriggerZone") as GameObject) as GameObject;
+            GameObject Trigger = Instantiate(Resources.Load("Viewers/BoothTriggerZone") as GameObject);
             Utilities.SetObjectTransform(Trigger, Vector3.zero, Vector3.zero, Vector3.one, this.mAddedObject.transform, false);
 
             Trigger.transform.SetParent(viewer.transform);
@@ -193,10 +193,10 @@ public class AddBoothCommand : AbstractCommand
     {
         if (view != null)
         {
-            GameObject viewer = Instantiate(Resources.Load("Viewers/BoothMonitorViewer 1") as GameObject) as GameObject;
+            GameObject viewer = Instantiate(Resources.Load("Viewers/BoothMonitorViewer 1") as GameObject);
             Utilities.SetObjectTransform(viewer, Vector3.zero, Vector3.zero, Vector3.one, view.transform.GetChild(0), false);
 
-            GameObject Trigger = Instantiate(Resources.Load("Viewers/BoothTriggerZone") as GameObject) as GameObject;
+            GameObject Trigger = Instantiate(Resources.Load("Viewers/BoothTriggerZone") as GameObject);
             Utilities.SetObjectTransform(Trigger, Vector3.zero, Vector3.zero, Vector3.one, this.mAddedObject.transform, false);
 
             Trigger.transform.SetParent(viewer.transform);
@@ -209,10 +209,10 @@ public class AddBoothCommand : AbstractCommand
     {
         if (view != null)
         {
-            GameObject viewer = Instantiate(Resources.Load("Viewers/BoothTVViewer") as GameObject) as GameObject;
+            GameObject viewer = Instantiate(Resources.Load("Viewers/BoothTVViewer") as GameObject);
             Utilities.SetObjectTransform(viewer, Vector3.zero, Vector3.zero, Vector3.one, view.transform.GetChild(0), false);
 
-            GameObject Trigger = Instantiate(Resources.Load("Viewers/BoothTriggerZone") as GameObject) as GameObject;
+            GameObject Trigger = Instantiate(Resources.Load("Viewers/BoothTriggerZone") as GameObject);
             Utilities.SetObjectTransform(Trigger, Vector3.zero, Vector3.zero, Vector3.one, this.mAddedObject.transform, false);
 
             Trigger.transform.SetParent(viewer.transform);
@@ -225,7 +225,7 @@ public class AddBoothCommand : AbstractCommand
     {
         if (view != null)
         {
-            GameObject pamphletRack = Instantiate(Resources.Load("Viewers/PamphletViewer") as GameObject) as GameObject;
+            GameObject pamphletRack = Instantiate(Resources.Load("Viewers/PamphletViewer") as GameObject);
             pamphletRack.GetComponent<PamphletRack>().Init(boothParent.gameObject.name, boothID);
             Utilities.SetAtOriginOfParent(pamphletRack.transform, view.transform.GetChild(0));
             pamphletRack.transform.parent = view.transform.parent;
@@ -234,7 +234,7 @@ public class AddBoothCommand : AbstractCommand
 
     void AddAudioZone()
     {
-        GameObject g = Instantiate(Resources.Load("BoothAudioZone") as GameObject) as GameObject;
+        GameObject g = Instantiate(Resources.Load("BoothAudioZone") as GameObject);
         Utilities.SetAtOriginOfParent(g.transform, this.boothParent);
 
         g.transform.GetChild(0).gameObject.GetComponent<InterestGroupTrigger>().Init((byte)(100 + mSettings.ID), true);

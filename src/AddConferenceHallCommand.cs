@@ -65,7 +65,7 @@ public class AddConferenceHallCommand : AbstractCommand
             if (child.gameObject.name.Contains("Chair"))
             {
                 // spawn the teleport location
-                GameObject g = Instantiate(Resources.Load("TeleportToSeat") as GameObject) as GameObject;
+                GameObject g = Instantiate(Resources.Load("TeleportToSeat") as GameObject);
 
                 Transform chair = child.GetChild(0);
 
@@ -80,7 +80,7 @@ public class AddConferenceHallCommand : AbstractCommand
             if (child.gameObject.name.Contains("Sofa"))
             {
                 // spawn the teleport location
-                GameObject g = Instantiate(Resources.Load("TeleportToSofa") as GameObject) as GameObject;
+                GameObject g = Instantiate(Resources.Load("TeleportToSofa") as GameObject);
 
                 Transform sofa = child.GetChild(0);
 

@@ -27,7 +27,7 @@ public class LoadDistanceManager : MonoBehaviour
     {
         // Only the first box whose non-empty ImageURL contains "target" is used; once loadTarget
         // exists the loop creates no other, and the original box is hidden, not destroyed.
-        BoxObjectLogic[] boxObjectLogicList = (BoxObjectLogic[])FindObjectsOfType<BoxObjectLogic>();
+        BoxObjectLogic[] boxObjectLogicList = FindObjectsOfType<BoxObjectLogic>();
 
         for (int i = 0; i < boxObjectLogicList.Length; ++i)
         {

@@ -81,7 +81,7 @@ public class PunPlayer : MonoBehaviourPunCallbacks
         if (photonView.IsMine)
         {
             if (interestGroupID != IXTELIXSingleton<VoiceManager>.Instance.interestGroupID)
-                UpdateInterestGroup((byte)IXTELIXSingleton<VoiceManager>.Instance.interestGroupID, isInBooth);
+                UpdateInterestGroup(IXTELIXSingleton<VoiceManager>.Instance.interestGroupID, isInBooth);
 
             if (headTarget == null)
             {
