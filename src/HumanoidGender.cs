@@ -65,46 +65,46 @@ public class HumanoidGender : MonoBehaviour
         if (gender == 1)
         {
             IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.avatar = GameObject.Find("female001(Clone)").transform;
-            Transform male = IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.avatar;
+            Transform avatar = IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.avatar;
 
-            eyeMesh =male.SearchDownForChild("low-polyMesh").gameObject;
-            hairMesh = male.SearchDownForChild("braid01Mesh").gameObject;
-            skinMesh = male.SearchDownForChild("female01Mesh").gameObject;
-            shoesMesh = male.SearchDownForChild("elvs_basic_flatshoe2aMesh").gameObject;
-            outfitMesh = male.SearchDownForChild("female_elegantsuit01Mesh").gameObject;
+            eyeMesh =avatar.SearchDownForChild("low-polyMesh").gameObject;
+            hairMesh = avatar.SearchDownForChild("braid01Mesh").gameObject;
+            skinMesh = avatar.SearchDownForChild("female01Mesh").gameObject;
+            shoesMesh = avatar.SearchDownForChild("elvs_basic_flatshoe2aMesh").gameObject;
+            outfitMesh = avatar.SearchDownForChild("female_elegantsuit01Mesh").gameObject;
         }
         else if (gender == 2)
         {
             IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.avatar = GameObject.Find("female002(Clone)").transform;
-            Transform male = IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.avatar;
+            Transform avatar = IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.avatar;
 
-            eyeMesh = male.SearchDownForChild("low-polyMesh").gameObject;
-            hairMesh = male.SearchDownForChild("braid01Mesh").gameObject;
-            skinMesh = male.SearchDownForChild("female01Mesh").gameObject;
-            shoesMesh = male.SearchDownForChild("elvs_basic_flatshoe2aMesh").gameObject;
-            outfitMesh = male.SearchDownForChild("female_casualsuit01Mesh").gameObject;
+            eyeMesh = avatar.SearchDownForChild("low-polyMesh").gameObject;
+            hairMesh = avatar.SearchDownForChild("braid01Mesh").gameObject;
+            skinMesh = avatar.SearchDownForChild("female01Mesh").gameObject;
+            shoesMesh = avatar.SearchDownForChild("elvs_basic_flatshoe2aMesh").gameObject;
+            outfitMesh = avatar.SearchDownForChild("female_casualsuit01Mesh").gameObject;
         }
         else if (gender == 3)
         {
             IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.avatar = GameObject.Find("female003(Clone)").transform;
-            Transform male = IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.avatar;
+            Transform avatar = IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.avatar;
 
-            eyeMesh = male.SearchDownForChild("low-polyMesh").gameObject;
-            hairMesh = male.SearchDownForChild("cornrowsofelv5Mesh").gameObject;
-            skinMesh = male.SearchDownForChild("female003Mesh").gameObject;
-            shoesMesh = male.SearchDownForChild("elvs_basic_flatshoe2aMesh").gameObject;
-            outfitMesh = male.SearchDownForChild("female_elegantsuit01Mesh").gameObject;
+            eyeMesh = avatar.SearchDownForChild("low-polyMesh").gameObject;
+            hairMesh = avatar.SearchDownForChild("cornrowsofelv5Mesh").gameObject;
+            skinMesh = avatar.SearchDownForChild("female003Mesh").gameObject;
+            shoesMesh = avatar.SearchDownForChild("elvs_basic_flatshoe2aMesh").gameObject;
+            outfitMesh = avatar.SearchDownForChild("female_elegantsuit01Mesh").gameObject;
         }
         else if (gender == 4)
         {
             IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.avatar = GameObject.Find("female004(Clone)").transform;
-            Transform male = IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.avatar;
+            Transform avatar = IXTELIXSingleton<IXTELIXHumanoidManger>.Instance.avatar;
 
-            eyeMesh = male.SearchDownForChild("low-polyMesh").gameObject;
-            hairMesh = male.SearchDownForChild("afro01Mesh").gameObject;
-            skinMesh = male.SearchDownForChild("female004Mesh").gameObject;
-            shoesMesh = male.SearchDownForChild("elvs_basic_flatshoe2aMesh").gameObject;
-            outfitMesh = male.SearchDownForChild("female_casualsuit01Mesh").gameObject;
+            eyeMesh = avatar.SearchDownForChild("low-polyMesh").gameObject;
+            hairMesh = avatar.SearchDownForChild("afro01Mesh").gameObject;
+            skinMesh = avatar.SearchDownForChild("female004Mesh").gameObject;
+            shoesMesh = avatar.SearchDownForChild("elvs_basic_flatshoe2aMesh").gameObject;
+            outfitMesh = avatar.SearchDownForChild("female_casualsuit01Mesh").gameObject;
         }
 
         eyeMesh.GetComponent<SkinnedMeshRenderer>().material.mainTexture = Resources.Load(IXTELIXSingleton<DoNotDestroyData>.Instance.FemaleEyeColor) as Texture;
