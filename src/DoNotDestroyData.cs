@@ -151,9 +151,9 @@ public class DoNotDestroyData : IXTELIXSingleton<DoNotDestroyData>
         PlayerPrefs.SetString(shoesColorPrefKey, _color);
     }
 
-    private void SetUserEmail(string _color)
+    private void SetUserEmail(string _email)
     {
-        UserEmail = _color;
+        UserEmail = _email;
         PlayerPrefs.SetString(UserEmailPrefKey, UserEmail);
     }
 
