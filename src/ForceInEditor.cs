@@ -8,7 +8,7 @@ public class ForceInEditor : MonoBehaviour
     public string colorCode;
     private List<Color32> colors=new List<Color32>();
     public List<GameObject> objs;
-    private void stuff()
+    private void FillColors()
     {
         if (colors.Count > 0)
             return;
@@ -85,7 +85,7 @@ public class ForceInEditor : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        stuff();
+        FillColors();
         print(objs.Count);
         print("color"+colors.Count);
         for(int x = 0; x < objs.Count; x++)
