@@ -487,7 +487,7 @@ public static class ExtensionMethods {
 
         for (int index = 0; index < go.transform.childCount; index++)
         {
-            T values = go.transform.GetChild(index).GetComponent<T>() as T;
+            T values = go.transform.GetChild(index).GetComponent<T>();
             list.Add(values);
         }
 

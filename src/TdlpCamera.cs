@@ -301,7 +301,7 @@ public class TdlpCamera : MonoBehaviour, IUserModeAffected
                     xDeg += Input.GetAxis("Mouse X") * xSpeed * 0.02f;
                     yDeg -= Input.GetAxis("Mouse Y") * ySpeed * 0.02f;
 
-                    yDeg = ClampAngle(yDeg, (float)yMinLimit, (float)yMaxLimit);
+                    yDeg = ClampAngle(yDeg, yMinLimit, yMaxLimit);
 
                     desiredRotation = Quaternion.Euler(yDeg, xDeg, 0f);
                     currentRotation = transform.rotation;
@@ -463,7 +463,7 @@ public class TdlpCamera : MonoBehaviour, IUserModeAffected
         else
         {
             TextObjectLogic lTextObject = aObj.GetComponent<TextObjectLogic>();
-            num = Vector3.Distance(Vector3.zero, -transform.forward * ((float)lTextObject.CharLength * 3.1f));
+            num = Vector3.Distance(Vector3.zero, -transform.forward * (lTextObject.CharLength * 3.1f));
         }
 
 

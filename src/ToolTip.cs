@@ -42,7 +42,7 @@ public class ToolTip : MonoBehaviour
     private System.Collections.IEnumerator HoverOver()
     {
         yield return new WaitForSeconds(0.2f);
-        tooltipMenu = Instantiate(Resources.Load(toolTipPrefabName) as GameObject, toolTipContainer) as GameObject;
+        tooltipMenu = Instantiate(Resources.Load(toolTipPrefabName) as GameObject, toolTipContainer);
         var tmpro = tooltipMenu.transform.GetChild(1).gameObject.GetComponent<TextMeshProUGUI>();
         if (null != tmpro)
         {

@@ -269,7 +269,7 @@ public static class Utilities
 		T comp = go.GetComponent<T>();
 		if (comp != null) return comp;
 		// Apply
-		return go.AddComponent<T>().GetCopyOf(toAdd) as T;
+		return go.AddComponent<T>().GetCopyOf(toAdd);
 	}
 
 	// Finds the object with the given description attached, with the given crane id.
