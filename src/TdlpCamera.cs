@@ -369,17 +369,17 @@ public class TdlpCamera : MonoBehaviour, IUserModeAffected
     {
         if (mCanMove)
         {
-            float num = 0f;
+            float zoomStep = 0f;
             float axisRaw = Input.GetAxisRaw("Mouse ScrollWheel");
             // Up arrow and wheel-up both zoom in at the same fixed rate, because only the sign of
             // the wheel axis is used.
             if (Input.GetKey(KeyCode.UpArrow) || axisRaw > 0f)
                 {
-                    num = 0.1f;
+                    zoomStep = 0.1f;
                 }
                 else if (Input.GetKey(KeyCode.DownArrow) || axisRaw < 0f)
                 {
-                    num = -0.1f;
+                    zoomStep = -0.1f;
                 }
 
                 
@@ -387,10 +387,10 @@ public class TdlpCamera : MonoBehaviour, IUserModeAffected
                 // The step is proportional to the current value: distance 100, deltaTime 0.02 and
                 // zoomRate 100 give 0.1 times 0.02 times 100 times 100, which is 20, so distance
                 // drops to 80. A positive step shrinks the ortho size the same way.
-                desiredOrthoSize -= num * Time.deltaTime * zoomRate * Mathf.Abs(desiredOrthoSize);
+                desiredOrthoSize -= zoomStep * Time.deltaTime * zoomRate * Mathf.Abs(desiredOrthoSize);
                 desiredOrthoSize = Mathf.Clamp(desiredOrthoSize, minOrthoSize, maxOrthoSize);
 
-                desiredDistance -= num * Time.deltaTime * zoomRate * Mathf.Abs(desiredDistance);
+                desiredDistance -= zoomStep * Time.deltaTime * zoomRate * Mathf.Abs(desiredDistance);
                 desiredDistance = Mathf.Clamp(desiredDistance, minDistance, maxDistance);
 
                 currentDistance = Mathf.Lerp(currentDistance, desiredDistance, Time.deltaTime * zoomDampening);
@@ -453,17 +453,17 @@ public class TdlpCamera : MonoBehaviour, IUserModeAffected
         mCanMove = false;
 
 
-        float num;
+        float focusDistance;
         if (IsNotText(aObj))
         {
             // Because forward is a unit vector, this distance equals 3.1 times the largest bounds
             // extent; an extent of 10 gives 31.
-            num = Vector3.Distance(Vector3.zero, -transform.forward * (objBounds.size.HighestValue() * 3.1f));
+            focusDistance = Vector3.Distance(Vector3.zero, -transform.forward * (objBounds.size.HighestValue() * 3.1f));
         }
         else
         {
             TextObjectLogic lTextObject = aObj.GetComponent<TextObjectLogic>();
-            num = Vector3.Distance(Vector3.zero, -transform.forward * (lTextObject.CharLength * 3.1f));
+            focusDistance = Vector3.Distance(Vector3.zero, -transform.forward * (lTextObject.CharLength * 3.1f));
         }
 
 
@@ -485,7 +485,7 @@ public class TdlpCamera : MonoBehaviour, IUserModeAffected
         // Cranes are framed at half distance, so the example above would become 15.5.
         if (aObj.tag == "Crane")
         {
-            num = num * 0.5f;
+            focusDistance = focusDistance * 0.5f;
         }
 
 
@@ -493,7 +493,7 @@ public class TdlpCamera : MonoBehaviour, IUserModeAffected
         // desiredDistance; DoZooming then eases currentDistance toward it.
         iTween.ValueTo(this.gameObject, iTween.Hash(
                                                     "from", desiredDistance,
-                                                    "to", num,
+                                                    "to", focusDistance,
                                                     "time", 1f,
                                                     "easetype", iTween.EaseType.easeOutExpo,
                                                     "onupdate", "OnUpdateDistance"));
