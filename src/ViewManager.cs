@@ -85,9 +85,9 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
     public void SelectionChanged(GameObject newTarget, bool overwrite = false) {
         if (!mCamLogic.locked && ((mCurrentTargetObject != newTarget) || overwrite)) {
             mCurrentTargetObject = newTarget;
-            GameObject mCam = GameObject.Find("MainCamera");
-            mCam.GetComponent<TdlpCamera>().BlockCameraMovement(false);
-            mCam.GetComponent<TdlpCamera>().FocusOnObject(newTarget);
+            GameObject mainCamera = GameObject.Find("MainCamera");
+            mainCamera.GetComponent<TdlpCamera>().BlockCameraMovement(false);
+            mainCamera.GetComponent<TdlpCamera>().FocusOnObject(newTarget);
         }
     }
 
@@ -145,8 +145,8 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
 
     public void SetCameraAtViewPosition(string aPositionName) {
         mCamLogic.enabled = true;
-        bool checkgroundView22d = aPositionName.Contains("2D");
-        if (checkgroundView22d == true) {
+        bool is2DView = aPositionName.Contains("2D");
+        if (is2DView == true) {
             aPositionName = aPositionName.Remove(0, 3);
 
         }
@@ -168,7 +168,7 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
 
             float distance = GetRequiredDistance();
             Vector3 translation = mViewTarget.position - (position.transform.rotation * Vector3.forward * distance);
-            if ((checkgroundView22d && (!mSwitchers[0].IsOrtho)) || !checkgroundView22d && mSwitchers[0].IsOrtho) {
+            if ((is2DView && (!mSwitchers[0].IsOrtho)) || !is2DView && mSwitchers[0].IsOrtho) {
                 Array.ForEach(mSwitchers, (PerspectiveSwitcher switcher) => switcher.StartSwitch());
             }
             DoCameraTween(translation, position.transform.rotation.eulerAngles, distance, true);
@@ -182,7 +182,7 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
             IsGround = false;
             IsCabView = true;
             SetCabViewpoint();
-            if ((checkgroundView22d && (!mSwitchers[0].IsOrtho)) || !checkgroundView22d && mSwitchers[0].IsOrtho) {
+            if ((is2DView && (!mSwitchers[0].IsOrtho)) || !is2DView && mSwitchers[0].IsOrtho) {
                 Array.ForEach(mSwitchers, (PerspectiveSwitcher switcher) => switcher.StartSwitch());
             }
             mCamLogic.enabled = true;
@@ -199,7 +199,7 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
 
             float distance = GetRequiredDistance();
             Vector3 translation = mViewTarget.position - (groundView.transform.rotation * Vector3.forward * distance);
-            if ((checkgroundView22d && (!mSwitchers[0].IsOrtho)) || !checkgroundView22d && mSwitchers[0].IsOrtho) {
+            if ((is2DView && (!mSwitchers[0].IsOrtho)) || !is2DView && mSwitchers[0].IsOrtho) {
                 Array.ForEach(mSwitchers, (PerspectiveSwitcher switcher) => switcher.StartSwitch());
             }
             translation = new Vector3(translation.x, 2, translation.z);
@@ -217,7 +217,7 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
 
             float distance = GetRequiredDistance();
             Vector3 translation = mViewTarget.position - (position.transform.rotation * Vector3.forward * distance);
-            if ((checkgroundView22d && (!mSwitchers[0].IsOrtho)) || !checkgroundView22d && mSwitchers[0].IsOrtho) {
+            if ((is2DView && (!mSwitchers[0].IsOrtho)) || !is2DView && mSwitchers[0].IsOrtho) {
                 Array.ForEach(mSwitchers, (PerspectiveSwitcher switcher) => switcher.StartSwitch());
             }
             DoCameraTween(translation, position.transform.rotation.eulerAngles, distance, true);
@@ -232,7 +232,7 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
     public void SetCabViewpoint() {
         if (IsCabView) {
             IsGround = false;
-            bool checkgroundView22d = false;
+            bool is2DView = false;
             string Cab_Text = PlayerPrefs.GetString("CabCoordinates");
             if (Cab_Text.Length == 0) {
                 // No cab viewpoint stored yet: the default crane cab view.
@@ -246,7 +246,7 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
             lVec3 = lVec3.ToMeters();
             startCamera.transform.position = new Vector3(lVec3.x, lVec3.y, (lVec3.z));
             startCamera.transform.rotation = Quaternion.Euler(loc.x, loc.y + 0, loc.z);
-            if ((checkgroundView22d && (!mSwitchers[0].IsOrtho)) || !checkgroundView22d && mSwitchers[0].IsOrtho) {
+            if ((is2DView && (!mSwitchers[0].IsOrtho)) || !is2DView && mSwitchers[0].IsOrtho) {
                 Array.ForEach(mSwitchers, (PerspectiveSwitcher switcher) => switcher.StartSwitch());
             }
             mCamLogic.enabled = true;
@@ -255,8 +255,8 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
 
 
     public void SetCameraAtViewPosition(string aPositionName, System.Action aCallback) {
-        bool checkgroundView22d = aPositionName.Contains("2D");
-        if (checkgroundView22d == true) {
+        bool is2DView = aPositionName.Contains("2D");
+        if (is2DView == true) {
             aPositionName = aPositionName.Remove(0, 3);
             IsCabView = false;
         }
@@ -267,7 +267,7 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
             IsGround = true;
             Vector3 translation = mViewTarget.position - (position.transform.rotation * Vector3.forward * distance);
             translation = new Vector3(translation.x, 2, translation.z);
-            if ((checkgroundView22d && (!mSwitchers[0].IsOrtho)) || !checkgroundView22d && mSwitchers[0].IsOrtho) {
+            if ((is2DView && (!mSwitchers[0].IsOrtho)) || !is2DView && mSwitchers[0].IsOrtho) {
                 Array.ForEach(mSwitchers, (PerspectiveSwitcher switcher) => switcher.StartSwitch());
             }
             mCameraTweenEndCallback = aCallback;
@@ -290,7 +290,7 @@ public class ViewManager : IXTELIXSingleton<ViewManager> {
         IsGround = false;
         Vector3 translation2 = mViewTarget.position - (position.transform.rotation * Vector3.forward * distance);
 
-        if ((checkgroundView22d && (!mSwitchers[0].IsOrtho)) || !checkgroundView22d && mSwitchers[0].IsOrtho) {
+        if ((is2DView && (!mSwitchers[0].IsOrtho)) || !is2DView && mSwitchers[0].IsOrtho) {
             Array.ForEach(mSwitchers, (PerspectiveSwitcher switcher) => switcher.StartSwitch());
         }
         mCameraTweenEndCallback = aCallback;
