@@ -252,11 +252,6 @@ namespace UnityEngine
             return lResult;
         }
 
-        private static Type EngineType(string aName)
-        {
-            return typeof(Object).Assembly.GetType("UnityEngine." + aName);
-        }
-
         // The natural asset type of a file, from its extension.
         private static Type NaturalType(string aFile)
         {
@@ -267,11 +262,11 @@ namespace UnityEngine
             }
             if (Array.IndexOf(sImageExtensions, lExtension) >= 0)
             {
-                return EngineType("Texture2D");
+                return typeof(Texture2D);
             }
             if (Array.IndexOf(sAudioExtensions, lExtension) >= 0)
             {
-                return EngineType("AudioClip");
+                return typeof(AudioClip);
             }
             if (Array.IndexOf(sTextExtensions, lExtension) >= 0)
             {
@@ -279,11 +274,11 @@ namespace UnityEngine
             }
             if (lExtension == ".mat")
             {
-                return EngineType("Material");
+                return typeof(Material);
             }
             if (lExtension == ".mp4" || lExtension == ".webm" || lExtension == ".mov")
             {
-                return EngineType("VideoClip") ?? EngineType("Video.VideoClip");
+                return typeof(Video.VideoClip);
             }
             return null;
         }

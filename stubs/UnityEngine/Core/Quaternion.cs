@@ -116,7 +116,7 @@ namespace UnityEngine
                 lDeg += 360.0;
             }
             float lResult = (float)lDeg;
-            return lResult >= 360f || lResult > 359.9999f ? 0f : lResult;
+            return lResult > 359.9999f ? 0f : lResult;
         }
 
         internal static Quaternion FromBasis(Vector3 aRight, Vector3 aUp, Vector3 aForward)
