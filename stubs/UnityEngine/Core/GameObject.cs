@@ -474,18 +474,18 @@ namespace UnityEngine
             GameObject lGo = new GameObject(aType.ToString());
             lGo.AddComponent<MeshFilter>().sharedMesh = Mesh.Primitive(aType);
             lGo.AddComponent<MeshRenderer>();
-            lGo.AddComponent(typeof(GameObject).Assembly.GetType(PrimitiveCollider(aType)));
+            lGo.AddComponent(PrimitiveCollider(aType));
             return lGo;
         }
 
-        private static string PrimitiveCollider(PrimitiveType aType)
+        private static Type PrimitiveCollider(PrimitiveType aType)
         {
             switch (aType)
             {
-                case PrimitiveType.Sphere: return "UnityEngine.SphereCollider";
-                case PrimitiveType.Capsule: return "UnityEngine.CapsuleCollider";
-                case PrimitiveType.Cube: return "UnityEngine.BoxCollider";
-                default: return "UnityEngine.MeshCollider";
+                case PrimitiveType.Sphere: return typeof(SphereCollider);
+                case PrimitiveType.Capsule: return typeof(CapsuleCollider);
+                case PrimitiveType.Cube: return typeof(BoxCollider);
+                default: return typeof(MeshCollider);
             }
         }
     }
